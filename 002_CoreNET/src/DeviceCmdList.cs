@@ -1,0 +1,66 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using valrarix;
+
+namespace CoreNET
+{
+    /// <summary>
+    /// Support class for special device configuration commands.
+    /// </summary>
+    [SuppressMessage("Microsoft.StyleCop.CSharp.NamingRules", "SA1310:FieldNamesMustNotContainUnderscore", Justification = "Matches native interface")]
+    public class DeviceCmdList : NativeCmdListBase
+    {
+        #region Member functions
+        /// <summary>
+        /// Delete all commands from the list and load all commands
+        /// from the file.
+        /// </summary>
+        [CLSCompliant(false)]
+        public unsafe uint LoadCommands(string filePath)
+        {
+            // A missing native object or a null path returns this fixed error code instead of a
+            // native result.
+            if (HasValidPtr() && (null != filePath))
+            {
+                IntPtr nativeFilePath = Marshal.StringToHGlobalUni(filePath);
+                char* pNativeFilePath = (char*)nativeFilePath.ToPointer();
+
+                uint errCode = CDeviceCmdList_LoadCommands(
+                    GetNativePtr(),
+                    pNativeFilePath);
+
+                Marshal.FreeHGlobal(nativeFilePath);
+
+                // The native error code is returned unchanged, including 0.
+                return errCode;
+            }
+            else
+            {
+                return 0xC0000001u;
+            }
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Null when there is no native list. Otherwise a managed copy of the native text.
+        /// </summary>
+        public unsafe string ConfigVersion
+        {
+            get
+            {
+                if (HasValidPtr())
+                {
+                    return new string(CDeviceCmdList_ConfigVersion(GetNativePtr()));
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+        #endregion
+    }
+}

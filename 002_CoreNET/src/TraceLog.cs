@@ -1,0 +1,71 @@
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using b;
+
+namespace CoreNET
+{
+  /// <summary>
+  /// Convenience wrapper for the sole purpose of having a trace log for debug purposes.
+  /// </summary>
+  public partial class TraceLog
+  {
+    /// <summary>
+    /// Any level not listed, including unknown enum values, maps to the error level.
+    /// </summary>
+    private static valrarix.CLogger.LogLevel asNativeLevel(LogLevel level)
+    {
+      LogLevel logLevel1 = level;
+      switch (logLevel1)
+      {
+        case LogLevel.Verbose:
+          return valrarix.CLogger.LogLevel.TraLog_Verbose;
+        case LogLevel.Info:
+          return valrarix.CLogger.LogLevel.TraLog_Info;
+        default:
+          if (logLevel1 != LogLevel.Debug)
+            return valrarix.CLogger.LogLevel.TraLog_Error;
+          return valrarix.CLogger.LogLevel.TraLog_Debug;
+      }
+    }
+
+    /// <summary>
+    /// Activate logging to file.
+    /// </summary>
+    public static unsafe void ActivateLog(string filePath, [MarshalAs(UnmanagedType.U1)] bool clearExisting, LogLevel logLevel)
+    {
+      // A null path leaves logging untouched; no log file is opened and the level is not changed.
+      if (null == filePath)
+        return;
+      IntPtr hglobalUni = Marshal.StringToHGlobalUni(filePath);
+      char* chPtr = (char*) hglobalUni.ToPointer();
+      // The flag goes over as 1 or 0, so clearExisting true empties the existing file.
+      Module1.alo(chPtr, (uint) (clearExisting ? 1 : 0));
+      Marshal.FreeHGlobal(hglobalUni);
+      // The level is set after the file is opened, so the level applies to the new log.
+      Module1.alm(TraceLog.asNativeLevel(logLevel));
+      // The entry assembly is null when the host is unmanaged; then the version line is skipped.
+      Assembly entryAssembly = Assembly.GetEntryAssembly();
+      if (null == entryAssembly)
+        return;
+      TraceLog.LogMessage(entryAssembly.GetName().Name + " - V" + (object) entryAssembly.GetName().Version, logLevel);
+    }
+
+    public static void StopLogging()
+    {
+      Module1.aln();
+    }
+
+    public static void SetLogLevel(LogLevel lv)
+    {
+      Module1.alm(TraceLog.asNativeLevel(lv));
+    }
+
+    public static void LogDebug(string msg)
+    {
+      TraceLog.LogMessage(msg, LogLevel.Debug);
+    }
+  }
+}

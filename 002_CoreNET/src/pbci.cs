@@ -1,0 +1,833 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Security;
+
+namespace CoreNET
+{
+    #region CoreElement
+    public partial class NativeHandleBase : IDisposable
+    {
+        bool m_Destroy = false;
+        bool m_LogTrace = false;
+
+        unsafe valrarix.CSerialMode* m_pNative = null;
+        internal unsafe valrarix.CSerialMode* GetNativePtr() { return m_pNative; }
+
+        internal virtual void OnPreDestroyNative() { }
+
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                // The true branch releases only the managed state; the native release is reached
+                // only through the false branch.
+                ReleaseManaged();
+            }
+            else
+            {
+                ReleaseNative();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            // The finalizer call is suppressed because Dispose(true) has already run.
+            GC.SuppressFinalize(this);  // Disposing has been done.
+        }// Dispose(bool disposing) executes in two distinct scenarios.
+    }
+    #endregion
+    #region SerialMode
+
+    public class SerialMode : NativeHandleBase
+    {
+        // IO.Ports.SerialPort();
+        //   PortName:
+        //     The named port that SerialPort does open.
+
+        internal SerialMode() { }
+
+        public unsafe string PortName
+        {
+            get
+            {
+                return new string(valrarix.CSerialMode.PtrMethPointer_getPortName(GetNativePtr()));
+            }
+            set
+            {
+                if (null != value)
+                {
+                    // The string is copied to unmanaged UTF-16 memory and freed right after the
+                    // native call. The native side must copy it and must not keep the pointer. A
+                    // null value is passed as a null pointer instead.
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(value);
+                    valrarix.CSerialMode.PtrMethPointer_setPortName(GetNativePtr(), (char*)ptrStr.ToPointer());
+                   Marshal.FreeHGlobal(ptrStr);
+                }
+                else valrarix.CSerialMode.PtrMethPointer_setPortName(GetNativePtr(), (char*)0);
+            }
+        }
+
+        /// <summary>
+        /// BaudRate: get the baud rate.
+        /// BaudRate: set the baud rate.
+        /// </summary>
+        //
+        // Summary:
+        //     The gets or sets the serial baud rate.
+        //
+        // Returns:
+        //     The baud rate in bits per second.
+        public unsafe uint BaudRate
+        {
+            get { return valrarix.CSerialMode.PtrMethPointer_getBaudRateDeviceMode(GetNativePtr()); }
+            set { valrarix.CSerialMode.PtrMethPointer_setBaudRateDeviceMode(GetNativePtr(), value); }
+        }
+
+        //
+        // Summary:
+        //     Gets the standard data bits per byte.
+        //
+        // Returns:
+        //     The data bits per byte.
+        public unsafe byte DataBits
+        {
+            get
+            {
+                return (byte)valrarix.CSerialMode.PtrMethPointer_getDataBitsDeviceMode(GetNativePtr());
+            }
+            set
+            {
+                valrarix.CSerialMode.PtrMethPointer_setDataBitsDeviceMode(GetNativePtr(), value);
+            }
+        }
+
+        //
+        // Summary:
+        //     The gets or sets the standared number of stopbits per byte.
+        //
+        // Returns:
+        //     One of the System.IO.Ports.StopBits values.
+        public unsafe System.IO.Ports.StopBits StopBits
+        {
+            get
+            {
+                // The native stop-bit enum is translated value by value rather than cast. Any
+                // native value outside the three cases reads back as StopBits.None.
+                switch (valrarix.CSerialMode.PtrMethPointer_getStopBitsDeviceMode(GetNativePtr()))
+                {
+                    case valrarix.CDeviceMode.StopBits.None0: return System.IO.Ports.StopBits.One;
+                    case valrarix.CDeviceMode.StopBits.One1: return System.IO.Ports.StopBits.OnePointFive;
+                    case valrarix.CDeviceMode.StopBits.Two2: return System.IO.Ports.StopBits.Two;
+                }
+                return System.IO.Ports.StopBits.None;
+            }
+            set   // use CDeviceMode enums 
+            {
+                valrarix.CSerialMode* pCSM = GetNativePtr();
+                switch (value)
+                {
+                    // The setter uses the inverse of the getter's table. StopBits.None falls into
+                    // default and leaves the native setting unchanged, unlike Parity and
+                    // FlowControl, which write their None value.
+                    case System.IO.Ports.StopBits.One: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.None0); break;
+                    case System.IO.Ports.StopBits.Two: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.Two2); break;
+                    case System.IO.Ports.StopBits.OnePointFive: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.One1); break;
+                    default: 
+                        break; // do nothing
+                }
+            }
+        }
+
+        /// <summary>
+        /// The gets or sets parity-checking protocol.
+        /// </summary>
+        /// Returns:
+        ///     The Parity checking protocol.
+        public unsafe System.IO.Ports.Parity Parity
+        {
+            get
+            {
+                // Any native parity value not listed here, including None0, reads back as
+                // Parity.None.
+                switch (valrarix.CSerialMode.PtrMethPointer_getParityDeviceMode(GetNativePtr()))
+                {
+                    case valrarix.CDeviceMode.Parities.Odd1: return System.IO.Ports.Parity.Odd;
+                    case valrarix.CDeviceMode.Parities.Even2: return System.IO.Ports.Parity.Even;
+                    case valrarix.CDeviceMode.Parities.Mark3: return System.IO.Ports.Parity.Mark;
+                    case valrarix.CDeviceMode.Parities.Space4: return System.IO.Ports.Parity.Space;
+                }
+                return System.IO.Ports.Parity.None;
+            }
+            set
+            {
+                valrarix.CSerialMode* pCSM = GetNativePtr();
+                switch (value)
+                {
+                    case System.IO.Ports.Parity.Odd: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Odd1); break;
+                    case System.IO.Ports.Parity.Even: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Even2); break;
+                    case System.IO.Ports.Parity.Mark: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Mark3); break;
+                    case System.IO.Ports.Parity.Space: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Space4); break;
+                    // Parity.None and any undefined Parity value both store None0.
+                    default: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.None0); break;
+                }
+            }
+        }
+
+        public unsafe FlowCtrl FlowControl
+        {
+            get
+            {
+                switch (valrarix.CSerialMode.PtrMethPointer_getFlowControlDeviceMode(GetNativePtr()))
+                {
+                    case valrarix.CDeviceMode.FlowCtrls.Hardware1: return FlowCtrl.Hardware;
+                    case valrarix.CDeviceMode.FlowCtrls.Software2: return FlowCtrl.Software;
+                    case valrarix.CDeviceMode.FlowCtrls.Both3: return FlowCtrl.Both;
+                }
+                return FlowCtrl.None;
+            }
+            set
+            {
+                valrarix.CSerialMode* pCSM = GetNativePtr();
+                switch (value)
+                {
+                    case FlowCtrl.Hardware: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Hardware1); break;
+                    case FlowCtrl.Software: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Software2); break;
+                    case FlowCtrl.Both: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Both3); break;
+                    // FlowCtrl.None and any undefined value both store None0, so the getter then
+                    // returns FlowCtrl.None.
+                    default: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.None0); break;
+                }
+            }
+        }
+
+        public unsafe bool IsValid
+        {
+            // The native bool is marshalled as a single byte to match the native return type.
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return valrarix.CSerialMode.PtrMethPointer_isValidCSerialMode(GetNativePtr()); }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool IsSamePort(SerialMode mode)
+        {
+            if (null != mode)
+            {
+                // Port names are compared without regard to case. A null argument always gives
+                // false.
+                return (0 == String.Compare(PortName, mode.PortName, true)) ? true : false;
+            }
+            return false;
+        }
+
+        public unsafe void SetBaudRate(BaudRates br)
+        { valrarix.CSerialMode.PtrMethPointer_setBaudRateDeviceMode(GetNativePtr(), (uint)br); }
+    }
+
+
+    #endregion
+    // --------------------------------------------------------------
+    #region TcpIpMode
+    public partial class TcpIpModeBase : IDisposable
+    {
+        bool m_Destroy = false;
+        bool m_LogTrace = false;
+
+        unsafe valrarix.CTcpIpMode* m_pNative = null;
+        internal unsafe valrarix.CTcpIpMode* GetNativePtr() { return m_pNative; }
+
+        internal virtual void OnPreDestroyNative() { }
+
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                ReleaseManaged();
+            }
+            else
+            {
+                ReleaseNative();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);  // Disposing has been done.
+        }// Dispose(bool disposing) executes in two distinct scenarios.
+    }
+
+    // --------------------------------------------------------------
+
+    public class TcpIpMode : TcpIpModeBase
+    {
+        internal TcpIpMode() { }
+
+        public unsafe string HostName
+        {
+            get
+            {
+                // An empty string is returned when the native side reports no valid host name, so
+                // callers never get null here.
+                if (valrarix.CTcpIpMode.PtrMethPointer_isHostNameValid(GetNativePtr()))
+                    return new string(valrarix.CTcpIpMode.PtrMethPointer_getHostName(GetNativePtr()));
+                return string.Empty;
+            }
+            set
+            {
+                if (null != value)
+                {
+                    // Same pattern: a temporary unmanaged UTF-16 copy is freed once the native
+                    // setter returns. A null value becomes a null pointer.
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(value);
+                    valrarix.CTcpIpMode.PtrMethPointer_setHostName(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    Marshal.FreeHGlobal(ptrStr);
+                }
+                else valrarix.CTcpIpMode.PtrMethPointer_setHostName(GetNativePtr(), (char*)0);
+
+            }
+        }
+
+        public unsafe string IpAddress
+        {
+            get
+            {
+                // The same host-name validity check gates the address read. Without a valid host
+                // name this returns an empty string.
+                if (valrarix.CTcpIpMode.PtrMethPointer_isHostNameValid(GetNativePtr()))
+                    return new string(valrarix.CTcpIpMode.PtrMethPointer_getIpAddress(GetNativePtr()));
+                return string.Empty;
+            }
+            set
+            {
+                if (null != value)
+                {
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(value);
+                    valrarix.CTcpIpMode.PtrMethPointer_setIpAddress(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    Marshal.FreeHGlobal(ptrStr);
+                }
+                else valrarix.CTcpIpMode.PtrMethPointer_setIpAddress(GetNativePtr(), (char*)0);
+
+            }
+        }
+
+        public unsafe ushort PortNr
+        {
+            get { return valrarix.CTcpIpMode.PtrMethPointer_getPortNr(GetNativePtr()); }
+            set { valrarix.CTcpIpMode.PtrMethPointer_setPortNr(GetNativePtr(), value); }
+        }
+
+        public unsafe uint ConnectTimeout
+        {
+            get { return valrarix.CTcpIpMode.PtrMethPointer_getConnectTimeout(GetNativePtr()); }
+            set { valrarix.CTcpIpMode.PtrMethPointer_setConnectTimeout(GetNativePtr(), value); }
+        }
+
+        /// <summary>
+        /// A null string resets the native mode through the default deserializer instead of passing
+        /// a null pointer.
+        /// </summary>
+        public unsafe void Deserialize(string mode)
+        {
+            if (null != mode)
+            {
+                IntPtr ptrStr = Marshal.StringToHGlobalUni(mode);
+                valrarix.CTcpIpMode.PtrMethPointer_deserialize(GetNativePtr(), (char*)ptrStr.ToPointer());
+                Marshal.FreeHGlobal(ptrStr);
+            }
+            else valrarix.CTcpIpMode.PtrMethPointer_deserializeDefault(GetNativePtr());
+        }
+    }
+    #endregion
+
+    public unsafe partial class IpcNMEAServerBase : IDisposable
+    {
+        bool m_Destroy = false;
+        bool m_LogTrace = false;
+
+        unsafe valrarix.CIpcNMEAServer* m_pNative = null;
+        internal unsafe valrarix.CIpcNMEAServer* GetNativePtr() { return m_pNative; }
+
+        internal virtual void OnPreDestroyNative() { }
+
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                ReleaseManaged();
+            }
+            else
+            {
+                ReleaseNative();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);  // Disposing has been done.
+        }// Dispose(bool disposing) executes in two distinct scenarios.
+    }
+
+    public unsafe partial class IpcNMEAServer : IpcNMEAServerBase
+    {
+        internal IpcNMEAServer() : base() { }
+
+        public unsafe EDeviceSources InputSource
+        {
+            get
+            {
+                // Every server member checks the native pointer first. Without one, getters return
+                // a neutral value (Offline, null, 0.0 or false) and setters and commands do
+                // nothing.
+                if (HasValidPtr())
+                    return (EDeviceSources)valrarix.CNMEAServer.PtrMethPointer_getInputSource(GetNativePtr());
+                return EDeviceSources.Offline;
+            }
+        }
+
+        public unsafe RefSystem LocalReferenceSystem
+        {
+            get
+            {
+                if (HasValidPtr())
+                    return (new RefSystem(valrarix.CNMEAServer.PtrMethPointer_getLocalReferenceSystem(GetNativePtr())));
+                return null;
+            }
+        }
+
+        public unsafe Coord LocalOffset
+        {
+            get
+            {
+                if (HasValidPtr())
+                    return (new Coord(valrarix.CNMEAServer.PtrMethPointer_getLocalOffset(GetNativePtr())));
+                return null;
+            }
+        }
+
+        public unsafe double AntennaHeight
+        {
+            get { if (HasValidPtr()) return valrarix.CNMEAServer.PtrMethPointer_getAntennaHeight(GetNativePtr()); return 0.0; }
+            set { if (HasValidPtr()) valrarix.CNMEAServer.PtrMethPointer_setAntennaHeight(GetNativePtr(), value); }
+        }
+
+        public unsafe DeviceCommand DetectedBoard
+        {
+            get
+            {
+                if (HasValidPtr())
+                    return (new DeviceCommand(valrarix.CNMEAServer.PtrMethPointer_getCurDeviceCmd(GetNativePtr())));
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Show the current parsing mode
+        /// </summary>
+        public unsafe bool ParseNmeaAscii
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return (HasValidPtr() ? valrarix.CNMEAServer.PtrMethPointer_getParseNmeaAscii(GetNativePtr()) : false); }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set { if (HasValidPtr()) valrarix.CNMEAServer.PtrMethPointer_setParseNmeaAscii(GetNativePtr(), value); }
+        }
+
+        public unsafe bool ParseAshtechBinary
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return (HasValidPtr() ? (0 != (valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) & 1)) : false); }
+        }
+
+        public unsafe bool ParseNovAtelBinary
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) >> 1) & 1)) : false); }
+        }
+
+        public unsafe bool ParseMAVLinkBinary
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) >> 2) & 1)) : false); }
+        }
+
+        public unsafe bool ParseUBloxBinary
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) >> 3) & 1)) : false); }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool StartServer(ushort portNr)
+        {
+            // Returns false when there is no native object; otherwise it returns the native start
+            // result.
+            if (HasValidPtr()) return (bool) valrarix.CNMEAServer.PtrMethPointer_startServer((valrarix.CIpcNMEAServer*)GetNativePtr(), portNr); return false;
+        }
+        public unsafe void StopReader()
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_stopReader(GetNativePtr());
+        }
+        public unsafe void PauseReader()
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_pauseReader(GetNativePtr(), true);
+        }
+        public unsafe void ResumeReader()
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_pauseReader(GetNativePtr(), false);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool StartFileReader(String filePath, [MarshalAs(UnmanagedType.U1)] bool replay, uint readCount)
+        {
+            if (HasValidPtr())
+            {
+                if (null != filePath)
+                {
+                    bool bres;
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(filePath);
+                    char* sp = (char*)ptrStr.ToPointer();
+                    bres = valrarix.CNMEAServer.PtrMethPointer_startFileReader(GetNativePtr(), sp, (bool)replay, readCount);
+                    Marshal.FreeHGlobal(ptrStr);
+                    return bres;
+                }
+            }
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool DetectBoardOnConnect(string boardsDefPath)
+        {
+            bool btmp = false;
+            if (HasValidPtr())
+            {
+                // A null definitions path is passed on as a null pointer, leaving the choice of
+                // board definitions to the native side.
+                if (null == boardsDefPath)
+                    btmp= valrarix.CNMEAServer.PtrMethPointer_autoDetectDeviceConnected(GetNativePtr(), (char*)0);
+                else
+                {
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(boardsDefPath);
+                    char* sp = (char*)ptrStr.ToPointer();
+                    btmp = valrarix.CNMEAServer.PtrMethPointer_autoDetectDeviceConnected(GetNativePtr(), sp);
+                    Marshal.FreeHGlobal(ptrStr);
+                }
+            }
+            return btmp;
+        }
+
+        public unsafe void KillCommand()
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_killDeviceCmd(GetNativePtr());
+        }
+
+        public unsafe uint SaveNmeaDataLog(String path, [MarshalAs(UnmanagedType.U1)] bool addTimestamp)
+        {
+            // This value is returned unchanged when there is no native object; otherwise the
+            // native status code replaces it.
+            uint ret = 0xC0000001; // false
+            if (HasValidPtr())
+            {
+                // A null path is forwarded as a null pointer rather than rejected.
+                if (null == path)
+                    ret = (uint)valrarix.CNMEAServer.PtrMethPointer_saveNmeaDataLog(GetNativePtr(), (char*)0, addTimestamp);
+                else
+                {
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
+                    ret = (uint)valrarix.CNMEAServer.PtrMethPointer_saveNmeaDataLog(GetNativePtr(), (char*)ptrStr.ToPointer(), addTimestamp);
+                    Marshal.FreeHGlobal(ptrStr);
+                }
+            }
+            return ret;
+        }
+
+        
+        // read Ntrip data
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LoadNtripData(String hostIP, ushort port, String mountPoint, string user, string password)
+        {
+            if (HasValidPtr())
+            {
+                // All four strings must be non-null, or the call returns false without connecting.
+                // port is not checked.
+                if ((null != hostIP) && (null != mountPoint) && (null != user) && (null != password))
+                {
+                    bool bres;
+                    // These strings are marshalled as ANSI 8-bit, unlike the UTF-16 paths
+                    // elsewhere, because the native signature takes sbyte pointers. Characters
+                    // outside the ANSI code page may not survive.
+                    IntPtr hostIpStr = Marshal.StringToHGlobalAnsi(hostIP);
+                    IntPtr userStr = Marshal.StringToHGlobalAnsi(user);
+                    IntPtr mountStr =Marshal.StringToHGlobalAnsi(mountPoint);
+                    IntPtr pwStr =Marshal.StringToHGlobalAnsi(password);
+                    sbyte* hp= (sbyte*)hostIpStr.ToPointer();
+                    sbyte* mp = (sbyte*)mountStr.ToPointer();
+                    sbyte* up = (sbyte*)userStr.ToPointer();
+                    sbyte* pp = (sbyte*)pwStr.ToPointer();
+                    
+                    bres = valrarix.CNMEAServer.PtrMethPointer_loadNtripData(GetNativePtr(), hp, port , mp, up, pp);
+                    // The four buffers, including the password copy, are freed only after the
+                    // native call returns. The native side must copy anything it keeps.
+                    Marshal.FreeHGlobal(hostIpStr);
+                    Marshal.FreeHGlobal(mountStr);
+                    Marshal.FreeHGlobal(userStr);
+                    Marshal.FreeHGlobal(pwStr);
+                    return bres;
+                }
+            }
+            return false;
+        }
+
+        public unsafe void SaveNtripRawData(String path)
+        {
+            if (HasValidPtr())
+            {
+                if (null == path)
+                    valrarix.CNMEAServer.PtrMethPointer_saveNtripRawData(GetNativePtr(), (char*)0);
+                else
+                {
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
+                    valrarix.CNMEAServer.PtrMethPointer_saveNtripRawData(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    Marshal.FreeHGlobal(ptrStr);
+                }
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool RouteRTCMtoTcpIp()
+        {
+            if (HasValidPtr())
+                return valrarix.CNMEAServer.PtrMethPointer_startRTCMToTcpIpRouting(GetNativePtr());
+            return false;
+        }
+
+        public unsafe void SetNtripTimeoutStopOnPositionFix(ushort timeoutSec)
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_setRtcmTimeoutStopOnPositionFix(GetNativePtr(), timeoutSec);
+        }
+
+        public unsafe void SetNtripTimeoutReconnectOnTime(ushort timeoutSec)
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_setRtcmTimeoutReconnectOnTimePos(GetNativePtr(), timeoutSec);
+        }
+
+        /// <summary>
+        /// The parameter is a distance, passed to the native call in the same ushort range as the
+        /// timeouts.
+        /// </summary>
+        public unsafe void SetNtripTimeoutReconnectOnDist(ushort distance)
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_setRtcmTimeoutReconnectOnDistPos(GetNativePtr(), distance);
+        }
+
+        public unsafe void SetNtripAutoConnect(String hostIP, ushort port, String mountPoint, string user, string password)
+        {
+            if (HasValidPtr())
+            {
+                // If any string is null, nothing happens and no error is reported.
+                if ((null != hostIP) && (null != mountPoint) && (null != user) && (null != password))
+                {
+                    IntPtr hostIpStr = Marshal.StringToHGlobalAnsi(hostIP);
+                    IntPtr userStr = Marshal.StringToHGlobalAnsi(user);
+                    IntPtr mountStr = Marshal.StringToHGlobalAnsi(mountPoint);
+                    IntPtr pwStr = Marshal.StringToHGlobalAnsi(password);
+                    sbyte* hp = (sbyte*)hostIpStr.ToPointer();
+                    sbyte* mp = (sbyte*)mountStr.ToPointer();
+                    sbyte* up = (sbyte*)userStr.ToPointer();
+                    sbyte* pp = (sbyte*)pwStr.ToPointer();
+
+                    // Buffers are freed straight after the start call, so any background
+                    // auto-connect must work from its own copies.
+                    valrarix.CNMEAServer.PtrMethPointer_startNtripAutoConnect(GetNativePtr(), hp, port, mp, up, pp);
+                    Marshal.FreeHGlobal(hostIpStr);
+                    Marshal.FreeHGlobal(mountStr);
+                    Marshal.FreeHGlobal(userStr);
+                    Marshal.FreeHGlobal(pwStr);
+                }
+            }
+        }
+
+        public unsafe void StopNtripAutoConnect()
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_stopNtripAutoConnect(GetNativePtr());
+        }
+
+        public unsafe void SetLocalTransformationMode(GGATransformModes transMode, RTCMFixModes fixMode)
+        {
+            if (HasValidPtr())
+            {
+                valrarix.RTCMEnums.FixModes tmpFix;
+                valrarix.CNMEAManager.TransModes tmpTrans;
+                // Each managed transform mode is mapped by name to the native enum. Any value not
+                // listed falls back to GgaOrg.
+                switch (transMode)
+                {
+                    case GGATransformModes.RtcmFix: tmpTrans = valrarix.CNMEAManager.TransModes.RtcmFix; break;
+                    case GGATransformModes.RtcmSys: tmpTrans = valrarix.CNMEAManager.TransModes.RtcmSys; break;
+                    case GGATransformModes.UserFix: tmpTrans = valrarix.CNMEAManager.TransModes.UserFix; break;
+                    case GGATransformModes.UserSys: tmpTrans = valrarix.CNMEAManager.TransModes.UserSys; break;
+                    default: tmpTrans = valrarix.CNMEAManager.TransModes.GgaOrg; break;
+
+                }
+                // Any fix mode not listed maps to FixModes.None.
+                switch (fixMode)
+                {
+                    case RTCMFixModes.XYZ: tmpFix = valrarix.RTCMEnums.FixModes.XYZ; break;
+                    case RTCMFixModes.XY: tmpFix = valrarix.RTCMEnums.FixModes.XY; break;
+                    case RTCMFixModes.Z: tmpFix = valrarix.RTCMEnums.FixModes.Z; break;
+                    case RTCMFixModes.System: tmpFix = valrarix.RTCMEnums.FixModes.System; break;
+                    default: tmpFix = valrarix.RTCMEnums.FixModes.None; break;
+
+                }
+                valrarix.CNMEAServer.PtrMethPointer_setLocalTransformationMode(GetNativePtr(), tmpTrans, tmpFix);
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SetRTCMReferenceSystemPath(string path)
+        {
+            if (HasValidPtr())
+            {
+                // Returns true once a non-null path has been handed to native code. The native
+                // call's own result is not checked.
+                if (null != path)
+                {
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
+                    valrarix.CNMEAServer.PtrMethPointer_setRTCMReferenceSystemPath(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    Marshal.FreeHGlobal(ptrStr);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public unsafe UInt32 SetGeoidHeightsFile(string path)
+        {
+            // This value is returned unchanged when there is no native object.
+            uint ret = 0xC0000001; // false
+            if (HasValidPtr())
+            {
+                // Null, empty and whitespace-only paths all send a null pointer, unlike the other
+                // path setters, which send a whitespace path as is.
+                if (string.IsNullOrWhiteSpace(path))
+                    ret = valrarix.CNMEAServer.Ptr_setGeoidHeightsFile(GetNativePtr(), (char*)0);
+                else
+                {
+                    IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
+                    ret = valrarix.CNMEAServer.Ptr_setGeoidHeightsFile(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    Marshal.FreeHGlobal(ptrStr);
+                }
+            }
+            return ret;
+        }
+    }
+
+    public class HttpErrorInfo
+    {
+        private uint mrStatusCode, mrErrorCode;
+        private String maErrorText;
+
+        /// <summary>
+        /// All three fields are copied out of the native object at construction, so this object
+        /// stays usable after the native error info is released.
+        /// </summary>
+        internal unsafe HttpErrorInfo(valrarix.CHttpErrorInfo* errInfo)
+        {
+            mrStatusCode = valrarix.CHttpErrorInfo.PtrMethPointer_stGetStatusCode(errInfo);
+            mrErrorCode = valrarix.CHttpErrorInfo.PtrMethPointer_stGetErrorCode(errInfo);
+            maErrorText = new string(valrarix.CHttpErrorInfo.PtrMethPointer_stGetErrorText(errInfo));
+        }
+
+        public UInt32 StatusCode
+        {
+            get { return mrStatusCode; }
+            set { mrStatusCode = value; }
+        }
+
+        public UInt32 ErrorCode
+        {
+            get { return mrErrorCode; }
+            set { mrErrorCode = value; }
+        }
+
+        public String ErrorText
+        {
+            get { return maErrorText; }
+            set { maErrorText = value; }
+        }
+
+        public bool HasError
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                    // Only HTTP 200 together with error code 0 counts as success. Any other
+                    // status, such as 201 or 204, reports an error even when the error code is 0.
+                    if ((200 == mrStatusCode) && (0 == mrErrorCode))
+                        return false;
+                    return true;
+            }
+           
+        }
+
+        /// <summary>
+        /// A fixed error code that callers compare with ErrorCode.
+        /// </summary>
+        static public uint EC_ItemNotFound 
+        {
+            get { return 102; }
+        }
+
+        static public uint EC_ItemExists
+        {
+            get { return 103; }
+        }
+    }
+   
+    public partial class NetLicenceHandleBase : IDisposable
+    {
+        bool m_Destroy = false;
+        bool m_LogTrace = false;
+
+        unsafe CNetLicence* m_pNative = null;
+        internal unsafe CNetLicence* GetNativePtr() { return m_pNative; }
+
+        internal virtual void OnPreDestroyNative() { }
+
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                ReleaseManaged();
+            }
+            else
+            {
+                ReleaseNative();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);  // Disposing has been done.
+        }// Dispose(bool disposing) executes in two distinct scenarios.
+    }
+
+}
