@@ -1,0 +1,65 @@
+using System;
+
+/// <summary>
+/// The names that Module1's callers use and Module1 itself does not declare: the long names of
+/// native functions (each calls the short name that does the work, or does it through valrarix),
+/// and the symbols of the C++ module start-up block, declared so that it compiles. Nothing calls
+/// that block.
+/// </summary>
+internal partial class Module1
+{
+   // ---- the C++ module start-up block's own symbols (declared only) ----
+   internal static uint __scrt_native_dllmain_reason;
+   internal static __scrt_native_startup_state __scrt_current_native_startup_state;
+   internal static bool StartupRunning;
+   internal static bool ManagedStartupDone;
+   internal static bool NativeStartupDone;
+   internal static bool Ready;
+   internal static int PendingCount;
+   internal static unsafe delegate*<void>* rw;
+   internal static unsafe delegate*<void>* sa;
+   internal static ulong rx;
+
+   internal static extern bool xa();
+   internal static extern bool xb();
+   internal static extern void xe();
+   internal static extern void xv();
+   internal static unsafe extern void xs(b.LanguageSupport* languageSupport);
+   internal static extern void yh(object value);
+   internal static extern object yi();
+   internal static extern void yj();
+   internal static extern void _app_exit_callback();
+   internal static extern void _exit_callback();
+   internal static extern void vb(ulong value);
+}
+
+internal enum __scrt_native_startup_state { uninitialized = 0, initializing = 1, initialized = 2 }
+
+/// <summary>A slot holding a GCHandle to a string (Module1.tg/th).</summary>
+internal struct StringHandle { internal IntPtr Slot; }
+
+/// <summary>A slot holding a GCHandle to a boxed value (Module1.ti/tj/tk).</summary>
+internal struct ValueHandle { internal IntPtr Slot; }
+
+/// <summary>A slot holding a GCHandle to the Licence that receives native callbacks (Module1.vr-vu).</summary>
+internal struct LicenceGcHandle { internal IntPtr Slot; }
+
+/// <summary>A slot holding a GCHandle to the IpcNMEAClient that receives server events (Module1.uu/uv).</summary>
+internal struct IpcClientHandle { internal IntPtr Slot; }
+
+internal struct _GUID { internal uint Data1; internal ushort Data2; internal ushort Data3; internal ulong Data4; }
+internal struct _EXCEPTION_POINTERS { internal IntPtr ExceptionRecord; internal IntPtr ContextRecord; }
+
+namespace b
+{
+    internal enum Progress { NotStarted = 0, Started = 1, Finished = 2 }
+
+    /// <summary>The start-up block's error-message holder; its first 8 bytes are a StringHandle.</summary>
+    internal struct LanguageSupport { internal IntPtr Slot; }
+
+    /// <summary>Marks this module for Module1's metadata look-ups.</summary>
+    internal class ThisModule { }
+}
+
+internal struct _WLAN_INTERFACE_INFO_LIST { internal uint dwNumberOfItems; internal uint dwIndex; }
+internal struct _WLAN_AVAILABLE_NETWORK_LIST { internal uint dwNumberOfItems; internal uint dwIndex; }

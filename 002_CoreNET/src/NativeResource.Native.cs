@@ -1,0 +1,7 @@
+namespace CoreNET
+{
+    public partial class NativeResource
+    {
+        internal const string dll = "CoreNET";
+    }
+}
