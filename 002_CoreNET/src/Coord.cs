@@ -51,6 +51,9 @@ namespace CoreNET
             m_y = 0.0;
             m_z = 0.0;
 	    }
+        internal unsafe Coord(valrarix.CCoord* pNative)
+            : this(valrarix.CCoord.GetX(pNative), valrarix.CCoord.GetY(pNative), valrarix.CCoord.GetZ(pNative))
+        { }
         #endregion
 
         #region Properties

@@ -43,5 +43,37 @@ namespace CoreNET
         }
 
         #endregion
+
+        #region Methods
+        /// <summary>
+        /// Splits the absolute latitude into degrees, minutes and seconds and returns the signed
+        /// latitude (negative south).
+        /// </summary>
+        [System.CLSCompliant(false)]
+        public double GetLatitude(out ushort deg, out ushort min, out double sec)
+        {
+            return ToDegMinSec(Latitude, out deg, out min, out sec);
+        }
+
+        /// <summary>
+        /// Splits the absolute longitude into degrees, minutes and seconds and returns the signed
+        /// longitude (negative west).
+        /// </summary>
+        [System.CLSCompliant(false)]
+        public double GetLongitude(out ushort deg, out ushort min, out double sec)
+        {
+            return ToDegMinSec(Longitude, out deg, out min, out sec);
+        }
+
+        private static double ToDegMinSec(double value, out ushort deg, out ushort min, out double sec)
+        {
+            double abs = System.Math.Abs(value);
+            deg = (ushort)abs;
+            double minutes = (abs - deg) * 60.0;
+            min = (ushort)minutes;
+            sec = (minutes - min) * 60.0;
+            return value;
+        }
+        #endregion
     }
 }

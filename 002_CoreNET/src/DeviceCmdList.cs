@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -41,6 +42,40 @@ namespace CoreNET
                 return 0xC0000001u;
             }
         }
+
+        /// <summary>
+        /// Board type of the board whose detected title is given; null if none.
+        /// </summary>
+        public unsafe string GetBoardTypeName(string title)
+        {
+            return HasValidPtr() ? CDeviceCmdList_BoardTypeName(GetNativePtr(), title) : null;
+        }
+
+        /// <summary>
+        /// Configuration names of a board type; null for an unknown board.
+        /// </summary>
+        public unsafe List<string> GetBoardConfigurations(string board)
+        {
+            return HasValidPtr() ? CDeviceCmdList_BoardConfigurations(GetNativePtr(), board) : null;
+        }
+
+        /// <summary>
+        /// New commands of a board's configuration; null for an unknown board or configuration.
+        /// </summary>
+        public unsafe List<DeviceCommand> GetBoardConfigCommands(string board, string config)
+        {
+            IntPtr[] cmds = HasValidPtr() ? CDeviceCmdList_BoardConfigCommands(GetNativePtr(), board, config) : null;
+            if (cmds == null)
+            {
+                return null;
+            }
+            List<DeviceCommand> list = new List<DeviceCommand>();
+            foreach (IntPtr cmd in cmds)
+            {
+                list.Add(new DeviceCommand((CDeviceCommand*)cmd));
+            }
+            return list;
+        }
         #endregion
 
         #region Properties
@@ -59,6 +94,17 @@ namespace CoreNET
                 {
                     return null;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Board types of the loaded file; null when there is no native list.
+        /// </summary>
+        public unsafe List<string> AllBoardTypes
+        {
+            get
+            {
+                return HasValidPtr() ? CDeviceCmdList_BoardTypes(GetNativePtr()) : null;
             }
         }
         #endregion

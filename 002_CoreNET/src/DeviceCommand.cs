@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -353,6 +354,99 @@ namespace CoreNET
             set
             {
                 g_defaultReceiveTimeout = value;
+            }
+        }
+
+        /// <summary>
+        /// The reply of the last run, lines joined by CRLF.
+        /// </summary>
+        public unsafe string ReceivedData
+        {
+            get
+            {
+                if (HasValidPtr())
+                {
+                    return new string(CDeviceCommand_ReceivedData(GetNativePtr()));
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+
+        public unsafe string Firmware
+        {
+            get
+            {
+                if (HasValidPtr())
+                {
+                    return new string(CDeviceCommand_Firmware(GetNativePtr()));
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+
+        public unsafe string SerialNo
+        {
+            get
+            {
+                if (HasValidPtr())
+                {
+                    return new string(CDeviceCommand_SerialNo(GetNativePtr()));
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The text that is sent, with the input fields replaced so far.
+        /// </summary>
+        public unsafe string CmdSendData
+        {
+            get
+            {
+                if (HasValidPtr())
+                {
+                    return new string(CDeviceCommand_CmdSendData(GetNativePtr()));
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+        #endregion
+
+        #region Member functions
+        /// <summary>
+        /// Name and choices of the next input field of the send text; false after the last one.
+        /// </summary>
+        public unsafe bool ExtractNextFields(out string name, out List<string> values)
+        {
+            if (HasValidPtr())
+            {
+                return CDeviceCommand_ExtractNextFields(GetNativePtr(), out name, out values);
+            }
+            name = null;
+            values = new List<string>();
+            return false;
+        }
+
+        /// <summary>
+        /// Fills the first input field still in the send text with the value.
+        /// </summary>
+        public unsafe void ReplaceNextFields(string value)
+        {
+            if (HasValidPtr())
+            {
+                CDeviceCommand_ReplaceNextFields(GetNativePtr(), value);
             }
         }
         #endregion

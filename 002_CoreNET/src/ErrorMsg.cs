@@ -13,6 +13,27 @@ namespace CoreNET
         {
             return (0xC1031012u == errCode);
         }
+
+        /// <summary>
+        /// The text of an error code in the current language.
+        /// </summary>
+        public static string GetErrorText(uint errCode)
+        {
+            return valrarix.ErrorTexts.Get(errCode, null);
+        }
+
+        /// <summary>
+        /// The text of an error code in the current language, with insert (e.g. a file path) put in.
+        /// </summary>
+        public static string GetErrorText(uint errCode, string insert)
+        {
+            return valrarix.ErrorTexts.Get(errCode, insert);
+        }
+
+        private static void SetMsgLang(valrarix.LangEnums.Languages lang)
+        {
+            valrarix.ErrorTexts.Language = lang;
+        }
         #endregion
 
         #region Properties

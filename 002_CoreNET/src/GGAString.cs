@@ -7,6 +7,10 @@ namespace CoreNET
     public class GGAString : NMEAString
     {
         #region Construction
+        internal unsafe GGAString(valrarix.CGGAString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
+
         [System.CLSCompliant(false)]
         internal unsafe valrarix.CGGAString* GetNativeGGA()
         {
@@ -134,6 +138,25 @@ namespace CoreNET
                 else
                 {
                     return 0.0F;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The UTC time of the sentence on the date 0001-01-01 (the sentence carries no date); null
+        /// when its time field is empty or there is no native object.
+        /// </summary>
+        public unsafe DateTime? UTCTime
+        {
+            get
+            {
+                if (HasValidPtr())
+                {
+                    return CGGAString_UTCTime((valrarix.CGGAString*)GetNativePtr());
+                }
+                else
+                {
+                    return null;
                 }
             }
         }

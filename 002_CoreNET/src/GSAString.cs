@@ -7,6 +7,10 @@ namespace CoreNET
     public class GSAString : NMEAString
     {
         #region Construction
+        internal unsafe GSAString(valrarix.CGSAString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
+
         [System.CLSCompliant(false)]
         internal unsafe valrarix.CGSAString* GetNativeGSA()
         {

@@ -7,6 +7,10 @@ namespace CoreNET
     public class GSTString : NMEAString
     {
         #region Construction
+        internal unsafe GSTString(valrarix.CGSTString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
+
         [System.CLSCompliant(false)]
         internal unsafe valrarix.CGSTString* GetNativeGST()
         {
@@ -138,6 +142,25 @@ namespace CoreNET
                 else
                 {
                     return 0.0F;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The UTC time of the sentence on the date 0001-01-01 (the sentence carries no date); null
+        /// when its time field is empty or there is no native object.
+        /// </summary>
+        public unsafe DateTime? UTCTime
+        {
+            get
+            {
+                if (HasValidPtr())
+                {
+                    return CGSTString_UTCTime((valrarix.CGSTString*)GetNativePtr());
+                }
+                else
+                {
+                    return null;
                 }
             }
         }

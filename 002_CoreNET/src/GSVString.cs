@@ -8,6 +8,10 @@ namespace CoreNET
     public class GSVString : NMEAString
     {
         #region Construction
+        internal unsafe GSVString(valrarix.CGSVString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
+
         [System.CLSCompliant(false)]
         internal unsafe valrarix.CGSVString* GetNativeGSV()
         {
@@ -103,5 +107,39 @@ namespace CoreNET
             }
         }
         #endregion
+
+        #region Member functions
+        /// <summary>
+        /// The satellite at index (0 to SatellitesInView - 1, in the order of the sentences); false
+        /// when the sentences hold no satellite at that index.
+        /// </summary>
+        [System.CLSCompliant(false)]
+        public unsafe bool GetSatelliteInfo(ushort index, out GSVSatData satData)
+        {
+            if (HasValidPtr())
+            {
+                return CGSVString_GetSatelliteInfo((valrarix.CGSVString*)GetNativePtr(), index, out satData);
+            }
+            satData = default(GSVSatData);
+            return false;
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// One satellite of a GSV: PRN, elevation and azimuth (degrees), SNR (dB-Hz, 0 when not
+    /// tracked), its system, the two talker characters of its sentence, and whether the GSA uses it.
+    /// </summary>
+    [System.CLSCompliant(false)]
+    public struct GSVSatData
+    {
+        public ushort prn;
+        public short elevation;
+        public ushort azimuth;
+        public ushort strength;
+        public SATSystems system;
+        public byte talker1;
+        public byte talker2;
+        public bool inUse;
     }
 }

@@ -7,6 +7,10 @@ namespace CoreNET
     public class HDTString : NMEAString
     {
         #region Construction
+        internal unsafe HDTString(valrarix.CHDTString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
+
         [System.CLSCompliant(false)]
         internal unsafe valrarix.CHDTString* GetNativeHDT()
         {

@@ -20,17 +20,15 @@ namespace CoreNET
             /// The native functions return a one-byte bool, hence the U1 return marshalling;
             /// without it the default four-byte Win32 BOOL would be read.
             /// </summary>
-            [DllImport(dll, EntryPoint = "NMEACli_ack")]
             [return: MarshalAs(UnmanagedType.U1)]
-            unsafe public static extern bool setNotifications(void* client, uint group, uint sub);
-            [DllImport(dll, EntryPoint = "NMEACli_acj")]
+            unsafe public static bool setNotifications(void* client, uint group, uint sub) { return valrarix.CIpcNMEAClient.setNotifications((valrarix.CIpcNMEAClient*)client, group, sub); }
             [return: MarshalAs(UnmanagedType.U1)]
-            unsafe public static extern bool clearNotifications(void* client, uint group, uint sub);
+            unsafe public static bool clearNotifications(void* client, uint group, uint sub) { return valrarix.CIpcNMEAClient.clearNotifications((valrarix.CIpcNMEAClient*)client, group, sub); }
         }
 
         /// <summary>
         /// Set the notifications we are interested in.
-        /// For groups EIpcGroups::NMEA and EIpcGroups::Device, sub means EDeviceSources. (not a boolean as for other groups) 
+        /// sub holds bits of the group's IpcGrp* class (IpcGrpCMN.SUB_GRP_ALL: all of them).
         /// </summary>
         /// <param name="group">The group we need notifications from.</param>
         /// <param name="sub">As explained above.</param>
@@ -43,7 +41,7 @@ namespace CoreNET
         }
         /// <summary>
         /// Clear the notifications we are no longer interested in.
-        /// For groups EIpcGroups::NMEA and EIpcGroups::Device, sub means EDeviceSources. (not a boolean as for other groups) 
+        /// sub holds bits of the group's IpcGrp* class (IpcGrpCMN.SUB_GRP_ALL: all of them).
         /// </summary>
         /// <param name="group">The group we need notifications from.</param>
         /// <param name="sub">As explained above.</param>
@@ -157,19 +155,15 @@ namespace CoreNET
         /// <summary>
         /// sendError is passed through as a raw uint and is not interpreted here.
         /// </summary>
-        unsafe public delegate void DevCommandSent(DeviceCommand cmd, uint sendError);
         public event DevCommandSent OnDevCommandSent;
         internal void FireDevCommandSent(DeviceCommand cmd, uint sendError) { var eventDelegate = OnDevCommandSent; if (eventDelegate != null) { eventDelegate(cmd, sendError); } }
 
-        unsafe public delegate void DevCommandGotAck(DeviceCommand cmd);
         public event DevCommandGotAck OnDevCommandGotAck;
         internal void FireDevCommandGotAck(DeviceCommand cmd) { var eventDelegate = OnDevCommandGotAck; if (eventDelegate != null) { eventDelegate(cmd); } }
 
-        unsafe public delegate void DevCommandGotNak(DeviceCommand cmd);
         public event DevCommandGotNak OnDevCommandGotNak;
         internal void FireDevCommandGotNak(DeviceCommand cmd) { var eventDelegate = OnDevCommandGotNak; if (eventDelegate != null) { eventDelegate(cmd); } }
 
-        unsafe public delegate void DevBoardDetected(DeviceCommand cmd);
         public event DevBoardDetected OnDevBoardDetected;
         internal void FireDevBoardDetected(DeviceCommand cmd) { var eventDelegate = OnDevBoardDetected; if (eventDelegate != null) { eventDelegate(cmd); } }
 
@@ -206,4 +200,9 @@ namespace CoreNET
         internal void FireRTCMRefSystemChanged(RefSystem refSystem) { var eventDelegate = OnRTCMRefSystemChanged; if (eventDelegate != null) { eventDelegate(refSystem); } }
         #endregion
     }
+
+    unsafe public delegate void DevCommandSent(DeviceCommand cmd, uint sendError);
+    unsafe public delegate void DevCommandGotAck(DeviceCommand cmd);
+    unsafe public delegate void DevCommandGotNak(DeviceCommand cmd);
+    unsafe public delegate void DevBoardDetected(DeviceCommand cmd);
 }

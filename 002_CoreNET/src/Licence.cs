@@ -9,7 +9,7 @@ namespace CoreNET
   /// Exposes licence state read from the native core and forwards native licence-change
   /// notifications to managed subscribers.
   /// </summary>
-  public class Licence : NetLicenceHandleBase
+  public partial class Licence : NetLicenceHandleBase
   {
     private LicInfo m_CurrLicInfo = new LicInfo();
     private LicenceChanged m_LicenceChanged;

@@ -783,37 +783,37 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool aes(valrarix.CLicence* accessorThis);
+   internal static unsafe bool aes(valrarix.CLicence* accessorThis) { return valrarix.CLicence.IsDemoExpired(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern bool aet();
+   internal static bool aet() { return valrarix.CLicence.IsFull(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern bool aeu();
+   internal static bool aeu() { return valrarix.CLicence.IsPro(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern bool aev();
+   internal static bool aev() { return valrarix.CLicence.IsDemo(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern bool aew();
+   internal static bool aew() { return valrarix.CLicence.IsSignedUp(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern bool aex();
+   internal static bool aex() { return valrarix.CLicence.IsLocked(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern bool aey();
+   internal static bool aey() { return valrarix.CLicence.IsValid(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1197,11 +1197,11 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe valrarix.NativeCasterList* aid(valrarix.CNtripTable* accessorThis, char* mountpoint);
+   internal static unsafe valrarix.NativeCasterList* aid(valrarix.CNtripTable* accessorThis, char* mountpoint) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis, mountpoint); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe valrarix.NativeCasterList* aid(valrarix.CNtripTable* accessorThis);
+   internal static unsafe valrarix.NativeCasterList* aid(valrarix.CNtripTable* accessorThis) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1323,7 +1323,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool ajf(valrarix.CRefSystemManager* accessorThis, char* path);
+   internal static unsafe bool ajf(valrarix.CRefSystemManager* accessorThis, char* path) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Select(new string(path)) ?? false; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1332,7 +1332,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool ajh(valrarix.CRefSystemManager* accessorThis);
+   internal static unsafe bool ajh(valrarix.CRefSystemManager* accessorThis) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Active != null; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1365,7 +1365,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe uint ajp(valrarix.CRefSystemManager* accessorThis, uint number);
+   internal static unsafe uint ajp(valrarix.CRefSystemManager* accessorThis, uint number) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.FetchByEPSG(number) ?? 3221225474; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1374,19 +1374,19 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe void ajr(valrarix.CRefSystemManager* accessorThis);
+   internal static unsafe void ajr(valrarix.CRefSystemManager* accessorThis) { valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Clear(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe uint ajs(valrarix.CRefSystemManager* accessorThis, char* name);
+   internal static unsafe uint ajs(valrarix.CRefSystemManager* accessorThis, char* name) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(name), true) ?? 3221225474; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe uint ajt(valrarix.CRefSystemManager* accessorThis, char* filename);
+   internal static unsafe uint ajt(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Save(new string(filename)) ?? 3221225474; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe uint aju(valrarix.CRefSystemManager* accessorThis, char* filename);
+   internal static unsafe uint aju(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(filename), false) ?? 3221225474; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1612,15 +1612,15 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern void alm(valrarix.CLogger.LogLevel maxLogLevel);
+   internal static void alm(valrarix.CLogger.LogLevel maxLogLevel) { valrarix.CLogger.SetLevel(maxLogLevel); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern void aln();
+   internal static void aln() { valrarix.CLogger.Stop(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe void alo(char* text, uint length);
+   internal static unsafe void alo(char* text, uint length) { valrarix.CLogger.Open(new string(text), 0 != length); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1751,9 +1751,9 @@ internal partial class Module1
          int nLength;
          byte[] newKey;
          string @as = "";
-         // The key text is decoded only after dashes are removed, so a grouped key such as "AB-CD"
-         // and "ABCD" decode alike.
-         key = td(rsaThis, licKey.Replace(9 . ToString(), @as).Replace("-", @as));
+         // The key text is decoded only after tabs and dashes are removed, so a grouped key such as
+         // "AB-CD" and "ABCD" decode alike.
+         key = td(rsaThis, licKey.Replace(((char)9).ToString(), @as).Replace("-", @as));
          // A null result means the key text could not be decoded; that is a failed check, not an
          // exception.
          if (null == key)

@@ -5,6 +5,9 @@ namespace CoreNET
     //=========================================================================
     public unsafe class NOVString : NMEAString
     {
+        internal NOVString(valrarix.CNOVString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
         //---------------------------------------------------------------------
         // GetNativeNOV
         //---------------------------------------------------------------------
@@ -45,7 +48,7 @@ namespace CoreNET
                     // into a new managed CoordWGS84. The returned object therefore does not keep
                     // the native pointer.
                     valrarix.CCoordWGS84 *nCoord = Module1.NOVString_GetPosition(GetNativeNOV());
-                    return new CoordWGS84(Module1.CoordWGS84_GetLatitude(nCoord), Module1.CoordWGS84_GetLongitude(nCoord), Module1.CoordWGS84_GetAltitude(nCoord));
+                    return new CoordWGS84(Module1.CoordWGS84_GetLongitude(nCoord), Module1.CoordWGS84_GetLatitude(nCoord), Module1.CoordWGS84_GetAltitude(nCoord));
                 }
 
                 // Callers must handle null when the native object is gone. The numeric properties

@@ -5,6 +5,9 @@ namespace CoreNET
     //=========================================================================
     public unsafe class PTLString : NMEAString
     {
+        internal PTLString(valrarix.CPTLString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
         //---------------------------------------------------------------------
         // GetNativePTL
         //---------------------------------------------------------------------
@@ -59,6 +62,21 @@ namespace CoreNET
                 // Off is the fallback when there is no native object, the same as a receiver that
                 // really has RTCM off.
                 return RTCMFixModes.Off;
+            }
+        }
+        //---------------------------------------------------------------------
+        // RTCMFixShift
+        //---------------------------------------------------------------------
+        public Coord RTCMFixShift
+        {
+            get
+            {
+                // The shift of the RTCM fix in millimetres (the PTL sentence carries the height
+                // shift); null when there is no native object.
+                if (HasValidPtr())
+                    return new Coord(Module1.PTLString_GetRTCMFixShift(GetNativePTL()));
+
+                return null;
             }
         }
     }

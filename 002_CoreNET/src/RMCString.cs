@@ -7,6 +7,10 @@ namespace CoreNET
     public class RMCString : NMEAString
     {
         #region Construction
+        internal unsafe RMCString(valrarix.CRMCString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
+
         [System.CLSCompliant(false)]
         internal unsafe valrarix.CRMCString* GetNativeRMC()
         {

@@ -67,5 +67,13 @@ namespace CoreNET
     {
       TraceLog.LogMessage(msg, LogLevel.Debug);
     }
+
+    /// <summary>
+    /// Writes one timestamped line if logging is on and the level is at or above the set level.
+    /// </summary>
+    public static void LogMessage(string msg, LogLevel level)
+    {
+      valrarix.CLogger.Write(TraceLog.asNativeLevel(level), msg);
+    }
   }
 }

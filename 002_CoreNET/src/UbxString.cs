@@ -477,6 +477,10 @@ namespace CoreNET
     //=========================================================================
     public class UBXString : NMEAString
     {
+        internal unsafe UBXString(valrarix.CUBXString* pNative)
+            : base((valrarix.CNMEAString*)pNative)
+        { }
+
         internal unsafe valrarix.CUBXString* GetNativeUBX()
         {
             return (valrarix.CUBXString*)GetNativePtr();

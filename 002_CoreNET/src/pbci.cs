@@ -22,8 +22,7 @@ namespace CoreNET
         {
             if (bDisposing)
             {
-                // The true branch releases only the managed state; the native release is reached
-                // only through the false branch.
+                // ReleaseManaged frees the native object as well, since the finalizer is suppressed.
                 ReleaseManaged();
             }
             else
@@ -48,7 +47,7 @@ namespace CoreNET
         //   PortName:
         //     The named port that SerialPort does open.
 
-        internal SerialMode() { }
+        public SerialMode() { }
 
         public unsafe string PortName
         {
@@ -266,7 +265,7 @@ namespace CoreNET
 
     public class TcpIpMode : TcpIpModeBase
     {
-        internal TcpIpMode() { }
+        public TcpIpMode() { }
 
         public unsafe string HostName
         {
@@ -378,7 +377,7 @@ namespace CoreNET
 
     public unsafe partial class IpcNMEAServer : IpcNMEAServerBase
     {
-        internal IpcNMEAServer() : base() { }
+        public IpcNMEAServer() : base() { }
 
         public unsafe EDeviceSources InputSource
         {
@@ -411,6 +410,11 @@ namespace CoreNET
                     return (new Coord(valrarix.CNMEAServer.PtrMethPointer_getLocalOffset(GetNativePtr())));
                 return null;
             }
+            set
+            {
+                if (HasValidPtr() && value != null)
+                    valrarix.CNMEAServer.PtrMethPointer_setLocalOffset(GetNativePtr(), value.Northing, value.Easting, value.Height);
+            }
         }
 
         public unsafe double AntennaHeight
@@ -423,8 +427,9 @@ namespace CoreNET
         {
             get
             {
-                if (HasValidPtr())
-                    return (new DeviceCommand(valrarix.CNMEAServer.PtrMethPointer_getCurDeviceCmd(GetNativePtr())));
+                valrarix.CDeviceCommand* pCmd = HasValidPtr() ? valrarix.CNMEAServer.PtrMethPointer_getCurDeviceCmd(GetNativePtr()) : null;
+                if (pCmd != null)
+                    return (new DeviceCommand(pCmd));
                 return null;
             }
         }
@@ -471,6 +476,37 @@ namespace CoreNET
             // result.
             if (HasValidPtr()) return (bool) valrarix.CNMEAServer.PtrMethPointer_startServer((valrarix.CIpcNMEAServer*)GetNativePtr(), portNr); return false;
         }
+        public unsafe void StopServer()
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_stopServer(GetNativePtr());
+        }
+
+        /// <summary>
+        /// true: the raw data group gets the input as complete lines; false: as the bytes were read.
+        /// </summary>
+        public unsafe void FormatRawData([MarshalAs(UnmanagedType.U1)] bool formatted)
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_formatRawData(GetNativePtr(), formatted);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool StartSerialReader(SerialMode mode)
+        {
+            if (HasValidPtr() && (null != mode))
+                return valrarix.CNMEAServer.PtrMethPointer_startSerialReader(GetNativePtr(), mode.GetNativePtr());
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool StartTcpIpReader(TcpIpMode mode)
+        {
+            if (HasValidPtr() && (null != mode))
+                return valrarix.CNMEAServer.PtrMethPointer_startTcpIpReader(GetNativePtr(), mode.GetNativePtr());
+            return false;
+        }
+
         public unsafe void StopReader()
         {
             if (HasValidPtr())
@@ -530,6 +566,18 @@ namespace CoreNET
         {
             if (HasValidPtr())
                 valrarix.CNMEAServer.PtrMethPointer_killDeviceCmd(GetNativePtr());
+        }
+
+        /// <summary>
+        /// Sends the command to the open input in the background; the clients get
+        /// DevCommandSent, then DevCommandGotAck or DevCommandGotNak.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SendCommand(DeviceCommand cmd)
+        {
+            if (HasValidPtr() && (null != cmd) && cmd.HasValidPtr())
+                return valrarix.CNMEAServer.PtrMethPointer_sendDeviceCmd(GetNativePtr(), cmd.GetNativePtr());
+            return false;
         }
 
         public unsafe uint SaveNmeaDataLog(String path, [MarshalAs(UnmanagedType.U1)] bool addTimestamp)
@@ -733,6 +781,35 @@ namespace CoreNET
                     Marshal.FreeHGlobal(ptrStr);
                 }
             }
+            return ret;
+        }
+
+        /// <summary>
+        /// Makes the system named systemName in the system file (RefSys.csl or EpsgSys.xml) the
+        /// active local reference system; false if it is not there.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SetLocalReferenceSystem(string file, string systemName)
+        {
+            if (!HasValidPtr() || file == null || systemName == null)
+                return false;
+            IntPtr ptrFile = Marshal.StringToHGlobalUni(file);
+            IntPtr ptrName = Marshal.StringToHGlobalUni(systemName);
+            bool ok = valrarix.CNMEAServer.PtrMethPointer_setLocalReferenceSystem(GetNativePtr(), (char*)ptrFile.ToPointer(), (char*)ptrName.ToPointer());
+            Marshal.FreeHGlobal(ptrName);
+            Marshal.FreeHGlobal(ptrFile);
+            return ok;
+        }
+
+        /// <summary>Converts a geoid file (e.g. .gsf) into a geoid grid file; 0 and its path in resultFile, or an error code.</summary>
+        public unsafe UInt32 ImportGeoidHeightsFile(string path, GeoidFileTypes fileType, out string resultFile)
+        {
+            resultFile = null;
+            if (!HasValidPtr() || path == null)
+                return 0xC0000001;
+            IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
+            uint ret = valrarix.CNMEAServer.Ptr_importGeoidHeightsFile(GetNativePtr(), (char*)ptrStr.ToPointer(), (valrarix.CGeoidFile.FileTypes)fileType, out resultFile);
+            Marshal.FreeHGlobal(ptrStr);
             return ret;
         }
     }

@@ -118,9 +118,6 @@ namespace EVVOZO.Commander
             else if (SendCmdLfOnly) appSetts.CommandCrLf = AppSettings.CmdCrLf.LfOnly;
             else appSetts.CommandCrLf = AppSettings.CmdCrLf.CrAndLf;
 
-            // Write settings file
-            appSetts.Save(MainApp.AppSettingsXmlPath);
-
             //because we changed some nmea colors
             main.LoadNMEAColors();
 
@@ -145,6 +142,9 @@ namespace EVVOZO.Commander
             key = this.FunctionKey6;
             if (!key.StartsWith(DEFAULT_STR))
                 appSetts.SetFunctionKey(5, key, this.FunctionCmd6);
+
+            // Write settings file
+            appSetts.Save(MainApp.AppSettingsXmlPath);
 
             //and register user cmds (function keys) because they have changed
             main.RegisterUserCmds();

@@ -128,7 +128,7 @@ namespace EVVOZO.Commander {
 			}
 			return changed;
 		}
-		protected string GetStringProperty( string propName, string defaultValue ) {
+		protected string GetStringProperty( string propName, string defaultValue = "" ) {
 			if ( null != m_Values && m_Values.TryGetValue ( propName, out BoundValue bv ) ) {
 				if ( bv.Value is string value ) {
 					return value;
@@ -136,7 +136,7 @@ namespace EVVOZO.Commander {
 			}
 			return defaultValue;
 		}
-		protected Boolean GetStatusProperty( string propName, Boolean defaultValue ) {
+		protected Boolean GetStatusProperty( string propName, Boolean defaultValue = false ) {
 			if ( null != m_Values && m_Values.TryGetValue ( propName, out BoundValue bv ) ) {
 				// A stored value that is not a bool yields false, not the default.
 				return true.Equals ( bv.Value );

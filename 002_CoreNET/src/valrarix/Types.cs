@@ -69,22 +69,23 @@ namespace valrarix
     {
         internal enum Types : uint
         {
-            NT_NONE = 0, NT_GGA = 0x1, NT_GSA = 0x2, NT_GSV = 0x4, NT_RMC = 0x8, NT_VTG = 0x10, NT_ZDA = 0x20,
-            NT_HDT = 0x40, NT_PTNL = 0x80, NT_DPT = 0x100, NT_GST = 0x200
+            // the sub bits of IpcGrpNMEA; VTG, PTNL and DPT have none there and take the next free bits
+            NT_NONE = 0, NT_GGA = 0x2, NT_GSA = 0x8, NT_GSV = 0x10, NT_GST = 0x40, NT_ZDA = 0x80, NT_RMC = 0x100,
+            NT_HDT = 0x200, NT_VTG = 0x2000, NT_PTNL = 0x4000, NT_DPT = 0x8000
         }
         internal enum Sources { User = 0, Serial = 1, TcpIp = 2, File = 3 }
     }
     internal static class CNMEAManager { internal enum TransModes { GgaOrg = 0, RtcmFix = 1, RtcmSys = 2, UserFix = 3, UserSys = 4 } }
-    internal static class CLogger { internal enum LogLevel { TraLog_Error = 0, TraLog_Info = 1, TraLog_Debug = 2, TraLog_Verbose = 3 } }
+    internal static partial class CLogger { internal enum LogLevel { TraLog_Error = 0, TraLog_Info = 1, TraLog_Debug = 2, TraLog_Verbose = 3 } }
     internal static class LangEnums { internal enum Languages { Lang_GER = 0, Lang_GBR = 1 } }
     internal static class IpcEnums { internal enum Groups { } }
-    internal static class DeviceEnums { internal enum Sources { Offline = 0, Serial = 1, TcpIp = 2, File = 3 } }
+    internal static class DeviceEnums { internal enum Sources { Offline = 0, Serial = 1, File = 2, TcpIp = 16 } }
     internal static class CGeoidFile { internal enum FileTypes { GSF_GEOID_FILE = 0 } }
     internal static class CNMEARouter { internal enum ForwardHeight { Ellipsoidal = 0, Orthometric = 1, LocalHeight = 2 } }
     internal unsafe partial struct CProjectionSystem { internal IntPtr Slot; internal enum Types { Unknown = 0, TM = 1, OM = 2, HOM = 3, OS = 4, LCC1SP = 5, LCC2SP = 6 } }
-    internal unsafe partial struct CLicInfo { internal IntPtr Slot; internal enum LicApps { } internal enum Status { } }
+    internal unsafe partial struct CLicInfo { internal IntPtr Slot; internal enum LicApps { EVVOZO_COMMANDER = 1 } internal enum Status { Invalid = 0, Demo = 1, Pro = 2, Full = 3, Locked = 4 } }
     internal unsafe partial struct CGGAString { internal enum Qualities { } }
-    internal unsafe partial struct CGSAString { internal enum FixModes { } internal enum Selections { } }
+    internal unsafe partial struct CGSAString { internal enum FixModes { Undefined = 0, NoFix = 1, Fix2D = 2, Fix3D = 3 } internal enum Selections { Undefined = 0, Manual = 1, Automatic = 2 } }
     internal unsafe partial struct CNOVString { internal enum NovTypes { } }
     internal unsafe partial struct CGSVString { internal partial struct _tSatData { internal IntPtr Slot; } }
     internal unsafe partial struct CUBXString

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 
-using static EVVOZO.Commander.Settings.NumFormat;
+using static EVVOZO.Commander.NumFormat;
 
 using CoreNET;
 using static CoreNET.Coord;
@@ -111,27 +111,27 @@ namespace EVVOZO.Commander.Helper
         {
             if (gga != null)
             {
-                bool fSBAS = ((GPSQualities.GPS == gga.GPSQuality) &&
+                bool fSBAS = ((GPSQualities.GPSFix == gga.GPSQuality) &&
                                 (gga.DGPSStation >= 120 && gga.DGPSStation <= 151));
 
                 switch (gga.GPSQuality)
                 { 
-                    case GPSQualities.NO_FIX:
+                    case GPSQualities.NoFix:
                         return MainApp.AppModel.LOC_GNSS_NO_FIX;
 
-                    case GPSQualities.GPS:
+                    case GPSQualities.GPSFix:
                         return Properties.Resources.QA_GPS_FIX;
 
-                    case GPSQualities.DGPS:
+                    case GPSQualities.DGPSFix:
                         return fSBAS ? Properties.Resources.QA_SBAS : Properties.Resources.QA_DGPS_FIX;
 
-                    case GPSQualities.RTK_FIXED:
+                    case GPSQualities.RTKFixed:
                         return Properties.Resources.QA_RTK_FIXED;
 
-                    case GPSQualities.RTK_FLOAT:
+                    case GPSQualities.RTKFloat:
                         return Properties.Resources.QA_RTK_FLOAT;
 
-                    case GPSQualities.WAAS:
+                    case GPSQualities.WAASFix:
                         return Properties.Resources.QA_SBAS;
 
                     default:
@@ -165,7 +165,7 @@ namespace EVVOZO.Commander.Helper
 
                 val = lat.GetLatitude(out deg, out min, out sec);
 
-                if (!(val <= 0.0))
+                if (val != 0.0)
                 {
                     return string.Format(NUM_PROV, "{0:00}° {1:00}' {2:00.0000}\" {3}", deg, min, sec, val < 0.0 ? 'S' : 'N');
                 }
@@ -185,7 +185,7 @@ namespace EVVOZO.Commander.Helper
 
                 val = lng.GetLongitude(out deg, out min, out sec);
 
-                if (!(val <= 0.0))
+                if (val != 0.0)
                 {
                     return string.Format(NUM_PROV, "{0:00}° {1:00}' {2:00.0000}\" {3}", deg, min, sec, val < 0.0 ? 'W' : 'E');
                 }
@@ -211,7 +211,7 @@ namespace EVVOZO.Commander.Helper
         {
             if (alt != null)
             {
-                if (!(alt.Latitude <= 0.0))
+                if (alt.Latitude != 0.0)
                 {
                     return string.Format(NUM_PROV, "{0:0.000} m", alt.Height);
                 }
@@ -225,7 +225,7 @@ namespace EVVOZO.Commander.Helper
         {
             if ((alt != null) && (geoidHeight.HasValue))
             {
-                if (!(alt.Latitude <= 0.0))
+                if (alt.Latitude != 0.0)
                 {
                     // Ellipsoidal height is height plus geoid height. For example, 350.000 + 47.5
                     // gives "397.500 m". A null geoid height shows the offline text.
@@ -337,19 +337,19 @@ namespace EVVOZO.Commander.Helper
             if (fixShift != null)
             {
                 RTCMFixModes trafoMode = appSetts.TransformOnlineMode;
-                // && binds tighter than ||, so VRS_VARS shows height only whatever UseGeoidFile
-                // says. Ortho modes show height only when a geoid file is used.
-                if (appSetts.UseGeoidFile && (RTCMFixModes.Ortho == trafoMode || RTCMFixModes.OrthoHelmert == trafoMode) || (RTCMFixModes.VRS_VARS == trafoMode))
+                // && binds tighter than ||, so Z shows height only whatever UseGeoidFile says.
+                // System shows height only when a geoid file is used.
+                if (appSetts.UseGeoidFile && (RTCMFixModes.System == trafoMode) || (RTCMFixModes.Z == trafoMode))
                 {
                     return string.Format(NUM_PROV, "Z:{0:0}mm", fixShift.Height);
                 }
                 else
-                if (RTCMFixModes.Helmert == trafoMode)
+                if (RTCMFixModes.XYZ == trafoMode)
                 {
                     return string.Format(NUM_PROV, "E:{0:0}mm N:{1:0}mm Z:{2:0}mm", fixShift.Easting, fixShift.Northing, fixShift.Height);
                 }
                 else
-                if (RTCMFixModes.TranslationOnly == trafoMode)
+                if (RTCMFixModes.XY == trafoMode)
                 {
                     return string.Format(NUM_PROV, "E:{0:0}mm N:{1:0}mm", fixShift.Easting, fixShift.Northing);
                 }

@@ -241,6 +241,35 @@ namespace EVVOZO.Commander.Main
       }
     }
 
+    /// <summary>
+    /// Copies the shipped default data files (data folder beside the program) into the data root
+    /// where they are missing, the one step an installer would have done.
+    /// </summary>
+    private void CopyDataFiles()
+    {
+      string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+      try
+      {
+        if (Directory.Exists(shipped))
+        {
+          foreach (string file in Directory.GetFiles(shipped))
+          {
+            string target = Path.Combine(this.m_DataRoot, Path.GetFileName(file));
+            if (!File.Exists(target))
+            {
+              File.Copy(file, target);
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        MessageBox.Show(
+          ex.Message,
+          EVVOZO.Commander.Properties.Resources.APP_TITLE);
+      }
+    }
+
     public Uri GetImageURI(string imgName)
     {
       return new Uri("pack://application:,,,/EVVOZO-Commander;component/Images/" + imgName,
@@ -264,6 +293,7 @@ namespace EVVOZO.Commander.Main
           // log path follows m_DataRoot, which CreateDataRoot sets next.
           this.AttachErrorHandler();
           this.CreateDataRoot();
+          this.CopyDataFiles();
 
           StartupArgs startArgs = new StartupArgs(e);
 

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Input;
 using CoreNET;
-using EVVOZO.Commander.Localizer;
+using static EVVOZO.Commander.Localizer;
 using EVVOZO.Commander.Properties;
 using EVVOZO.Commander.Settings;
 using EVVOZO.Commander.Sources.Main.View;
@@ -157,7 +157,7 @@ namespace EVVOZO.Commander.Main
     /// </summary>
     public bool AdminMode
     {
-      get  { return GetStatusProperty <bool> ( "AdminMode", false ); }
+      get  { return GetStatusProperty ( "AdminMode", false ); }
       private set { SetValueProperty ( "AdminMode", value ); }
     }
     //---------------------------------------------------------------------
@@ -225,9 +225,9 @@ namespace EVVOZO.Commander.Main
       {
         // Sprache für Fehlermeldungen setzen
         if ( "DE" == langID )
-          ErrorMsg.Language = Languages.DEUTSCH;
+          ErrorMsg.Language = Languages.German;
         else
-          ErrorMsg.Language = Languages.ENGLISH;
+          ErrorMsg.Language = Languages.English;
 
         // Locale wird in der XAML-Datei ueber ein Databinding gelesen
         // und setzt alle Texte neu

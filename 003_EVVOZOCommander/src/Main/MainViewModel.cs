@@ -74,14 +74,14 @@ namespace EVVOZO.Commander.Main
 
       IpcNMEAServer.FormatRawData(true);
 
-      // UInt32.MaxValue sets every bit of the mask for these groups, while TRANSFORMATION below
-      // gets the single-bit mask 128.
-      IpcNMEAClient.SetNotificiations(EIpcGroups.GNSS_DATA, UInt32.MaxValue);
-      IpcNMEAClient.SetNotificiations(EIpcGroups.INPUT_CONN, UInt32.MaxValue);
-      IpcNMEAClient.SetNotificiations(EIpcGroups.OUTPUT_CONN, UInt32.MaxValue);
+      // UInt32.MaxValue sets every bit of the mask for these groups, while STATUS below
+      // gets the single-bit mask 128 (RTCM reference system) once more.
+      IpcNMEAClient.SetNotificiations(EIpcGroups.NMEA, UInt32.MaxValue);
+      IpcNMEAClient.SetNotificiations(EIpcGroups.STATUS, UInt32.MaxValue);
+      IpcNMEAClient.SetNotificiations(EIpcGroups.COMMAND, UInt32.MaxValue);
       
-      IpcNMEAClient.SetNotificiations(EIpcGroups.NTRIP_STATUS, UInt32.MaxValue);
-      IpcNMEAClient.SetNotificiations(EIpcGroups.TRANSFORMATION, 128u);
+      IpcNMEAClient.SetNotificiations(EIpcGroups.RTCM, UInt32.MaxValue);
+      IpcNMEAClient.SetNotificiations(EIpcGroups.STATUS, 128u);
 
     }
 
@@ -143,15 +143,15 @@ namespace EVVOZO.Commander.Main
       // reference system
       String epsgFile = MainApp.EPSGSystemsPath;
       // SetLocalReferenceSystem is only tried on the EPSG file when that file exists. Otherwise,
-      // or when it rejects the system, RefSystemsPath is tried. If both fail, an error is shown
-      // and the remaining settings are still applied.
+      // or when it rejects the system, RefSystemsPath is tried. If both fail while the local
+      // transformation is on, an error is shown; the remaining settings are still applied.
       bool ok = System.IO.File.Exists(epsgFile) && IpcNMEAServer.SetLocalReferenceSystem(epsgFile, appSettings.TransformLocalSystem);
       if (!ok)
       {
         // fall back compatibility to previous used file
         ok = IpcNMEAServer.SetLocalReferenceSystem(MainApp.RefSystemsPath, appSettings.TransformLocalSystem);
       }
-      if (!ok)
+      if (!ok && appSettings.UseTransformLocal)
       {
         // Replace rather than String.Format, so a missing placeholder or stray braces in the
         // localized text cannot throw.
@@ -169,36 +169,36 @@ namespace EVVOZO.Commander.Main
       switch (rtcmMode)
       {
         // The geoid file is never used in this mode, whatever the setting.
-        case RTCMFixModes.GeoidToNtrip:
+        case RTCMFixModes.System:
           // output ntrip only
-          ggaMode = GGATransformModes.GeoidOnly;
+          ggaMode = GGATransformModes.RtcmSys;
           useGeoidFile = false;
           break;
 
         // Keeps the user's geoid file setting.
-        case RTCMFixModes.MslToEllipsoid:
+        case RTCMFixModes.XYZ:
           // output ntrip only
-          ggaMode = GGATransformModes.GeoidOnly;
+          ggaMode = GGATransformModes.RtcmFix;
           break;
 
         // Local degree output only when local transformation is enabled; the geoid file is forced
         // off.
-        case RTCMFixModes.EllipsoidToGeoid:
+        case RTCMFixModes.XY:
           // output transform local & ntrip
-          ggaMode = appSettings.UseTransformLocal ? GGATransformModes.AllDegrees : GGATransformModes.GeoidOnly;
+          ggaMode = appSettings.UseTransformLocal ? GGATransformModes.UserFix : GGATransformModes.RtcmFix;
           useGeoidFile = false;
           break;
 
         // Keeps the user's geoid file setting.
-        case RTCMFixModes.EllipsoidToMsl:
-          ggaMode = GGATransformModes.WgsToMsl;
+        case RTCMFixModes.Z:
+          ggaMode = GGATransformModes.RtcmFix;
           break;
 
         default:
           // Without a local transformation the geoid file is not used.
           if (appSettings.UseTransformLocal)
           {
-            ggaMode = GGATransformModes.Degrees;
+            ggaMode = GGATransformModes.UserSys;
           }
           else
           {
@@ -394,8 +394,8 @@ namespace EVVOZO.Commander.Main
     {
       IsPdfViewVisible = true;
 
-      // The parameter must be non-null; "L" passes true, any other value false.
-      MainApp.MainView.ShowPdfView(arg.Equals("L"));
+      // "L" passes true, any other value (or none) false.
+      MainApp.MainView.ShowPdfView("L".Equals(arg));
     }
     /// <summary>
     /// View menu, hide pdf view clicked

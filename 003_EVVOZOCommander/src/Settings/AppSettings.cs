@@ -610,7 +610,7 @@ namespace EVVOZO.Commander.Settings
                 {
                     return data;
                 }
-                return ForwardHeight.Ellipsoid;
+                return ForwardHeight.Ellipsoidal;
             }
             set { SetStringValue(NODE_CONN_OUT_PROV_HEIGHT, value.ToString()); }
         }
@@ -726,7 +726,7 @@ namespace EVVOZO.Commander.Settings
                 {
                     return data;
                 }
-                return RTCMFixModes.Invalid;
+                return RTCMFixModes.Off;
             }
             set { SetStringValue(NODE_TRANS_ONLINE, value.ToString()); }
         }

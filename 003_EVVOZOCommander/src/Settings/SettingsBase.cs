@@ -3,7 +3,7 @@ using System.Xml;
 using System.Windows;
 
 using CoreNET;
-using static EVVOZO.Commander.Settings.NumFormat;
+using static EVVOZO.Commander.NumFormat;
 
 using EVVOZO.Commander.Properties;
 

@@ -98,7 +98,7 @@ namespace EVVOZO.Commander.Terminal
       if (Model.IsAdvertsVisible)
       {
         ctlAdvertBorder.Visibility = Visibility.Visible;
-        ctlAdvertBorder.BorderThickness = new Thickness(0, 1, 1, 0);
+        ctlTermBorder.BorderThickness = new Thickness(0, 1, 1, 0);
         ctlAdvertBorder.BorderThickness = new Thickness(0, 1, 0, 0);
 
         // 0.5 for width < 500, decreasing down to 0.3 for wider views

@@ -1,6 +1,6 @@
 using CoreNET;
 using EVVOZO.Commander.Helper;
-using EVVOZO.Commander.Localizer;
+using static EVVOZO.Commander.Localizer;
 using EVVOZO.Commander.Main;
 using EVVOZO.Commander.Properties;
 using System.Collections.Generic;
@@ -81,8 +81,7 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
             AddValueProperty(LProp.ActiveConfig.ToString(), string.Empty);
 
             // Schalter
-            AddValueProperty(BProp.CanSelectBoard.ToString(), false);
-            AddValueProperty(BProp.CanSendConfig.ToString(), false);
+            AddValueProperty(BProp.CanSelectBoard.ToString(), true);
             AddValueProperty(BProp.CanSendConfig.ToString(), false);
             AddValueProperty(VProp.CmdInfoColor.ToString(), COL_TEXT);
 
@@ -255,6 +254,7 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
             while (!m_CancelCmds && cmdInx < cmdCount)
             {
                 m_NextCfgCmd = ConfigCommands[cmdInx];
+                int showInx = cmdInx;   // the posted calls run after cmdInx has moved on
 
                 // check user input
                 if (m_NextCfgCmd.Command.NeedUserInput)
@@ -267,13 +267,13 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
                     // GetUserCmdData sets m_CancelCmds before it sets the signal, so the flag is
                     // current here.
                     if (m_CancelCmds)
-                        MainApp.Current.Post(() => { ShowNextCommand(cmdInx, true); });
+                        MainApp.Current.Post(() => { ShowNextCommand(showInx, true); });
                 }
 
                 // send command
                 if (!m_CancelCmds)
                 {
-                    MainApp.Current.Post(() => { ShowNextCommand(cmdInx, false); });
+                    MainApp.Current.Post(() => { ShowNextCommand(showInx, false); });
 
                     // wait for response
                     m_CmdSignal.Reset();
@@ -321,6 +321,7 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
                 result = LOC_CFG_CANCELLED;
                 MainApp.ShowErrorMsg(result);
             }
+            CanSelectBoard = true;
             CanSendConfig = true;
             // The status line is a single line, so the message's line break becomes a space.
             CurrentCmdInfo = result.Replace("\n", " ");

@@ -9,7 +9,7 @@ using Microsoft.Win32;
 using CoreNET;
 
 using EVVOZO.Commander.Settings;
-using EVVOZO.Commander.Localizer;
+using static EVVOZO.Commander.Localizer;
 using EVVOZO.Commander.Main;
 
 /**
@@ -117,20 +117,20 @@ namespace EVVOZO.Commander.Dialogs.CoordTrans
       // Lookup settings in lists
       switch (settings.TransformOnlineMode)
       {
-        case RTCMFixModes.WGS84:
+        case RTCMFixModes.System:
           OnlineTransInx = 1;
           break;
-        case RTCMFixModes.ETRS89:
+        case RTCMFixModes.XYZ:
           OnlineTransInx = 2;
           break;
-        case RTCMFixModes.ETRS89withH:
+        case RTCMFixModes.XY:
           OnlineTransInx = 3;
           break;
-        case RTCMFixModes.HAEwoH:
+        case RTCMFixModes.Z:
           OnlineTransInx = 4;
           break;
         default:
-          // Any other saved mode, including NONE, shows as the off entry.
+          // Any other saved mode, including Off, shows as the off entry.
           OnlineTransInx = 0;
           break;
       }
@@ -367,23 +367,23 @@ namespace EVVOZO.Commander.Dialogs.CoordTrans
       AppSettings settings = MainApp.AppModel.Settings;
 
       // This mapping must mirror the switch in AddProperties and the order of OnlineTransList. Any
-      // index outside 1 to 4 saves NONE.
+      // index outside 1 to 4 saves Off.
       switch (OnlineTransInx)
       {
         case 1:
-          settings.TransformOnlineMode = RTCMFixModes.WGS84;
+          settings.TransformOnlineMode = RTCMFixModes.System;
           break;
         case 2:
-          settings.TransformOnlineMode = RTCMFixModes.ETRS89;
+          settings.TransformOnlineMode = RTCMFixModes.XYZ;
           break;
         case 3:
-          settings.TransformOnlineMode = RTCMFixModes.ETRS89withH;
+          settings.TransformOnlineMode = RTCMFixModes.XY;
           break;
         case 4:
-          settings.TransformOnlineMode = RTCMFixModes.HAEwoH;
+          settings.TransformOnlineMode = RTCMFixModes.Z;
           break;
         default:
-          settings.TransformOnlineMode = RTCMFixModes.NONE;
+          settings.TransformOnlineMode = RTCMFixModes.Off;
           break;
       }
 

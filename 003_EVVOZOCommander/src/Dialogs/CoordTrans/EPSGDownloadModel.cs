@@ -1,5 +1,4 @@
 using CoreNET;
-using EVVOZO.Commander.Converter;
 using EVVOZO.Commander.Main;
 
 namespace EVVOZO.Commander.Dialogs.CoordTrans

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -6,7 +7,22 @@ namespace EVVOZO.Commander.Dialogs.Ntrip
 {
     public partial class NtripDlg : Window
     {
-        public NtripDlg() => InitializeComponent();
+        public NtripDlg()
+        {
+            InitializeComponent();
+            DataContextChanged += (s, ev) => { if (ev.NewValue is NtripModel ntrip) ntrip.PropertyChanged += OnModelChanged; };
+        }
+
+        /// <summary>
+        /// A selected profile replaces the model's password; the box shows it at once.
+        /// </summary>
+        private void OnModelChanged(object sender, PropertyChangedEventArgs ev)
+        {
+            if (ev.PropertyName == "CfgPassword" && sender is NtripModel ntrip && PwdBox.Password != ntrip.CfgPassword)
+            {
+                PwdBox.Password = ntrip.CfgPassword;
+            }
+        }
 
         /// <summary>
         /// The refill on show fires this again with an unchanged value.

@@ -438,9 +438,10 @@ namespace EVVOZO.Commander.Dialogs.Ntrip
             settings.NtripPassword = CfgPassword;
 
             // The offline and forward-to-input entries are told apart from real ports only by
-            // their localized Name text. With no port chosen, the data stream counts as offline.
+            // their localized Name text. With no port or the blank spacer chosen, the data stream
+            // counts as offline.
             var port = ForwardPort == null ? LOC_PORT_OFFLINE_NAME : ForwardPort.Name;
-            if (port == LOC_PORT_OFFLINE_NAME)
+            if (port == LOC_PORT_OFFLINE_NAME || string.IsNullOrEmpty(port))
             {
                 settings.NtripForwardType = ForwardType.Offline;
             }

@@ -1,5 +1,5 @@
 using CoreNET;
-using EVVOZO.Commander.Localizer;
+using static EVVOZO.Commander.Localizer;
 using EVVOZO.Commander.Main;
 using System.Collections.Generic;
 using System.Windows;
@@ -157,18 +157,18 @@ namespace EVVOZO.Commander.Dialogs.Ports
 
         /// <summary>
         /// Offline is recognised only by comparing the name with the localized offline text. A real
-        /// port with that same name would count as offline.
+        /// port with that same name would count as offline, and so does the blank spacer entry.
         /// </summary>
         private bool IsVPortOff()
         {
             PortInfo vport = VirtualPort;
-            return (vport != null && vport.Name == LOC_PORT_OFFLINE_NAME);
+            return (vport != null && (vport.Name == LOC_PORT_OFFLINE_NAME || string.IsNullOrEmpty(vport.Name)));
         }
 
         private void EnablePortSettings()
         {
-            // Any selection other than the offline entry enables the port settings, including the
-            // blank entry at index 1.
+            // Any selection other than the offline entry or the blank entry at index 1 enables the
+            // port settings.
             VPortEnabled = !IsVPortOff();
         }
 

@@ -1,6 +1,6 @@
 using CoreNET;
 using Microsoft.Win32;
-using EVVOZO.Commander.Localizer;
+using static EVVOZO.Commander.Localizer;
 using EVVOZO.Commander.Main;
 using EVVOZO.Commander.Properties;
 using EVVOZO.Commander.Terminal;

@@ -102,11 +102,11 @@ namespace EVVOZO.Commander.Dialogs.SkyView
         class SatCmp : IComparer<SatInfo>
         {
             /// <summary>
-            /// Descending order, so the strongest signal comes first. Strength is compared as text.
+            /// Descending order, so the strongest signal comes first. Strength is compared as a number.
             /// </summary>
             public int Compare(SatInfo c1, SatInfo c2)
             {
-                return c2.Strength.CompareTo(c1.Strength);
+                return int.Parse(c2.Strength).CompareTo(int.Parse(c1.Strength));
             }
         }
 

@@ -1,4 +1,4 @@
-using EVVOZO.Commander.Localizer;
+using static EVVOZO.Commander.Localizer;
 using EVVOZO.Commander.Main;
 using System;
 

@@ -59,7 +59,7 @@ namespace EVVOZO.Commander.Sources.Main.View
             MainView mv = MainApp.MainView;
             if (e.ClickCount >= 2)
                 mv.SwitchWindowSize();
-            else
+            else if (e.ChangedButton == MouseButton.Left)
                 mv.DragMove();
         }
 

@@ -26,9 +26,9 @@ namespace EVVOZO.Commander.Sources.Main.View
         private void OnHeadingMouseDown(object sender, MouseButtonEventArgs e)
         {
             MainView view = MainApp.MainView;
-            // Only the first press of a click starts a drag. DragMove does not return until the
-            // mouse button is released.
-            if (e.ClickCount == 1)
+            // Only the first press of a left click starts a drag (DragMove needs the left button).
+            // DragMove does not return until the mouse button is released.
+            if (e.ClickCount == 1 && e.ChangedButton == MouseButton.Left)
             {
                 view.DragMove();
             }

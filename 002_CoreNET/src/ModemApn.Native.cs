@@ -1,0 +1,20 @@
+namespace CoreNET
+{
+  public partial class ModemApnTable
+  {
+    private void avb()
+    {
+      this.ava();
+    }
+
+    private unsafe void ava()
+    {
+      if (null == this.m_pNative)
+        return;
+      this.OnPreDestroyNative();
+      if (this.m_Destroy)
+        valrarix.Heap.Delete(this.m_pNative);
+      this.m_pNative = null;
+    }
+  }
+}
