@@ -164,6 +164,27 @@ namespace CoreNET.Tests
         }
 
         [Fact]
+        public void ParseNmeaAsciiOff_SendsNoSentences_ButTheRawLines()
+        {
+            List<string> events = new List<string>();
+            List<string> lines = new List<string>();
+            IpcNMEAClient client = Client(events);
+            client.OnRawLineReceived += (dev, text, wasBinary) => lines.Add(text);
+            client.SetNotificiations(EIpcGroups.NMEA, IpcGrpCMN.SUB_GRP_ALL);
+            client.SetNotificiations(EIpcGroups.RAW, IpcGrpRAW.SUB_RAW_FORMATTED);
+            client.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_INPUT_CLOSED);
+
+            m_Server.ParseNmeaAscii = false;
+            m_Server.FormatRawData(true);
+            Assert.True(m_Server.StartFileReader(LogFile(GGA, RMC), false, 0));
+            WaitFor(() => Snapshot(events).Contains("closed File"));
+
+            Assert.False(m_Server.ParseNmeaAscii);
+            Assert.Equal(new[] { "closed File" }, Snapshot(events));
+            Assert.Equal(new[] { GGA, RMC }, lines);
+        }
+
+        [Fact]
         public void TcpInput_ReadsFromTheReceiverUntilItCloses()
         {
             List<string> events = new List<string>();

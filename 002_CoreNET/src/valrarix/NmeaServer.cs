@@ -24,10 +24,13 @@ namespace valrarix
         private TcpListener m_Listener;
         private Thread m_AcceptThread;
 
-        /// <summary>Listens for clients on 127.0.0.1:port.</summary>
+        /// <summary>Listens for clients on 127.0.0.1:port; false when it listens already or the port is taken.</summary>
         internal bool StartServer(ushort port)
         {
-            StopServer();
+            if (m_Listener != null)
+            {
+                return false;
+            }
             try
             {
                 TcpListener listener = new TcpListener(IPAddress.Loopback, port);
@@ -149,7 +152,7 @@ namespace valrarix
 
         internal event Action<EDeviceSources> InputOpened;
         internal event Action<EDeviceSources> InputClosed;
-        /// <summary>Every complete text line from the input, raised on the reader thread before it is parsed.</summary>
+        /// <summary>Every complete text line from the input, raised on the reader thread after it is parsed and sent, so a PTL follows its GGA.</summary>
         internal event Action<string> LineReceived;
 
         internal EDeviceSources InputSource
@@ -221,6 +224,16 @@ namespace valrarix
         private void Open(Input input, bool replay, uint readCount)
         {
             StopReader();
+            if (input.Device == EDeviceSources.File)
+            {
+                input.Thread = new Thread(() => ReadFile(input, replay, readCount));
+            }
+            else
+            {
+                input.Thread = new Thread(() => ReadStream(input));
+            }
+            input.Thread.IsBackground = true;
+            input.Thread.Name = "NmeaServer input";
             lock (m_InputLock)
             {
                 m_Input = input;
@@ -235,16 +248,6 @@ namespace valrarix
             Broadcast(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_INPUT_OPENED, ((uint)input.Device).ToString());
             InputOpened?.Invoke(input.Device);
             m_Watchdog = new Timer(_ => CheckMissing(), null, 1000, 1000);
-            if (input.Device == EDeviceSources.File)
-            {
-                input.Thread = new Thread(() => ReadFile(input, replay, readCount));
-            }
-            else
-            {
-                input.Thread = new Thread(() => ReadStream(input));
-            }
-            input.Thread.IsBackground = true;
-            input.Thread.Name = "NmeaServer input";
             input.Thread.Start();
         }
 
@@ -258,7 +261,8 @@ namespace valrarix
             }
             input.Stopping = true;
             input.Owner.Dispose();
-            if (Thread.CurrentThread != input.Thread)
+            // a thread not started yet ends at once when it starts
+            if (Thread.CurrentThread != input.Thread && (input.Thread.ThreadState & ThreadState.Unstarted) == 0)
             {
                 input.Thread.Join();
             }
@@ -449,11 +453,11 @@ namespace valrarix
                 return;
             }
             WriteLogLine(text);
-            LineReceived?.Invoke(text);
             if (ParseNmeaAscii)
             {
                 ParseLine(text);
             }
+            LineReceived?.Invoke(text);
         }
         #endregion
 
