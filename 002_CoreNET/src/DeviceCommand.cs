@@ -41,6 +41,13 @@ namespace CoreNET
         { }
 
         /// <summary>
+        /// An empty command, configured afterwards with Create.
+        /// </summary>
+        public unsafe DeviceCommand()
+            : this(valrarix.CDeviceCommand.New(null))
+        { }
+
+        /// <summary>
         /// Configuration with send command string (ASCII) and optionally
         /// with expected begin of response.
         /// Received string will be split on CRLF.

@@ -674,6 +674,7 @@ namespace valrarix
 
         public void Dispose()
         {
+            NtripShutdown();
             StopServer();
         }
     }
