@@ -22,7 +22,8 @@ namespace CoreNET
         RAW = 2,
         NMEA = 3,
         RTCM = 4,
-        COMMAND = 5
+        COMMAND = 5,
+        OUTPUT = 6
     }
 
     public enum FlowCtrl { None = 0, Hardware = 1, Software = 2, Both = 3 }

@@ -115,4 +115,12 @@ namespace CoreNET
         public const uint SUB_CMD_NAK = 0x00000004;
         public const uint SUB_CMD_BOARD_DETECTED = 0x00000008;
     };
+    //=========================================================================
+    // class IpcGrpOUTPUT
+    //=========================================================================
+    public class IpcGrpOUTPUT
+    {
+        /// position for the location provider: the GGA sentence with the chosen height
+        public const uint SUB_OUT_POSITION = 0x00000001;
+    };
 }

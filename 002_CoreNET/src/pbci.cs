@@ -660,6 +660,46 @@ namespace CoreNET
             return false;
         }
 
+        /// <summary>
+        /// Writes the RTCM received by NTRIP to the serial port as well; null stops it. False if
+        /// the port does not open.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool RouteRTCMtoSerial(SerialMode port)
+        {
+            if (HasValidPtr())
+                return valrarix.CNMEAServer.PtrMethPointer_startRTCMToSerialRouting(GetNativePtr(), null == port ? null : port.GetNativePtr());
+            return false;
+        }
+
+        /// <summary>
+        /// Writes every received NMEA sentence (only the GGA sentences if ggaOnly) to the serial
+        /// port; false if the port does not open (forwarding is then off).
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool StartNmeaForwarding(SerialMode port, [MarshalAs(UnmanagedType.U1)] bool ggaOnly)
+        {
+            if (HasValidPtr() && (null != port) && port.HasValidPtr())
+                return valrarix.CNMEAServer.PtrMethPointer_startNmeaForwarding(GetNativePtr(), port.GetNativePtr(), ggaOnly);
+            return false;
+        }
+
+        public unsafe void StopNmeaForwarding()
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_stopNmeaForwarding(GetNativePtr());
+        }
+
+        /// <summary>
+        /// While use is set, the position of each GGA with a fix goes to the clients of the OUTPUT
+        /// group (IpcGrpOUTPUT.SUB_OUT_POSITION): the GGA sentence with the chosen height.
+        /// </summary>
+        public unsafe void SetForwardToProvider([MarshalAs(UnmanagedType.U1)] bool use, ForwardHeight height)
+        {
+            if (HasValidPtr())
+                valrarix.CNMEAServer.PtrMethPointer_setForwardToProvider(GetNativePtr(), use, (valrarix.CNMEARouter.ForwardHeight)height);
+        }
+
         public unsafe void SetNtripTimeoutStopOnPositionFix(ushort timeoutSec)
         {
             if (HasValidPtr())

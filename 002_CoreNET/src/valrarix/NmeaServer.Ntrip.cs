@@ -204,6 +204,7 @@ namespace valrarix
         private void NtripData(byte[] data, Rtcm3Parser parser)
         {
             WriteToInput(data);
+            ForwardRtcmData(data);
             lock (m_NtripLock)
             {
                 if (m_NtripRaw != null)

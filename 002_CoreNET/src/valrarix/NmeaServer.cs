@@ -675,6 +675,7 @@ namespace valrarix
         public void Dispose()
         {
             NtripShutdown();
+            ForwardShutdown();
             StopServer();
         }
     }

@@ -1,0 +1,28 @@
+namespace valrarix
+{
+    /// <summary>The output forwarding natives of the reader server (pbci.cs's forwarding members call them).</summary>
+    internal unsafe partial struct CNMEAServer
+    {
+        internal static bool PtrMethPointer_startNmeaForwarding(CIpcNMEAServer* p, CSerialMode* port, bool ggaOnly)
+        {
+            NmeaServer s = Heap.Get<NmeaServer>(p);
+            return s != null && port != null && s.ForwardNmea(CSerialMode.Data(port), ggaOnly);
+        }
+
+        internal static void PtrMethPointer_stopNmeaForwarding(CIpcNMEAServer* p)
+        {
+            Heap.Get<NmeaServer>(p)?.ForwardNmea(null, false);
+        }
+
+        internal static bool PtrMethPointer_startRTCMToSerialRouting(CIpcNMEAServer* p, CSerialMode* port)
+        {
+            NmeaServer s = Heap.Get<NmeaServer>(p);
+            return s != null && s.ForwardRtcm(CSerialMode.Data(port));
+        }
+
+        internal static void PtrMethPointer_setForwardToProvider(CIpcNMEAServer* p, bool use, CNMEARouter.ForwardHeight height)
+        {
+            Heap.Get<NmeaServer>(p)?.ForwardToProvider(use, height);
+        }
+    }
+}
