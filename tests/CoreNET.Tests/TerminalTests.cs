@@ -129,6 +129,43 @@ namespace CoreNET.Tests
         }
 
         [Theory]
+        [InlineData("$PSIMQ,VER\r\n", "$PSIMQ,VER\r\n")]
+        [InlineData("$PSIMQ,VER", "$PSIMQ,VER\r\n")]
+        public void TypedCommand_ReachesTheReceiver_AndCountsAsAcknowledged(string typed, string received)
+        {
+            TcpListener receiver = new TcpListener(IPAddress.Loopback, 0);
+            receiver.Start();
+            List<string> events = new List<string>();
+            IpcNMEAClient client = Client(events);
+            client.SetNotificiations(EIpcGroups.COMMAND, IpcGrpCMN.SUB_GRP_ALL);
+            client.OnDevCommandSent += (cmd, error) => { lock (events) events.Add("sent " + error); };
+            client.OnDevCommandGotAck += cmd => { lock (events) events.Add("ack"); };
+            TcpIpMode mode = new TcpIpMode { IpAddress = "127.0.0.1", PortNr = (ushort)((IPEndPoint)receiver.LocalEndpoint).Port };
+            m_Owned.Add(mode);
+            Assert.True(m_Server.StartTcpIpReader(mode));
+            using (TcpClient link = receiver.AcceptTcpClient())
+            {
+                DeviceCommand command = new DeviceCommand();
+                m_Owned.Add(command);
+                Assert.True(command.Create(typed));
+
+                Assert.True(m_Server.SendCommand(command));
+
+                byte[] buffer = new byte[received.Length];
+                int count = 0;
+                link.ReceiveTimeout = 5000;
+                while (count < buffer.Length)
+                {
+                    count += link.GetStream().Read(buffer, count, buffer.Length - count);
+                }
+                Assert.Equal(received, System.Text.Encoding.ASCII.GetString(buffer));
+                WaitFor(() => Snapshot(events).Contains("ack"));
+                Assert.Equal(new[] { "sent 0", "ack" }, Snapshot(events));
+            }
+            receiver.Stop();
+        }
+
+        [Theory]
         [InlineData(-33.5125, 33, 30, 45.0)]
         [InlineData(47.376900, 47, 22, 36.84)]
         public void Position_SplitsIntoDegreesMinutesSeconds_AndKeepsTheSign(double value, int deg, int min, double sec)

@@ -119,7 +119,7 @@ namespace valrarix
                     m_PendingReply = null;
                     m_PendingResult = cmd.ExpBegin == null ? CMD_ACK : CMD_WAITING;
                 }
-                string text = cmd.Send.EndsWith("\r\n") ? cmd.Send : cmd.Send + "\r\n";
+                string text = cmd.Send.EndsWith("\r") || cmd.Send.EndsWith("\n") ? cmd.Send : cmd.Send + "\r\n";
                 uint error = WriteToInput(Encoding.ASCII.GetBytes(text)) ? 0 : ErrorTexts.CMD_NO_INPUT;
                 if (notify)
                 {

@@ -136,6 +136,7 @@ namespace EVVOZO.Commander.Terminal
     {
       m_View = view;
       RefreshLicenceInfo();
+      ApplyOutputSettings();
       if (TerminalType != ConnectType.Invalid)
       {
         Connect(false);
@@ -311,13 +312,39 @@ namespace EVVOZO.Commander.Terminal
     }
 
     /// <summary>
-    /// File menu, forward: the output forwarding dialog saves its settings itself.
+    /// File menu, forward: the output forwarding dialog saves its settings, the server gets them.
     /// </summary>
     public RelayCmd OnOutputConfig { get; private set; }
     private void DoOutputConfig(object arg)
     {
       ForwardPortDlg dlg = new ForwardPortDlg { Owner = MainApp.MainView, DataContext = new ForwardPortModel() };
-      dlg.ShowDialog();
+      if (dlg.ShowDialog() == true)
+      {
+        ApplyOutputSettings();
+      }
+    }
+
+    /// <summary>
+    /// Hands the stored output forwarding to the server: position to the location provider, NMEA to
+    /// a (virtual) serial port.
+    /// </summary>
+    private void ApplyOutputSettings()
+    {
+      AppSettings set = m_AppModel.Settings;
+      IpcNMEAServer server = Server;
+      server.SetForwardToProvider(set.NmeaOutputProviderUse, set.NmeaOutputProviderHeight);
+      if (set.NmeaOutputVPortUse && set.NmeaOutputVPortName.Length > 0)
+      {
+        SerialMode port = new SerialMode { PortName = set.NmeaOutputVPortName };
+        if (!server.StartNmeaForwarding(port, set.NmeaOutputGGAOnly))
+        {
+          MainApp.ShowWarningMsg(string.Format(Resources.PORT_COM, port.PortName, port.BaudRate) + ": " + LOC_INPUT_OFFLINE);
+        }
+      }
+      else
+      {
+        server.StopNmeaForwarding();
+      }
     }
 
     //- NTRIP -------------------------------------------------------------------------------------
@@ -351,6 +378,7 @@ namespace EVVOZO.Commander.Terminal
       {
         server.RouteRTCMtoTcpIp();
       }
+      server.RouteRTCMtoSerial(set.NtripForwardType == NtripModel.ForwardType.Serial ? set.NtripForwardMode : null);
 
       if (set.NtripServer.Length == 0 || set.NtripMount.Length == 0)
       {
