@@ -1365,7 +1365,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ajp(valrarix.CRefSystemManager* accessorThis, uint number) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.FetchByEPSG(number) ?? 3221225474; }
+   internal static unsafe uint ajp(valrarix.CRefSystemManager* accessorThis, uint number) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.FetchByEPSG(number) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1378,15 +1378,15 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ajs(valrarix.CRefSystemManager* accessorThis, char* name) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(name), true) ?? 3221225474; }
+   internal static unsafe uint ajs(valrarix.CRefSystemManager* accessorThis, char* name) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(name), true) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ajt(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Save(new string(filename)) ?? 3221225474; }
+   internal static unsafe uint ajt(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Save(new string(filename)) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint aju(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(filename), false) ?? 3221225474; }
+   internal static unsafe uint aju(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(filename), false) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
