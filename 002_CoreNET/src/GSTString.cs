@@ -147,20 +147,20 @@ namespace CoreNET
         }
 
         /// <summary>
-        /// The UTC time of the sentence on the date 0001-01-01 (the sentence carries no date); null
-        /// when its time field is empty or there is no native object.
+        /// The UTC time of the sentence on the date 0001-01-01 (the sentence carries no date);
+        /// 00:00:00 when its time field is empty or there is no native object.
         /// </summary>
-        public unsafe DateTime? UTCTime
+        public unsafe DateTime UTCTime
         {
             get
             {
                 if (HasValidPtr())
                 {
-                    return CGSTString_UTCTime((valrarix.CGSTString*)GetNativePtr());
+                    return CGSTString_UTCTime((valrarix.CGSTString*)GetNativePtr()) ?? DateTime.MinValue;
                 }
                 else
                 {
-                    return null;
+                    return DateTime.MinValue;
                 }
             }
         }

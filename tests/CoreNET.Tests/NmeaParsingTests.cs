@@ -71,12 +71,12 @@ namespace CoreNET.Tests
         }
 
         [Fact]
-        public void Gga_EmptyFieldsReadAsZeroAndNoTime()
+        public void Gga_EmptyFieldsReadAsZero()
         {
             using (GGAString gga = ParseGga("$GPGGA,,,,,,0,,,,,,,,*66"))
             {
                 Assert.True(gga.IsValid);
-                Assert.Null(gga.UTCTime);
+                Assert.Equal(DateTime.MinValue, gga.UTCTime);
                 Assert.Equal(GPSQualities.NoFix, gga.GPSQuality);
                 Assert.Equal(0.0, gga.Position.Latitude);
                 Assert.Equal(0, gga.UsedSatCount);
