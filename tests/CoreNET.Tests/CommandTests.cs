@@ -1,52 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Runtime.CompilerServices;
-using System.Text;
 using System.Threading;
 using CoreNET;
 using Xunit;
+using static CoreNET.Tests.TestSupport;
 
 namespace CoreNET.Tests
 {
-    public class CommandTests : IDisposable
+    public class CommandTests : LoopbackTest
     {
         private const string BOARD_TITLE = "Stand-in receiver SIM-RX1";
-        private readonly List<string> m_TempFiles = new List<string>();
-        private readonly List<IDisposable> m_Owned = new List<IDisposable>();
 
-        public void Dispose()
-        {
-            for (int i = m_Owned.Count - 1; i >= 0; i--)
-            {
-                m_Owned[i].Dispose();
-            }
-            foreach (string file in m_TempFiles)
-            {
-                File.Delete(file);
-            }
-        }
-
-        private static string ShippedBoards([CallerFilePath] string thisFile = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "003_EVVOZOCommander", "data", "boards.xml"));
-        }
-
-        private string TempFile(string content)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "boards-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(path, content);
-            m_TempFiles.Add(path);
-            return path;
-        }
-
-        private T Own<T>(T item) where T : IDisposable
-        {
-            m_Owned.Add(item);
-            return item;
-        }
+        private static string ShippedBoards() => RepoFile("003_EVVOZOCommander", "data", "boards.xml");
 
         #region boards.xml
         [Fact]
@@ -116,7 +82,7 @@ namespace CoreNET.Tests
         {
             DeviceCmdList list = Own(new DeviceCmdList());
             list.LoadCommands(TempFile("<boards><board type=\"A\"><config name=\"c\">" +
-                "<command send=\"$PSIMC,BASE,{Latitude},{ Mode | fix|float },{Height}\"/></config></board></boards>"));
+                "<command send=\"$PSIMC,BASE,{Latitude},{ Mode | fix|float },{Height}\"/></config></board></boards>", ".xml"));
             DeviceCommand cmd = Own(list.GetBoardConfigCommands("A", "c")[0]);
 
             var fields = new List<string>();
@@ -138,56 +104,6 @@ namespace CoreNET.Tests
         #endregion
 
         #region Server: detection and commands
-        /// <summary>
-        /// A receiver on a loopback port: each line it gets is answered by the function (null: no
-        /// answer); it streams one GGA sentence first, as a real receiver would.
-        /// </summary>
-        private sealed class Receiver : IDisposable
-        {
-            private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-            private readonly Func<string, string> m_Answer;
-            private TcpClient m_Client;
-
-            internal Receiver(Func<string, string> answer)
-            {
-                m_Answer = answer;
-                m_Listener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
-            }
-
-            internal ushort Port => (ushort)((IPEndPoint)m_Listener.LocalEndpoint).Port;
-
-            private void Serve()
-            {
-                try
-                {
-                    m_Client = m_Listener.AcceptTcpClient();
-                    NetworkStream stream = m_Client.GetStream();
-                    StreamReader reader = new StreamReader(stream, Encoding.ASCII);
-                    StreamWriter writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
-                    writer.WriteLine("$GPGGA,120000.00,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47");
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
-                    {
-                        string answer = m_Answer(line);
-                        if (answer != null)
-                        {
-                            writer.WriteLine(answer);
-                        }
-                    }
-                }
-                catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
-                {
-                }
-            }
-
-            public void Dispose()
-            {
-                m_Listener.Stop();
-                m_Client?.Dispose();
-            }
-        }
-
         private static string SimAnswer(string line)
         {
             if (line == "$PSIMQ,VER")
@@ -205,22 +121,10 @@ namespace CoreNET.Tests
             return line.StartsWith("$PSIMQ,SLOW") ? null : "$PSIMR,NAK," + line.Split(',')[1];
         }
 
-        private static ushort FreePort()
+        private IpcNMEAServer StartServer(string boardsPath, LoopbackReceiver receiver, out IpcNMEAClient client)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            ushort port = (ushort)((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
-        private IpcNMEAServer StartServer(string boardsPath, Receiver receiver, out IpcNMEAClient client)
-        {
-            IpcNMEAServer server = Own(new IpcNMEAServer());
-            ushort port = FreePort();
-            Assert.True(server.StartServer(port));
-            client = Own(new IpcNMEAClient());
-            Assert.True(client.StartClient("localhost", port));
+            IpcNMEAServer server = StartServer(out ushort port);
+            client = Client(port);
             client.SetNotificiations(EIpcGroups.COMMAND, IpcGrpCommand.SUB_CMD_SENT | IpcGrpCommand.SUB_CMD_ACK |
                 IpcGrpCommand.SUB_CMD_NAK | IpcGrpCommand.SUB_CMD_BOARD_DETECTED);
             if (boardsPath != null)
@@ -229,10 +133,7 @@ namespace CoreNET.Tests
             }
             if (receiver != null)
             {
-                TcpIpMode mode = Own(new TcpIpMode());
-                mode.IpAddress = "127.0.0.1";
-                mode.PortNr = receiver.Port;
-                Assert.True(server.StartTcpIpReader(mode));
+                ConnectInput(server, receiver);
             }
             return server;
         }
@@ -244,18 +145,16 @@ namespace CoreNET.Tests
                 "<board type=\"OTHER\"><detect send=\"$PSIMQ,MODEL\" begin=\"$PSIMR,MODEL\" nak=\"$PSIMR,NAK\"/></board>" +
                 "<board type=\"NODETECT\"/>" +
                 "<board type=\"SIM-RX1\" title=\"" + BOARD_TITLE + "\"><detect send=\"$PSIMQ,VER\" begin=\"$PSIMR,VER\" " +
-                "nak=\"$PSIMR,NAK\" firmware=\"FW=([^,*]+)\" serial=\"SN=([^,*]+)\"/></board></boards>");
-            Receiver receiver = Own(new Receiver(SimAnswer));
+                "nak=\"$PSIMR,NAK\" firmware=\"FW=([^,*]+)\" serial=\"SN=([^,*]+)\"/></board></boards>", ".xml");
+            LoopbackReceiver receiver = Own(new LoopbackReceiver(SimAnswer));
+            receiver.Lines = new[] { "$GPGGA,120000.00,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47" };
             DeviceCommand detectedEvent = null;
             ManualResetEventSlim detected = new ManualResetEventSlim();
 
             IpcNMEAServer server = StartServer(boards, null, out IpcNMEAClient client);
             client.OnDevBoardDetected += cmd => { detectedEvent = cmd; detected.Set(); };
             Assert.Null(server.DetectedBoard);
-            TcpIpMode mode = Own(new TcpIpMode());
-            mode.IpAddress = "127.0.0.1";
-            mode.PortNr = receiver.Port;
-            Assert.True(server.StartTcpIpReader(mode));
+            ConnectInput(server, receiver);
 
             Assert.True(detected.Wait(5000));
             DeviceCommand board = Own(server.DetectedBoard);
@@ -277,7 +176,7 @@ namespace CoreNET.Tests
         [InlineData("$PSIMQ,SLOW", null, "NAK", "")]
         public void SendCommand_AckNakOrTimeout(string send, string end, string expected, string received)
         {
-            Receiver receiver = Own(new Receiver(SimAnswer));
+            LoopbackReceiver receiver = Own(new LoopbackReceiver(SimAnswer));
             IpcNMEAServer server = StartServer(null, receiver, out IpcNMEAClient client);
             DeviceCmdList list = Own(new DeviceCmdList());
             list.LoadCommands(ShippedBoards());
@@ -323,7 +222,7 @@ namespace CoreNET.Tests
         [Fact]
         public void KillCommand_EndsTheRunningCommandAsNak()
         {
-            Receiver receiver = Own(new Receiver(SimAnswer));
+            LoopbackReceiver receiver = Own(new LoopbackReceiver(SimAnswer));
             IpcNMEAServer server = StartServer(null, receiver, out IpcNMEAClient client);
             DeviceCmdList list = Own(new DeviceCmdList());
             list.LoadCommands(ShippedBoards());

@@ -1,77 +1,20 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Text;
 using CoreNET;
 using Xunit;
+using static CoreNET.Tests.TestSupport;
 
 namespace CoreNET.Tests
 {
     /// <summary>Output forwarding: NMEA and RTCM to a serial port, the position to the OUTPUT group.</summary>
-    public class ForwardTests : IDisposable
+    public class ForwardTests : ServerTest
     {
-        private readonly List<IDisposable> m_Owned = new List<IDisposable>();
-        private readonly List<string> m_Files = new List<string>();
-        private readonly IpcNMEAServer m_Server = new IpcNMEAServer();
-        private readonly ushort m_Port = FreePort();
-
-        public ForwardTests()
-        {
-            m_Owned.Add(m_Server);
-            Assert.True(m_Server.StartServer(m_Port));
-        }
-
-        public void Dispose()
-        {
-            for (int i = m_Owned.Count - 1; i >= 0; i--)
-            {
-                m_Owned[i].Dispose();
-            }
-            foreach (string file in m_Files)
-            {
-                File.Delete(file);
-            }
-        }
-
         #region helpers
-        private static ushort FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            ushort port = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static string RepoFile(string relative, [CallerFilePath] string thisFile = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", relative));
-        }
-
-        private static string SampleLog => RepoFile(Path.Combine("stubs", "data", "sample.nmea"));
-
-        private string LogFile(params string[] lines)
-        {
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, string.Concat(lines.Select(l => l + "\r\n")));
-            m_Files.Add(path);
-            return path;
-        }
-
-        private static string Frame(string body)
-        {
-            byte sum = 0;
-            foreach (char c in body)
-            {
-                sum ^= (byte)c;
-            }
-            return "$" + body + "*" + sum.ToString("X2", CultureInfo.InvariantCulture);
-        }
+        private static string SampleLog => RepoFile("stubs", "data", "sample.nmea");
 
         /// <summary>Reads the file through the server and returns the payloads of the OUTPUT lines a raw TCP client got.</summary>
         private string[] OutputLines(string log)
@@ -110,14 +53,14 @@ namespace CoreNET.Tests
             string[] positions = OutputLines(SampleLog);
 
             Assert.Equal(8, positions.Length);
-            Assert.Equal(Frame("GPGGA,120300.00,4722.61400,N,00832.50200,E,5,08,0.9," + first + ",M," + separation + ",M,1.0,0012"), positions[0]);
-            Assert.Equal(Frame("GPGGA,120307.00,4722.61801,N,00832.50791,E,4,08,0.9," + last + ",M," + separation + ",M,1.0,0012"), positions[7]);
+            Assert.Equal(Nmea("GPGGA,120300.00,4722.61400,N,00832.50200,E,5,08,0.9," + first + ",M," + separation + ",M,1.0,0012"), positions[0]);
+            Assert.Equal(Nmea("GPGGA,120307.00,4722.61801,N,00832.50791,E,4,08,0.9," + last + ",M," + separation + ",M,1.0,0012"), positions[7]);
         }
 
         [Fact]
         public void LocalHeight_WithActiveTransformation_IsThePtlHeight()
         {
-            Assert.True(m_Server.SetLocalReferenceSystem(RepoFile(Path.Combine("003_EVVOZOCommander", "data", "RefSys.csl")), "WGS 84 / UTM zone 32N"));
+            Assert.True(m_Server.SetLocalReferenceSystem(RepoFile("003_EVVOZOCommander", "data", "RefSys.csl"), "WGS 84 / UTM zone 32N"));
             m_Server.SetLocalTransformationMode(GGATransformModes.UserSys, RTCMFixModes.Off);
             m_Server.LocalOffset = new Coord { Northing = 0.0, Easting = 0.0, Height = 0.1 };
             m_Server.AntennaHeight = 1.8;
@@ -126,7 +69,7 @@ namespace CoreNET.Tests
             string[] positions = OutputLines(LogFile("$GPGGA,120300.00,4722.61400,N,00832.50200,E,5,08,0.9,408.512,M,47.4,M,1.0,0012*46"));
 
             // 408.512 + 0.1 - 1.8, as the PTL gives it
-            Assert.Equal(new[] { Frame("GPGGA,120300.00,4722.61400,N,00832.50200,E,5,08,0.9,406.8120,M,47.4,M,1.0,0012") }, positions);
+            Assert.Equal(new[] { Nmea("GPGGA,120300.00,4722.61400,N,00832.50200,E,5,08,0.9,406.8120,M,47.4,M,1.0,0012") }, positions);
         }
 
         [Theory]

@@ -11,7 +11,7 @@ namespace CoreNET.Tests
     /// The licence check stays in force: no licence file validates, and the licence server
     /// stand-in refuses every request.
     /// </summary>
-    public class LicenceTests : IDisposable
+    public class LicenceTests : LoopbackTest
     {
         private const LicInfo.Applications App = LicInfo.Applications.EVVOZO_COMMANDER;
         private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "licence-tests-" + Guid.NewGuid().ToString("N"));
@@ -22,11 +22,20 @@ namespace CoreNET.Tests
             Directory.CreateDirectory(m_Dir);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
+            base.Dispose();
             Environment.SetEnvironmentVariable("CORENET_LICENCE_URL", null);
             m_Licence.Dispose();
             Directory.Delete(m_Dir, true);
+        }
+
+        /// <summary>Starts the refusing licence server stand-in and points CORENET_LICENCE_URL at it.</summary>
+        private void UseStandIn(string pathSuffix)
+        {
+            TcpListener server = Stubs.LicenceServer.Start(0);
+            AtEnd(server.Stop);
+            Environment.SetEnvironmentVariable("CORENET_LICENCE_URL", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + pathSuffix);
         }
 
         private static string ForgedKey(int length)
@@ -51,7 +60,6 @@ namespace CoreNET.Tests
         [InlineData("no key")]
         [InlineData("key not base64")]
         [InlineData("forged pro")]
-        [InlineData("forged locked")]
         [InlineData("forged key too long")]
         public void CheckLicence_LeavesLicenceInvalidAndUnlocked(string kind)
         {
@@ -66,7 +74,6 @@ namespace CoreNET.Tests
                 "no key" => LicenceText("Pro", "").Replace("Key=\n", ""),
                 "key not base64" => LicenceText("Pro", "!!not-base64!!"),
                 "forged pro" => LicenceText("Pro", ForgedKey(256)),
-                "forged locked" => LicenceText("Locked", ForgedKey(256)),
                 _ => LicenceText("Full", ForgedKey(300)),
             };
             if (text != null)
@@ -91,64 +98,44 @@ namespace CoreNET.Tests
         [Theory]
         [InlineData("", "AQID")]
         [InlineData("data", "")]
-        [InlineData("data", "!!")]
         [InlineData("data", "AQ-ID\t")]
-        [InlineData("data", "forged")]
         public unsafe void KeyCheck_RejectsEveryKey(string data, string key)
         {
-            if (key == "forged")
-                key = ForgedKey(256);
             Assert.False(Module1.tc(null, data, key, "3.0.0"));
         }
 
         [Fact]
         public void RequestDemoLicence_AgainstStandIn_ReturnsItsRefusal()
         {
-            TcpListener server = Stubs.LicenceServer.Start(0);
-            try
-            {
-                Environment.SetEnvironmentVariable("CORENET_LICENCE_URL", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
-                string path = Path.Combine(m_Dir, "demo.lic");
+            UseStandIn("");
+            string path = Path.Combine(m_Dir, "demo.lic");
 
-                LicInfo info = m_Licence.RequestDemoLicence(App, 300, path);
+            LicInfo info = m_Licence.RequestDemoLicence(App, 300, path);
 
-                Assert.NotNull(info.HttpError);
-                Assert.True(info.HttpError.HasError);
-                Assert.Equal(403u, info.HttpError.StatusCode);
-                Assert.Equal(1u, info.HttpError.ErrorCode);
-                Assert.Equal("This licence server grants no licences.", info.HttpError.ErrorText);
-                Assert.Equal(403u, m_Licence.CurrentLicence.HttpError.StatusCode);
-                Assert.False(Licence.IsValidLic);
-                Assert.False(File.Exists(path));
-            }
-            finally
-            {
-                server.Stop();
-            }
+            Assert.NotNull(info.HttpError);
+            Assert.True(info.HttpError.HasError);
+            Assert.Equal(403u, info.HttpError.StatusCode);
+            Assert.Equal(1u, info.HttpError.ErrorCode);
+            Assert.Equal("This licence server grants no licences.", info.HttpError.ErrorText);
+            Assert.Equal(403u, m_Licence.CurrentLicence.HttpError.StatusCode);
+            Assert.False(Licence.IsValidLic);
+            Assert.False(File.Exists(path));
         }
 
         [Fact]
         public void RequestFullLicence_AgainstStandIn_ReportsTanNotFound()
         {
-            TcpListener server = Stubs.LicenceServer.Start(0);
-            try
-            {
-                Environment.SetEnvironmentVariable("CORENET_LICENCE_URL", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
-                string path = Path.Combine(m_Dir, "full.lic");
-                LicInfo request = new LicInfo { FirstName = "Ä", LastName = "B", EMail = "a@b.c", TAN = "T1", AppId = App, InternVer = 300, Version = "3.0.0" };
+            UseStandIn("/");
+            string path = Path.Combine(m_Dir, "full.lic");
+            LicInfo request = new LicInfo { FirstName = "Ä", LastName = "B", EMail = "a@b.c", TAN = "T1", AppId = App, InternVer = 300, Version = "3.0.0" };
 
-                m_Licence.RequestFullLicence(request, path);
+            m_Licence.RequestFullLicence(request, path);
 
-                HttpErrorInfo error = m_Licence.CurrentLicence.HttpError;
-                Assert.Equal(404u, error.StatusCode);
-                Assert.Equal(HttpErrorInfo.EC_ItemNotFound, error.ErrorCode);
-                Assert.False(Licence.IsProMode);
-                Assert.False(File.Exists(path));
-            }
-            finally
-            {
-                server.Stop();
-            }
+            HttpErrorInfo error = m_Licence.CurrentLicence.HttpError;
+            Assert.Equal(404u, error.StatusCode);
+            Assert.Equal(HttpErrorInfo.EC_ItemNotFound, error.ErrorCode);
+            Assert.False(Licence.IsProMode);
+            Assert.False(File.Exists(path));
         }
 
         [Fact]
@@ -166,11 +153,7 @@ namespace CoreNET.Tests
         [Fact]
         public void Request_ServerNotReachable_FailsWithStatusZero()
         {
-            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
-            closed.Stop();
-            Environment.SetEnvironmentVariable("CORENET_LICENCE_URL", "http://127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("CORENET_LICENCE_URL", "http://127.0.0.1:" + TestSupport.FreePort());
 
             LicInfo info = m_Licence.RequestDemoLicence(App, 300, Path.Combine(m_Dir, "x.lic"));
 

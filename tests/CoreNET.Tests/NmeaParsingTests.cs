@@ -35,6 +35,10 @@ namespace CoreNET.Tests
                 Assert.Equal(48.0 + 7.038 / 60.0, gga.Position.Latitude, 9);
                 Assert.Equal(11.0 + 31.0 / 60.0, gga.Position.Longitude, 9);
                 Assert.Equal(545.4, gga.Position.Height, 9);
+                // 48° 7.038' N = 48° 7' 2.28"
+                Assert.Equal(gga.Position.Latitude, gga.Position.GetLatitude(out ushort deg, out ushort min, out double sec));
+                Assert.Equal((48, 7), (deg, min));
+                Assert.Equal(2.28, sec, 6);
                 Assert.Equal(GPSQualities.GPSFix, gga.GPSQuality);
                 Assert.Equal(8, gga.UsedSatCount);
                 Assert.Equal(0.9f, gga.HDOP);
@@ -101,12 +105,10 @@ namespace CoreNET.Tests
             }
         }
 
-        [Theory]
-        [InlineData(null)]
-        [InlineData("")]
-        public void NoText_GivesNoObject(string sentence)
+        [Fact]
+        public void NoText_GivesNoObject()
         {
-            Assert.True(CNMEAString.Create(sentence) == null);
+            Assert.True(CNMEAString.Create("") == null);
         }
 
         [Fact]

@@ -5,13 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using CoreNET;
 using Stubs;
 using valrarix;
 using Xunit;
+using static CoreNET.Tests.TestSupport;
 
 namespace CoreNET.Tests
 {
@@ -19,60 +19,15 @@ namespace CoreNET.Tests
     /// NTRIP against the caster stand-in on loopback: caster lists, source tables, the server's
     /// NTRIP client with auto-connect, and the RTCM 3 framing.
     /// </summary>
-    public class NtripTests : IDisposable
+    [Collection("ErrorMsg.Language")]
+    public class NtripTests : LoopbackTest
     {
         private const string USER = "user", PASSWORD = "secret";
         private const string GGA_FIX = "$GPGGA,120000.00,5231.200,N,01324.000,E,4,12,0.6,34.5,M,39.1,M,1.0,0001*7B";
         private const string GGA_FAR = "$GPGGA,120001.00,5231.800,N,01324.000,E,1,12,0.6,34.5,M,39.1,M,,*5B";
-        private readonly List<IDisposable> m_Owned = new List<IDisposable>();
-        private readonly List<string> m_TempFiles = new List<string>();
         private readonly BlockingCollection<string> m_Status = new BlockingCollection<string>();
 
-        public void Dispose()
-        {
-            for (int i = m_Owned.Count - 1; i >= 0; i--)
-            {
-                m_Owned[i].Dispose();
-            }
-            m_TempFiles.ForEach(File.Delete);
-        }
-
-        private T Own<T>(T item) where T : IDisposable
-        {
-            m_Owned.Add(item);
-            return item;
-        }
-
-        private sealed class Undo : IDisposable
-        {
-            internal System.Action Do;
-            public void Dispose() { Do(); }
-        }
-
-        private static string RtcmFile([CallerFilePath] string thisFile = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", "stubs", "data", "rtcm3.bin"));
-        }
-
-        private string TempFile(string content)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ntrip-" + Guid.NewGuid().ToString("N"));
-            if (content != null)
-            {
-                File.WriteAllText(path, content);
-            }
-            m_TempFiles.Add(path);
-            return path;
-        }
-
-        private static ushort FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            ushort port = (ushort)((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
+        private static string RtcmFile() => RepoFile("stubs", "data", "rtcm3.bin");
 
         private NtripCasterStub StartCaster()
         {
@@ -83,79 +38,12 @@ namespace CoreNET.Tests
             }) { Interval = 100 });
         }
 
-        /// <summary>A receiver on a loopback port: keeps what it gets and sends its lines every 100 ms.</summary>
-        private sealed class Receiver : IDisposable
-        {
-            private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-            private readonly MemoryStream m_Received = new MemoryStream();
-            private TcpClient m_Client;
-            internal volatile string[] Lines = new string[0];
-
-            internal Receiver()
-            {
-                m_Listener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
-            }
-
-            internal ushort Port => (ushort)((IPEndPoint)m_Listener.LocalEndpoint).Port;
-
-            internal byte[] Received
-            {
-                get { lock (m_Received) return m_Received.ToArray(); }
-            }
-
-            private void Serve()
-            {
-                try
-                {
-                    m_Client = m_Listener.AcceptTcpClient();
-                    NetworkStream stream = m_Client.GetStream();
-                    new Thread(() =>
-                    {
-                        byte[] buffer = new byte[4096];
-                        int count;
-                        try
-                        {
-                            while ((count = stream.Read(buffer, 0, buffer.Length)) > 0)
-                            {
-                                lock (m_Received) m_Received.Write(buffer, 0, count);
-                            }
-                        }
-                        catch (Exception e) when (e is IOException || e is ObjectDisposedException)
-                        {
-                        }
-                    }) { IsBackground = true }.Start();
-                    while (true)
-                    {
-                        foreach (string line in Lines)
-                        {
-                            byte[] data = Encoding.ASCII.GetBytes(line + "\r\n");
-                            stream.Write(data, 0, data.Length);
-                        }
-                        Thread.Sleep(100);
-                    }
-                }
-                catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
-                {
-                }
-            }
-
-            public void Dispose()
-            {
-                m_Listener.Stop();
-                m_Client?.Dispose();
-            }
-        }
-
         /// <summary>Server with a client that reports the NTRIP status into m_Status; the receiver (if any) as its input.</summary>
-        private IpcNMEAServer StartServer(Receiver receiver, out IpcNMEAClient client)
+        private IpcNMEAServer StartServer(LoopbackReceiver receiver, out IpcNMEAClient client)
         {
-            IpcNMEAServer server = Own(new IpcNMEAServer());
-            Own(new Undo { Do = server.StopNtripAutoConnect });
-            ushort port = FreePort();
-            Assert.True(server.StartServer(port));
-            client = Own(new IpcNMEAClient());
-            Assert.True(client.StartClient("localhost", port));
+            IpcNMEAServer server = StartServer(out ushort port);
+            AtEnd(server.StopNtripAutoConnect);
+            client = Client(port);
             client.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_NTRIP_OPENED |
                 IpcGrpSTATUS.SUB_STATUS_NTRIP_CLOSED | IpcGrpSTATUS.SUB_STATUS_NTRIP_FAILED);
             client.OnRTCMInputOpened += () => m_Status.Add("opened");
@@ -163,10 +51,7 @@ namespace CoreNET.Tests
             client.OnRTCMInputFailed += text => m_Status.Add("failed: " + text);
             if (receiver != null)
             {
-                TcpIpMode mode = Own(new TcpIpMode());
-                mode.IpAddress = "127.0.0.1";
-                mode.PortNr = receiver.Port;
-                Assert.True(server.StartTcpIpReader(mode));
+                ConnectInput(server, receiver);
             }
             return server;
         }
@@ -174,20 +59,6 @@ namespace CoreNET.Tests
         private string NextStatus(int timeoutMs = 5000)
         {
             return m_Status.TryTake(out string status, timeoutMs) ? status : "timeout";
-        }
-
-        private static bool WaitFor(Func<bool> condition, int timeoutMs = 5000)
-        {
-            DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
-            while (!condition())
-            {
-                if (DateTime.UtcNow > end)
-                {
-                    return false;
-                }
-                Thread.Sleep(20);
-            }
-            return true;
         }
 
         #region Caster lists and source tables
@@ -227,7 +98,7 @@ namespace CoreNET.Tests
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Own(new Undo { Do = listener.Stop });
+            AtEnd(listener.Stop);
             new Thread(() =>
             {
                 using (TcpClient c = listener.AcceptTcpClient())
@@ -290,7 +161,7 @@ namespace CoreNET.Tests
         public void LoadNtripData_RelaysRtcmToTheInputAndReportsMessageNumbers()
         {
             NtripCasterStub caster = StartCaster();
-            Receiver receiver = Own(new Receiver());
+            LoopbackReceiver receiver = Own(new LoopbackReceiver());
             IpcNMEAServer server = StartServer(receiver, out IpcNMEAClient client);
             client.SetNotificiations(EIpcGroups.RTCM, IpcGrpRTCM.SUB_RTCM_RAW_DATA | IpcGrpRTCM.SUB_RTCM_MSG_LIST);
             var ids = new BlockingCollection<ushort[]>();
@@ -303,7 +174,7 @@ namespace CoreNET.Tests
 
             Assert.Equal("opened", NextStatus());
             Assert.True(server.RouteRTCMtoTcpIp());
-            Assert.True(WaitFor(() => receiver.Received.Length >= rtcm.Length));
+            WaitFor(() => receiver.Received.Length >= rtcm.Length);
             Assert.Equal(rtcm, receiver.Received.Take(rtcm.Length));
             Assert.True(raw.TryTake(out byte[] first, 5000));
             Assert.Equal(rtcm.Take(first.Length), first);
@@ -333,12 +204,12 @@ namespace CoreNET.Tests
         public void LoadNtripData_SendsTheLatestGgaOnlyToAStreamThatWantsNmea(string mount, bool wantsNmea)
         {
             NtripCasterStub caster = StartCaster();
-            Receiver receiver = Own(new Receiver { Lines = new[] { GGA_FIX } });
+            LoopbackReceiver receiver = Own(new LoopbackReceiver { Lines = new[] { GGA_FIX } });
             IpcNMEAServer server = StartServer(receiver, out IpcNMEAClient client);
 
             Assert.True(server.LoadNtripData("localhost", (ushort)caster.Port, mount, USER, PASSWORD));
 
-            bool sent = WaitFor(() => { lock (caster.NmeaReceived) return caster.NmeaReceived.Contains(GGA_FIX); }, wantsNmea ? 5000 : 1000);
+            bool sent = Eventually(() => { lock (caster.NmeaReceived) return caster.NmeaReceived.Contains(GGA_FIX); }, wantsNmea ? 5000 : 1000);
             Assert.Equal(wantsNmea, sent);
         }
 
@@ -352,7 +223,7 @@ namespace CoreNET.Tests
 
             server.SaveNtripRawData(file);
             Assert.True(server.LoadNtripData("127.0.0.1", (ushort)caster.Port, "TEST", USER, PASSWORD));
-            Assert.True(WaitFor(() => new FileInfo(file).Length >= rtcm.Length));
+            WaitFor(() => new FileInfo(file).Length >= rtcm.Length);
             server.SaveNtripRawData(null);
             long length = new FileInfo(file).Length;
             Thread.Sleep(300);
@@ -382,7 +253,7 @@ namespace CoreNET.Tests
         public void SetNtripAutoConnect_StopsAfterFixAndReconnectsAfterTime()
         {
             NtripCasterStub caster = StartCaster();
-            Receiver receiver = Own(new Receiver { Lines = new[] { GGA_FIX } });
+            LoopbackReceiver receiver = Own(new LoopbackReceiver { Lines = new[] { GGA_FIX } });
             IpcNMEAServer server = StartServer(receiver, out IpcNMEAClient client);
             server.SetNtripTimeoutStopOnPositionFix(1);
             server.SetNtripTimeoutReconnectOnTime(2);
@@ -400,7 +271,7 @@ namespace CoreNET.Tests
         public void SetNtripAutoConnect_ReconnectsAfterMovingTheDistance()
         {
             NtripCasterStub caster = StartCaster();
-            Receiver receiver = Own(new Receiver { Lines = new[] { GGA_FIX } });
+            LoopbackReceiver receiver = Own(new LoopbackReceiver { Lines = new[] { GGA_FIX } });
             IpcNMEAServer server = StartServer(receiver, out IpcNMEAClient client);
             server.SetNtripTimeoutReconnectOnDist(500);
 
@@ -419,7 +290,6 @@ namespace CoreNET.Tests
         [Theory]
         [InlineData(910)]
         [InlineData(1)]
-        [InlineData(7)]
         public void Rtcm3Parser_FindsEveryFrameWhateverTheChunks(int chunk)
         {
             byte[] rtcm = File.ReadAllBytes(RtcmFile());

@@ -2,17 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using CoreNET;
 using Xunit;
+using static CoreNET.Tests.TestSupport;
 
 namespace CoreNET.Tests
 {
     /// <summary>The reader server, its inputs and its clients, on loopback.</summary>
-    public class ServerTests : IDisposable
+    public class ServerTests : ServerTest
     {
         private const string GGA = "$GPGGA,120300.00,4722.61400,N,00832.50200,E,5,08,0.9,408.512,M,47.4,M,1.0,0012*46";
         private const string GSA = "$GPGSA,A,3,02,05,12,13,15,18,25,29,,,,,1.6,0.9,1.3*39";
@@ -24,89 +23,10 @@ namespace CoreNET.Tests
         private const string HDT = "$GPHDT,45.0,T*04";
         private static readonly string[] Epoch = { GGA, GSA, GSV1, GSV2, GSV3, RMC, GST, HDT };
 
-        private readonly List<string> m_Files = new List<string>();
-        private readonly List<IDisposable> m_Owned = new List<IDisposable>();
-        private readonly IpcNMEAServer m_Server = new IpcNMEAServer();
-        private readonly ushort m_Port = FreePort();
-
-        public ServerTests()
-        {
-            m_Owned.Add(m_Server);
-            Assert.True(m_Server.StartServer(m_Port));
-        }
-
-        public void Dispose()
-        {
-            for (int i = m_Owned.Count - 1; i >= 0; i--)
-            {
-                m_Owned[i].Dispose();
-            }
-            foreach (string file in m_Files)
-            {
-                File.Delete(file);
-            }
-        }
-
-        #region helpers
-        private static ushort FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            ushort port = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private string LogFile(params string[] lines)
-        {
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, string.Concat(lines.Select(l => l + "\r\n")));
-            m_Files.Add(path);
-            return path;
-        }
-
-        /// <summary>A client on the test's server that records its events by name, in order.</summary>
-        private IpcNMEAClient Client(List<string> events)
-        {
-            IpcNMEAClient client = new IpcNMEAClient();
-            m_Owned.Add(client);
-            Assert.True(client.StartClient("localhost", m_Port));
-            void Add(string e) { lock (events) events.Add(e); }
-            client.OnNMEAStatusOpened += dev => Add("opened " + dev);
-            client.OnNMEAStatusClosed += dev => Add("closed " + dev);
-            client.OnNMEADataMissing += since => Add("data missing");
-            client.OnNMEAStringsMissing += (mask, since) => Add("missing " + mask);
-            client.OnNMEAReceivedEvent += nmea => Add("NMEA");
-            client.OnGGAReceivedEvent += gga => Add("GGA " + gga.GPSQuality);
-            client.OnGSAReceivedEvent += gsa => Add("GSA");
-            client.OnGSVReceivedEvent += gsv => Add("GSV");
-            client.OnGSVCompleteEvent += gsv => Add("GSV cycle");
-            client.OnRMCReceivedEvent += rmc => Add("RMC");
-            client.OnGSTReceivedEvent += gst => Add("GST");
-            client.OnHDTReceivedEvent += hdt => Add("HDT");
-            return client;
-        }
-
-        private static string[] Snapshot(List<string> events)
-        {
-            lock (events) return events.ToArray();
-        }
-
-        private static void WaitFor(Func<bool> condition, int timeoutMs = 5000)
-        {
-            DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < end, "timed out");
-                Thread.Sleep(10);
-            }
-        }
-
         private static unsafe valrarix.NmeaServer Native(IpcNMEAServer server)
         {
             return valrarix.Heap.Get<valrarix.NmeaServer>(server.GetNativePtr());
         }
-        #endregion
 
         [Fact]
         public void LogFileReadEndToEnd_GivesTheEventsInOrder()
@@ -167,9 +87,7 @@ namespace CoreNET.Tests
         public void ParseNmeaAsciiOff_SendsNoSentences_ButTheRawLines()
         {
             List<string> events = new List<string>();
-            List<string> lines = new List<string>();
             IpcNMEAClient client = Client(events);
-            client.OnRawLineReceived += (dev, text, wasBinary) => lines.Add(text);
             client.SetNotificiations(EIpcGroups.NMEA, IpcGrpCMN.SUB_GRP_ALL);
             client.SetNotificiations(EIpcGroups.RAW, IpcGrpRAW.SUB_RAW_FORMATTED);
             client.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_INPUT_CLOSED);
@@ -180,8 +98,7 @@ namespace CoreNET.Tests
             WaitFor(() => Snapshot(events).Contains("closed File"));
 
             Assert.False(m_Server.ParseNmeaAscii);
-            Assert.Equal(new[] { "closed File" }, Snapshot(events));
-            Assert.Equal(new[] { GGA, RMC }, lines);
+            Assert.Equal(new[] { "line " + GGA, "line " + RMC, "closed File" }, Snapshot(events));
         }
 
         [Fact]
@@ -191,19 +108,13 @@ namespace CoreNET.Tests
             IpcNMEAClient client = Client(events);
             client.SetNotificiations(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_GGA);
             client.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_INPUT_OPENED | IpcGrpSTATUS.SUB_STATUS_INPUT_CLOSED);
-            TcpListener receiver = new TcpListener(IPAddress.Loopback, 0);
-            receiver.Start();
+            LoopbackReceiver receiver = new LoopbackReceiver();
 
-            TcpIpMode mode = new TcpIpMode { IpAddress = "127.0.0.1", PortNr = (ushort)((IPEndPoint)receiver.LocalEndpoint).Port };
-            Assert.True(m_Server.StartTcpIpReader(mode));
-            using (TcpClient link = receiver.AcceptTcpClient())
-            {
-                Assert.Equal(EDeviceSources.TcpIp, m_Server.InputSource);
-                byte[] data = Encoding.ASCII.GetBytes(GGA + "\r\n" + RMC + "\r\n" + GGA + "\r\n");
-                link.GetStream().Write(data, 0, data.Length);
-                WaitFor(() => Snapshot(events).Count(e => e.StartsWith("GGA")) == 2);
-            }
-            receiver.Stop();
+            ConnectInput(m_Server, receiver);
+            Assert.Equal(EDeviceSources.TcpIp, m_Server.InputSource);
+            receiver.Send(GGA + "\r\n" + RMC + "\r\n" + GGA + "\r\n");
+            WaitFor(() => Snapshot(events).Count(e => e.StartsWith("GGA")) == 2);
+            receiver.Dispose();
             WaitFor(() => Snapshot(events).Contains("closed TcpIp"));
 
             Assert.Equal(new[] { "opened TcpIp", "GGA RTKFloat", "GGA RTKFloat", "closed TcpIp" }, Snapshot(events));
@@ -240,6 +151,7 @@ namespace CoreNET.Tests
 
             m_Server.ResumeReader();
             WaitFor(() => Count() >= paused + 2);
+            Assert.DoesNotContain("closed File", Snapshot(events)); // replay starts the file again at its end
 
             m_Server.StopReader();
             Assert.Equal(EDeviceSources.Offline, m_Server.InputSource);
@@ -278,31 +190,21 @@ namespace CoreNET.Tests
             IpcNMEAClient client = Client(events);
             client.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_DATA_MISSING | IpcGrpSTATUS.SUB_STATUS_NMEA_MISSING);
             Native(m_Server).MissingSeconds = 1;
-            TcpListener receiver = new TcpListener(IPAddress.Loopback, 0);
-            receiver.Start();
-            Assert.True(m_Server.StartTcpIpReader(new TcpIpMode { IpAddress = "127.0.0.1", PortNr = (ushort)((IPEndPoint)receiver.LocalEndpoint).Port }));
-            using (TcpClient link = receiver.AcceptTcpClient())
-            {
-                // one RMC, then GGA only: RMC is missing while data still comes
-                NetworkStream stream = link.GetStream();
-                byte[] rmc = Encoding.ASCII.GetBytes(RMC + "\r\n");
-                byte[] gga = Encoding.ASCII.GetBytes(GGA + "\r\n");
-                stream.Write(rmc, 0, rmc.Length);
-                DateTime end = DateTime.UtcNow.AddSeconds(5);
-                while (!Snapshot(events).Any(e => e.StartsWith("missing")) && DateTime.UtcNow < end)
-                {
-                    stream.Write(gga, 0, gga.Length);
-                    Thread.Sleep(100);
-                }
-                uint missingMask = uint.Parse(Snapshot(events).First(e => e.StartsWith("missing")).Substring(8));
-                Assert.True(NMEAString.IsTypeSetInMask(NMEATypes.RMC, missingMask));
-                Assert.False(NMEAString.IsTypeSetInMask(NMEATypes.GGA, missingMask));
-                Assert.DoesNotContain("data missing", Snapshot(events));
+            LoopbackReceiver receiver = Own(new LoopbackReceiver());
+            ConnectInput(m_Server, receiver);
 
-                // then nothing at all
-                WaitFor(() => Snapshot(events).Contains("data missing"));
-            }
-            receiver.Stop();
+            // one RMC, then GGA only: RMC is missing while data still comes
+            receiver.Send(RMC + "\r\n");
+            receiver.Lines = new[] { GGA };
+            WaitFor(() => Snapshot(events).Any(e => e.StartsWith("missing")));
+            receiver.Lines = new string[0];
+            uint missingMask = uint.Parse(Snapshot(events).First(e => e.StartsWith("missing")).Substring(8));
+            Assert.True(NMEAString.IsTypeSetInMask(NMEATypes.RMC, missingMask));
+            Assert.False(NMEAString.IsTypeSetInMask(NMEATypes.GGA, missingMask));
+            Assert.DoesNotContain("data missing", Snapshot(events));
+
+            // then nothing at all
+            WaitFor(() => Snapshot(events).Contains("data missing"));
         }
 
         [Theory]
@@ -385,21 +287,12 @@ namespace CoreNET.Tests
         {
             valrarix.NmeaServer native = Native(m_Server);
             Assert.False(native.WriteToInput(new byte[] { 1 }));
-            TcpListener receiver = new TcpListener(IPAddress.Loopback, 0);
-            receiver.Start();
-            Assert.True(m_Server.StartTcpIpReader(new TcpIpMode { IpAddress = "127.0.0.1", PortNr = (ushort)((IPEndPoint)receiver.LocalEndpoint).Port }));
-            using (TcpClient link = receiver.AcceptTcpClient())
-            {
-                Assert.True(native.WriteToInput(Encoding.ASCII.GetBytes("LOG VERSION\r\n")));
-                byte[] got = new byte[13];
-                int read = 0;
-                while (read < got.Length)
-                {
-                    read += link.GetStream().Read(got, read, got.Length - read);
-                }
-                Assert.Equal("LOG VERSION\r\n", Encoding.ASCII.GetString(got));
-            }
-            receiver.Stop();
+            LoopbackReceiver receiver = Own(new LoopbackReceiver());
+            ConnectInput(m_Server, receiver);
+
+            Assert.True(native.WriteToInput(Encoding.ASCII.GetBytes("LOG VERSION\r\n")));
+            WaitFor(() => receiver.Received.Length >= 13);
+            Assert.Equal("LOG VERSION\r\n", Encoding.ASCII.GetString(receiver.Received));
         }
 
         [Fact]

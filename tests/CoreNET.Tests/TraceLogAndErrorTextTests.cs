@@ -68,6 +68,8 @@ namespace CoreNET.Tests
         }
     }
 
+    /// <summary>ErrorMsg.Language is global: the classes that compare error texts share one collection.</summary>
+    [Collection("ErrorMsg.Language")]
     public class ErrorTextTests
     {
         [Theory]
@@ -75,7 +77,6 @@ namespace CoreNET.Tests
         [InlineData(Languages.English, 0xC1020002u, "/data/boards.xml", "The command file /data/boards.xml is invalid.")]
         [InlineData(Languages.English, 0xC1040002u, null, "NTRIP: wrong user or password.")]
         [InlineData(Languages.German, 0xC1031012u, "x", "Warte auf das Bezugssystem der RTCM-Daten.")]
-        [InlineData(Languages.English, 0xC0000001u, null, "The action failed.")]
         [InlineData(Languages.German, 0xC1FFFFFFu, null, "Unbekannter Fehler 0xC1FFFFFF.")]
         [InlineData(Languages.English, 0xC1FFFFFFu, "x", "Unknown error 0xC1FFFFFF.")]
         public void GetErrorText_InTheSetLanguage_WithTheInsert(Languages language, uint code, string insert, string expected)

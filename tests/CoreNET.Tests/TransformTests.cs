@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using CoreNET;
 using Xunit;
+using static CoreNET.Tests.TestSupport;
 
 namespace CoreNET.Tests
 {
@@ -33,92 +31,45 @@ namespace CoreNET.Tests
     ///   E 3568749.80628, N 5763376.66416.
     /// - WGS84 52°30'N 13°24'E in ETRS89 / UTM zone 33N (GRS80, λ0 15°): E 391390.73134, N 5817855.24069.
     /// </summary>
-    public class TransformTests : IDisposable
+    public class TransformTests : LoopbackTest
     {
         private const double MM = 0.001;
-        private readonly List<string> m_TempFiles = new List<string>();
-        private readonly List<IDisposable> m_Owned = new List<IDisposable>();
         private RTCMFixModes m_PtlFixMode;
 
-        public void Dispose()
+        public override void Dispose()
         {
-            for (int i = m_Owned.Count - 1; i >= 0; i--)
-            {
-                m_Owned[i].Dispose();
-            }
-            foreach (string file in m_TempFiles)
-            {
-                File.Delete(file);
-            }
+            base.Dispose();
             Environment.SetEnvironmentVariable("CORENET_EPSG_URL", null);
         }
 
-        private static string RepoFile(string relative, [CallerFilePath] string thisFile = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", "..", relative));
-        }
-
-        private static string ShippedRefSys => RepoFile(Path.Combine("003_EVVOZOCommander", "data", "RefSys.csl"));
-
-        private string TempFile(string extension, string content)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "refsys-" + Guid.NewGuid().ToString("N") + extension);
-            if (content != null)
-            {
-                File.WriteAllText(path, content);
-            }
-            m_TempFiles.Add(path);
-            return path;
-        }
-
-        private T Own<T>(T item) where T : IDisposable
-        {
-            m_Owned.Add(item);
-            return item;
-        }
+        private static string ShippedRefSys => RepoFile("003_EVVOZOCommander", "data", "RefSys.csl");
 
         /// <summary>A GGA sentence (RTK fixed) at whole minutes, with its checksum.</summary>
         private static string Gga(int latDeg, int latMin, int lonDeg, int lonMin, double altitude, double separation)
         {
-            string body = string.Format(CultureInfo.InvariantCulture, "GPGGA,120000.00,{0:00}{1:00}.000000,N,{2:000}{3:00}.000000,E,4,12,0.8,{4:0.000},M,{5:0.000},M,1.0,0001",
-                latDeg, latMin, lonDeg, lonMin, altitude, separation);
-            byte sum = 0;
-            foreach (char c in body)
-            {
-                sum ^= (byte)c;
-            }
-            return "$" + body + "*" + sum.ToString("X2");
-        }
-
-        private static ushort FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            ushort port = (ushort)((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
+            return Nmea(string.Format(CultureInfo.InvariantCulture, "GPGGA,120000.00,{0:00}{1:00}.000000,N,{2:000}{3:00}.000000,E,4,12,0.8,{4:0.000},M,{5:0.000},M,1.0,0001",
+                latDeg, latMin, lonDeg, lonMin, altitude, separation));
         }
 
         private IpcNMEAServer StartServer(out IpcNMEAClient client)
         {
-            IpcNMEAServer server = Own(new IpcNMEAServer());
-            ushort port = FreePort();
-            Assert.True(server.StartServer(port));
-            client = Own(new IpcNMEAClient());
-            Assert.True(client.StartClient("localhost", port));
+            IpcNMEAServer server = StartServer(out ushort port);
+            client = Client(port);
             client.SetNotificiations(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_PTL);
+            client.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_INPUT_CLOSED);
             server.SetLocalTransformationMode(GGATransformModes.UserSys, RTCMFixModes.Off);
             return server;
         }
 
-        /// <summary>Reads one GGA line through the server and returns the PTL's local coordinate (null if none came).</summary>
-        private Coord ReadPtl(IpcNMEAServer server, IpcNMEAClient client, string gga, int timeout = 3000)
+        /// <summary>Reads one GGA line through the server and returns the PTL's local coordinate (null if none came before the input closed).</summary>
+        private Coord ReadPtl(IpcNMEAServer server, IpcNMEAClient client, string gga)
         {
             Coord local = null;
-            ManualResetEventSlim received = new ManualResetEventSlim();
-            client.OnPTLReceivedEvent += ptl => { local = ptl.LocalCoord; m_PtlFixMode = ptl.RTCMFixMode; received.Set(); };
-            Assert.True(server.StartFileReader(TempFile(".nmea", gga + "\r\n"), false, 0));
-            received.Wait(timeout);
+            ManualResetEventSlim closed = new ManualResetEventSlim();
+            client.OnPTLReceivedEvent += ptl => { local = ptl.LocalCoord; m_PtlFixMode = ptl.RTCMFixMode; };
+            client.OnNMEAStatusClosed += dev => closed.Set();
+            Assert.True(server.StartFileReader(LogFile(gga), false, 0));
+            Assert.True(closed.Wait(5000));
             return local;
         }
 
@@ -166,10 +117,10 @@ namespace CoreNET.Tests
             IpcNMEAServer server = StartServer(out IpcNMEAClient client);
             Assert.True(server.SetLocalReferenceSystem(ShippedRefSys, "WGS 84 / UTM zone 32N"));
 
-            Assert.False(server.SetLocalReferenceSystem(fileExists ? ShippedRefSys : TempFile(".csl", null), system));
+            Assert.False(server.SetLocalReferenceSystem(fileExists ? ShippedRefSys : TempFile(null, ".csl"), system));
 
             Assert.False(server.LocalReferenceSystem.HasValidPtr());
-            Assert.Null(ReadPtl(server, client, Gga(52, 0, 10, 0, 52.0, 48.0), 1000));
+            Assert.Null(ReadPtl(server, client, Gga(52, 0, 10, 0, 52.0, 48.0)));
         }
 
         [Fact]
@@ -180,24 +131,7 @@ namespace CoreNET.Tests
 
             server.SetLocalTransformationMode(GGATransformModes.None, RTCMFixModes.Off);
 
-            Assert.Null(ReadPtl(server, client, Gga(52, 0, 10, 0, 52.0, 48.0), 1000));
-        }
-
-        [Fact]
-        public void RefSysPayload_RebuildsTheSystem()
-        {
-            RefSystemsMgr mgr = Own(new RefSystemsMgr());
-            mgr.LoadSystems(ShippedRefSys);
-            unsafe
-            {
-                valrarix.CRefSystem* copy = valrarix.CRefSystem.FromPayload(valrarix.CRefSystem.ToPayload(valrarix.CRefSystemManager.getSystem(mgr.GetNativePtr(), 5)));
-                RefSysData data = new RefSystem(copy).SystemData;
-                valrarix.Heap.Delete(copy);
-
-                Assert.Equal("DHDN / Gauss-Kruger zone 2", data.Name);
-                Assert.Equal("Germany", data.Country);
-                Assert.Equal("Deutsches_Hauptdreiecksnetz", data.Datum);
-            }
+            Assert.Null(ReadPtl(server, client, Gga(52, 0, 10, 0, 52.0, 48.0)));
         }
         #endregion
 
@@ -210,7 +144,7 @@ namespace CoreNET.Tests
             IpcNMEAServer server = StartServer(out IpcNMEAClient client);
             Assert.True(server.SetLocalReferenceSystem(ShippedRefSys, "WGS 84 / UTM zone 32N"));
 
-            Assert.Equal(0u, server.SetGeoidHeightsFile(TempFile(".ggrid", GRID)));
+            Assert.Equal(0u, server.SetGeoidHeightsFile(TempFile(GRID, ".ggrid")));
 
             // 52°N 10°E is the middle of the 2x2 grid: N = (46 + 47 + 48 + 50) / 4 = 47.75; H = 52 + 48 - 47.75
             Assert.Equal(52.25, ReadPtl(server, client, Gga(52, 0, 10, 0, 52.0, 48.0)).Height, 4);
@@ -221,8 +155,8 @@ namespace CoreNET.Tests
         {
             IpcNMEAServer server = StartServer(out IpcNMEAClient client);
             Assert.True(server.SetLocalReferenceSystem(ShippedRefSys, "WGS 84 / UTM zone 32N"));
-            string gsf = TempFile(".gsf", "# lat lon N\n52.5 10.5 50\n51.5 9.5 46\n52.5 9.5 48\n51.5 10.5 47\n");
-            m_TempFiles.Add(Path.ChangeExtension(gsf, ".ggrid"));
+            string gsf = TempFile("# lat lon N\n52.5 10.5 50\n51.5 9.5 46\n52.5 9.5 48\n51.5 10.5 47\n", ".gsf");
+            AtEnd(() => File.Delete(Path.ChangeExtension(gsf, ".ggrid")));
 
             Assert.Equal(0u, server.ImportGeoidHeightsFile(gsf, GeoidFileTypes.GSF_GEOID_FILE, out string grid));
             Assert.Equal(Path.ChangeExtension(gsf, ".ggrid"), grid);
@@ -239,7 +173,7 @@ namespace CoreNET.Tests
         {
             IpcNMEAServer server = Own(new IpcNMEAServer());
 
-            Assert.Equal(error, server.SetGeoidHeightsFile(TempFile(extension, content)));
+            Assert.Equal(error, server.SetGeoidHeightsFile(TempFile(content, extension)));
         }
 
         [Theory]
@@ -251,7 +185,7 @@ namespace CoreNET.Tests
         {
             IpcNMEAServer server = Own(new IpcNMEAServer());
 
-            Assert.Equal(error, server.ImportGeoidHeightsFile(TempFile(".gsf", content), GeoidFileTypes.GSF_GEOID_FILE, out string grid));
+            Assert.Equal(error, server.ImportGeoidHeightsFile(TempFile(content, ".gsf"), GeoidFileTypes.GSF_GEOID_FILE, out string grid));
             Assert.Null(grid);
         }
         #endregion
@@ -292,7 +226,7 @@ namespace CoreNET.Tests
         {
             RefSystemsMgr mgr = Own(new RefSystemsMgr());
             mgr.LoadSystems(ShippedRefSys);
-            string xml = TempFile(".xml", null);
+            string xml = TempFile(null, ".xml");
 
             Assert.Equal(0u, mgr.SaveSystems(xml));
             RefSystemsMgr reloaded = Own(new RefSystemsMgr());
@@ -318,7 +252,7 @@ namespace CoreNET.Tests
             RefSystemsMgr mgr = Own(new RefSystemsMgr());
             mgr.LoadSystems(ShippedRefSys);
             string line = File.ReadLines(ShippedRefSys).First(l => l.StartsWith("Germany;DHDN / Gauss-Kruger zone 3;"));
-            string addOn = TempFile(".csl", line.Replace("Germany;", "Hessen;") + "\n" + line.Replace("zone 3", "zone 3 copy") + "\n");
+            string addOn = TempFile(line.Replace("Germany;", "Hessen;") + "\n" + line.Replace("zone 3", "zone 3 copy") + "\n", ".csl");
 
             Assert.Equal(0u, mgr.LoadAddOnSystems(addOn));
             Assert.Equal(10, mgr.SystemNames.Count);
@@ -338,7 +272,7 @@ namespace CoreNET.Tests
             RefSystemsMgr mgr = Own(new RefSystemsMgr());
             mgr.LoadSystems(ShippedRefSys);
 
-            Assert.Equal(error, mgr.LoadSystems(TempFile(".csl", content)));
+            Assert.Equal(error, mgr.LoadSystems(TempFile(content, ".csl")));
             Assert.Equal(9, mgr.SystemNames.Count);
         }
         #endregion
@@ -347,7 +281,7 @@ namespace CoreNET.Tests
         [Fact]
         public void FetchByEPSG_KnownCode_AddsSystemUnderEpsg()
         {
-            Stubs.EpsgService service = Own(new Stubs.EpsgService(0, RepoFile(Path.Combine("stubs", "data", "epsg.txt"))));
+            Stubs.EpsgService service = Own(new Stubs.EpsgService(0, RepoFile("stubs", "data", "epsg.txt")));
             Environment.SetEnvironmentVariable("CORENET_EPSG_URL", "http://127.0.0.1:" + service.Port);
             RefSystemsMgr mgr = Own(new RefSystemsMgr());
 
@@ -367,7 +301,7 @@ namespace CoreNET.Tests
         {
             if (serviceRuns == true)
             {
-                Stubs.EpsgService service = Own(new Stubs.EpsgService(0, RepoFile(Path.Combine("stubs", "data", "epsg.txt"))));
+                Stubs.EpsgService service = Own(new Stubs.EpsgService(0, RepoFile("stubs", "data", "epsg.txt")));
                 Environment.SetEnvironmentVariable("CORENET_EPSG_URL", "http://127.0.0.1:" + service.Port);
             }
             else if (serviceRuns == false)

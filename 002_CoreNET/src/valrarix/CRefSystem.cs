@@ -154,11 +154,6 @@ namespace valrarix
         }
 
         /// <summary>One line "country;name;WKT", the line format of RefSys.csl.</summary>
-        internal string ToLine()
-        {
-            return Country + ";" + Name + ";" + Wkt;
-        }
-
         internal static RefSys FromLine(string line)
         {
             string[] parts = line.Split(new[] { ';' }, 3);
@@ -171,19 +166,6 @@ namespace valrarix
         internal static CRefSystem* Create(RefSys system)
         {
             return system == null ? null : Heap.New<CRefSystem>(system);
-        }
-
-        /// <summary>The RTCM_REFSYS status payload: the system as one RefSys.csl line.</summary>
-        internal static string ToPayload(CRefSystem* p)
-        {
-            RefSys system = Heap.Get<RefSys>(p);
-            return system == null ? string.Empty : system.ToLine();
-        }
-
-        /// <summary>Rebuilds a system from ToPayload's text (owned by the caller); null if invalid.</summary>
-        internal static CRefSystem* FromPayload(string payload)
-        {
-            return string.IsNullOrEmpty(payload) ? null : Create(RefSys.FromLine(payload));
         }
     }
 }

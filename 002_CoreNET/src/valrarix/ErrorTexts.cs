@@ -25,7 +25,6 @@ namespace valrarix
 
         internal const uint TRS_FILE_NOT_FOUND = 0xC1030001;
         internal const uint TRS_FILE_INVALID = 0xC1030002;
-        internal const uint TRS_UNKNOWN_SYSTEM = 0xC1030003;
         internal const uint TRS_EPSG_UNKNOWN = 0xC1030004;
         internal const uint TRS_EPSG_NO_ANSWER = 0xC1030005;
         internal const uint TRS_EPSG_NOT_SET = 0xC1030006;
@@ -37,14 +36,9 @@ namespace valrarix
         internal const uint NTRIP_UNAUTHORIZED = 0xC1040002;
         internal const uint NTRIP_NO_MOUNTPOINT = 0xC1040003;
         internal const uint NTRIP_BAD_ANSWER = 0xC1040004;
-        internal const uint NTRIP_CASTERS_INVALID = 0xC1040005;
 
-        internal const uint INPUT_PORT = 0xC1050001;
-        internal const uint INPUT_TCPIP = 0xC1050002;
         internal const uint INPUT_FILE = 0xC1050003;
-        internal const uint SERVER_START = 0xC1050004;
 
-        internal const uint LIC_FILE_MISSING = 0xC1060001;
         internal const uint LIC_INVALID = 0xC1060002;
         internal const uint LIC_SERVER_NOT_SET = 0xC1060003;
         internal const uint LIC_SERVER_REFUSED = 0xC1060004;
@@ -65,7 +59,6 @@ namespace valrarix
             { CMD_NO_INPUT, new[] { "Kein Empfänger verbunden.", "No receiver connected." } },
             { TRS_FILE_NOT_FOUND, new[] { "Die Datei der Bezugssysteme {0} wurde nicht gefunden.", "The reference system file {0} was not found." } },
             { TRS_FILE_INVALID, new[] { "Die Datei der Bezugssysteme {0} ist ungültig.", "The reference system file {0} is invalid." } },
-            { TRS_UNKNOWN_SYSTEM, new[] { "Unbekanntes Bezugssystem {0}.", "Unknown reference system {0}." } },
             { TRS_EPSG_UNKNOWN, new[] { "Der EPSG-Code {0} ist unbekannt.", "The EPSG code {0} is unknown." } },
             { TRS_EPSG_NO_ANSWER, new[] { "Der EPSG-Dienst antwortet nicht.", "The EPSG service does not answer." } },
             { TRS_EPSG_NOT_SET, new[] { "Kein EPSG-Dienst eingestellt (CORENET_EPSG_URL).", "No EPSG service set (CORENET_EPSG_URL)." } },
@@ -76,12 +69,7 @@ namespace valrarix
             { NTRIP_UNAUTHORIZED, new[] { "NTRIP: Benutzer oder Passwort falsch.", "NTRIP: wrong user or password." } },
             { NTRIP_NO_MOUNTPOINT, new[] { "NTRIP: Mountpoint {0} nicht gefunden.", "NTRIP: mountpoint {0} not found." } },
             { NTRIP_BAD_ANSWER, new[] { "NTRIP: ungültige Antwort des Casters.", "NTRIP: invalid answer from the caster." } },
-            { NTRIP_CASTERS_INVALID, new[] { "Die Casterliste {0} ist ungültig.", "The caster list {0} is invalid." } },
-            { INPUT_PORT, new[] { "Die Schnittstelle {0} kann nicht geöffnet werden.", "The port {0} cannot be opened." } },
-            { INPUT_TCPIP, new[] { "Keine TCP/IP-Verbindung zu {0}.", "No TCP/IP connection to {0}." } },
             { INPUT_FILE, new[] { "Die Datei {0} kann nicht gelesen werden.", "The file {0} cannot be read." } },
-            { SERVER_START, new[] { "Der Server kann nicht gestartet werden.", "The server cannot be started." } },
-            { LIC_FILE_MISSING, new[] { "Die Lizenzdatei {0} fehlt.", "The licence file {0} is missing." } },
             { LIC_INVALID, new[] { "Die Lizenz ist ungültig.", "The licence is invalid." } },
             { LIC_SERVER_NOT_SET, new[] { "Kein Lizenzserver eingestellt (CORENET_LICENCE_URL).", "No licence server set (CORENET_LICENCE_URL)." } },
             { LIC_SERVER_REFUSED, new[] { "Der Lizenzserver hat die Anfrage abgelehnt.", "The licence server refused the request." } },

@@ -145,7 +145,6 @@ namespace valrarix
                 case IpcGrpSTATUS.SUB_STATUS_NTRIP_OPENED: client.FireRTCMInputOpened(); break;
                 case IpcGrpSTATUS.SUB_STATUS_NTRIP_CLOSED: client.FireRTCMInputClosed(); break;
                 case IpcGrpSTATUS.SUB_STATUS_NTRIP_FAILED: client.FireRTCMInputFailed(payload); break;
-                case IpcGrpSTATUS.SUB_STATUS_RTCM_REFSYS: client.FireRTCMRefSystemChanged(new RefSystem(CRefSystem.FromPayload(payload))); break;
             }
         }
 

@@ -114,26 +114,11 @@ namespace valrarix
         /// GGA altitude, LocalHeight = the height of the PTL the active transformation makes of this
         /// GGA (orthometric without one).
         /// </summary>
-        private unsafe string ProviderPosition(string line, CNMEARouter.ForwardHeight height)
+        private string ProviderPosition(string line, CNMEARouter.ForwardHeight height)
         {
-            double latitude, longitude, altitude, separation;
-            CNMEAString* parsed = CNMEAString.Create(line);
-            try
+            if (!ReadGGA(line, out double latitude, out double longitude, out double altitude, out double separation))
             {
-                CGGAString* gga = (CGGAString*)parsed;
-                if (!NativeNmeaStringBase.CNMEAString_IsValid(parsed) || (int)NativeNmeaStringBase.CGGAString_GPSQuality(gga) == 0)
-                {
-                    return null;
-                }
-                CCoordWGS84* position = NativeNmeaStringBase.CGGAString_Position(gga);
-                latitude = NativeNmeaStringBase.CCoordWGS84_Latitude(position);
-                longitude = NativeNmeaStringBase.CCoordWGS84_Longitude(position);
-                altitude = NativeNmeaStringBase.CCoordWGS84_Altitude(position);
-                separation = NativeNmeaStringBase.CGGAString_GeoidHeight(gga);
-            }
-            finally
-            {
-                Heap.Delete(parsed);
+                return null;
             }
             int star = line.LastIndexOf('*');
             string[] f = line.Substring(1, (star < 0 ? line.Length : star) - 1).Split(',');
@@ -166,19 +151,20 @@ namespace valrarix
             {
                 return null;
             }
-            port = new SerialPort(mode.PortName, (int)mode.BaudRate, ToParity(mode.Parity), mode.DataBits, ToStopBits(mode.StopBits))
-            {
-                Handshake = ToHandshake(mode.FlowControl),
-                WriteTimeout = 1000
-            };
+            port = null;
             try
             {
+                port = new SerialPort(mode.PortName, (int)mode.BaudRate, ToParity(mode.Parity), mode.DataBits, ToStopBits(mode.StopBits))
+                {
+                    Handshake = ToHandshake(mode.FlowControl),
+                    WriteTimeout = 1000
+                };
                 port.Open();
                 return port;
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is InvalidOperationException)
             {
-                port.Dispose();
+                port?.Dispose();
                 return null;
             }
         }

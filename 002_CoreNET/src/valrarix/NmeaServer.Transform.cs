@@ -87,36 +87,46 @@ namespace valrarix
             return error;
         }
 
-        private unsafe void TransformLine(string line)
+        private void TransformLine(string line)
         {
             RefSys system = m_Transform.System;
             if (system == null || m_Transform.TransMode == CNMEAManager.TransModes.GgaOrg || line.Length < 7 || line[0] != '$' || SentenceType(line) != "GGA")
             {
                 return;
             }
-            double latitude, longitude, altitude, separation;
+            if (!ReadGGA(line, out double latitude, out double longitude, out double altitude, out double separation))
+            {
+                return;
+            }
+            string ptl = TransformGGA(system, line, latitude, longitude, altitude, separation);
+            if (ptl != null)
+            {
+                Broadcast(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_PTL, ptl);
+            }
+        }
+
+        /// <summary>The position of a valid GGA with a fix; false for any other line.</summary>
+        private static unsafe bool ReadGGA(string line, out double latitude, out double longitude, out double altitude, out double separation)
+        {
+            latitude = longitude = altitude = separation = 0.0;
             CNMEAString* parsed = CNMEAString.Create(line);
             try
             {
                 CGGAString* gga = (CGGAString*)parsed;
                 if (!NativeNmeaStringBase.CNMEAString_IsValid(parsed) || (int)NativeNmeaStringBase.CGGAString_GPSQuality(gga) == 0)
                 {
-                    return;
+                    return false;
                 }
                 CCoordWGS84* position = NativeNmeaStringBase.CGGAString_Position(gga);
                 latitude = NativeNmeaStringBase.CCoordWGS84_Latitude(position);
                 longitude = NativeNmeaStringBase.CCoordWGS84_Longitude(position);
                 altitude = NativeNmeaStringBase.CCoordWGS84_Altitude(position);
                 separation = NativeNmeaStringBase.CGGAString_GeoidHeight(gga);
+                return true;
             }
             finally
             {
                 Heap.Delete(parsed);
-            }
-            string ptl = TransformGGA(system, line, latitude, longitude, altitude, separation);
-            if (ptl != null)
-            {
-                Broadcast(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_PTL, ptl);
             }
         }
 

@@ -90,8 +90,16 @@ namespace valrarix
                 lock (m_ClientLock)
                 {
                     // The first line tells the client that it is registered and gets every event from now on.
-                    writer.WriteLine("0;0;");
-                    m_Clients.Add(writer);
+                    try
+                    {
+                        writer.WriteLine("0;0;");
+                        m_Clients.Add(writer);
+                    }
+                    catch (IOException)
+                    {
+                        // the client left at once
+                        writer.Dispose();
+                    }
                 }
             }
         }
@@ -162,17 +170,19 @@ namespace valrarix
 
         internal bool StartSerialReader(SerialModeData mode)
         {
-            SerialPort port = new SerialPort(mode.PortName, (int)mode.BaudRate, ToParity(mode.Parity), mode.DataBits, ToStopBits(mode.StopBits))
-            {
-                Handshake = ToHandshake(mode.FlowControl)
-            };
+            SerialPort port = null;
             try
             {
+                // the constructor refuses an empty port name or an invalid setting
+                port = new SerialPort(mode.PortName, (int)mode.BaudRate, ToParity(mode.Parity), mode.DataBits, ToStopBits(mode.StopBits))
+                {
+                    Handshake = ToHandshake(mode.FlowControl)
+                };
                 port.Open();
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is InvalidOperationException)
             {
-                port.Dispose();
+                port?.Dispose();
                 return false;
             }
             Open(new Input { Device = EDeviceSources.Port, Stream = port.BaseStream, Owner = port }, false, 0);
@@ -472,6 +482,7 @@ namespace valrarix
             string type = SentenceType(text);
             CNMEAString* parsed = CNMEAString.Create(text);
             bool valid = NativeNmeaStringBase.CNMEAString_IsValid(parsed);
+            ushort[] usedPrns = CGSAString.UsedPrns((CGSAString*)parsed);
             Heap.Delete(parsed);
             if (!valid)
             {
@@ -493,14 +504,7 @@ namespace valrarix
                 {
                     m_UsedPrns.Clear();
                 }
-                string[] fields = text.Split('*')[0].Split(',');
-                for (int i = 3; i < fields.Length && i <= 14; i++)
-                {
-                    if (ushort.TryParse(fields[i], out ushort prn))
-                    {
-                        m_UsedPrns.Add(prn);
-                    }
-                }
+                m_UsedPrns.AddRange(usedPrns);
             }
             m_LastWasGsa = type == "GSA";
             if (type == "GSV")

@@ -533,7 +533,11 @@ namespace EVVOZO.Commander.Terminal
       SaveLogFileDlg dlg = new SaveLogFileDlg { Owner = MainApp.MainView, DataContext = model };
       if (dlg.ShowDialog() == true && !string.IsNullOrWhiteSpace(model.SelectedFile))
       {
-        uint err = Server.SaveNmeaDataLog(model.SelectedFile, model.AddTimeToFile);
+        // the dialog's time stamp goes into the file name (its preview "[name-time.ext]")
+        string file = (model.NameWithTimestamp.Length > 0)
+          ? Path.Combine(Path.GetDirectoryName(model.SelectedFile), model.NameWithTimestamp.Trim('[', ']'))
+          : model.SelectedFile;
+        uint err = Server.SaveNmeaDataLog(file, false);
         if (err == 0)
         {
           m_AppModel.Settings.RawDataLogPath = model.SelectedFile;
@@ -541,7 +545,7 @@ namespace EVVOZO.Commander.Terminal
         }
         else
         {
-          MainApp.ShowErrorMsg(ErrorMsg.GetErrorText(err, model.SelectedFile));
+          MainApp.ShowErrorMsg(ErrorMsg.GetErrorText(err, file));
         }
       }
     }
