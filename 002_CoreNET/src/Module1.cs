@@ -69,7 +69,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double yu(valrarix.CCoordWGS84* accessorThis);
+   internal static unsafe double yu(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Latitude(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -77,7 +77,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double yw(valrarix.CCoordWGS84* accessorThis);
+   internal static unsafe double yw(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Longitude(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -366,7 +366,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double abf(valrarix.CCoordWGS84* accessorThis);
+   internal static unsafe double abf(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Altitude(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -554,7 +554,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe void acq(valrarix.CNMEAServer* accessorThis, valrarix.CCoord* coord);
+   internal static unsafe void acq(valrarix.CNMEAServer* accessorThis, valrarix.CCoord* coord) { valrarix.NmeaServer s = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); if (s != null) valrarix.CCoord.Set(s.LocalOffset, valrarix.CCoord.GetX(coord), valrarix.CCoord.GetY(coord), valrarix.CCoord.GetZ(coord)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -633,7 +633,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool adj(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial);
+   internal static unsafe bool adj(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial) { valrarix.NmeaServer s = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); return s != null && s.ForwardRtcm(valrarix.CSerialMode.Data(serial)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -663,11 +663,11 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe void adq(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bUser, valrarix.CNMEARouter.ForwardHeight height);
+   internal static unsafe void adq(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bUser, valrarix.CNMEARouter.ForwardHeight height) { valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis)?.ForwardToProvider(bUser, height); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe void adr(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value);
+   internal static unsafe void adr(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value) { valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).FormatRawData = value; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -693,7 +693,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool adx(valrarix.CNMEAServer* accessorThis, valrarix.CDeviceCommand* command, byte subVal);
+   internal static unsafe bool adx(valrarix.CNMEAServer* accessorThis, valrarix.CDeviceCommand* command, byte subVal) { valrarix.NmeaServer server = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); return server != null && server.SendCommand(valrarix.CDeviceCommand.Get(command)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -707,7 +707,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool aea(valrarix.CNMEAServer* accessorThis, valrarix.CTcpIpMode* tcpip, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool save);
+   internal static unsafe bool aea(valrarix.CNMEAServer* accessorThis, valrarix.CTcpIpMode* tcpip, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool save) { return valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).StartTcpIpReader(valrarix.CTcpIpMode.Data(tcpip)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -720,7 +720,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool aed(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial);
+   internal static unsafe bool aed(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial) { return valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).StartSerialReader(valrarix.CSerialMode.Data(serial)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -978,188 +978,188 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agh(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agh(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 23); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agi(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agi(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 22); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agj(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agj(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 21); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agk(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agk(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 20); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agl(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agl(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 19); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agm(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agm(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 18); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agn(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agn(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 17); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool ago(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool ago(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 16); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agp(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agp(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 15); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agq(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agq(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 14); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agr(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agr(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 13); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool ags(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool ags(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 12); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agt(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agt(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 11); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agu(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agu(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 8); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agv(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agv(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 7); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agw(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agw(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 6); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agx(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agx(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 5); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agy(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agy(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 4); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool agz(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool agz(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 3); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool aha(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool aha(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 2); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool ahb(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool ahb(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 1); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool ahc(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool ahc(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 0); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe uint ahd(valrarix.CNOVString* accessorThis);
+   internal static unsafe uint ahd(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).ReceiverStatus; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe ushort ahe(valrarix.CNOVString* accessorThis);
+   internal static unsafe ushort ahe(valrarix.CNOVString* accessorThis) { return (ushort)valrarix.CNOVString.Get(accessorThis).PosUpdTime; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe uint ahf(valrarix.CNOVString* accessorThis);
+   internal static unsafe uint ahf(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).ExtStatus; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahg(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahg(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevAzimuth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahh(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahh(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevPitch; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahi(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahi(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevRoll; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahj(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahj(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloUp; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahk(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahk(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloEast; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahl(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahl(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloNorth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahm(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahm(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevAltitude; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float ahn(valrarix.CNOVString* accessorThis);
+   internal static unsafe float ahn(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevLongitude; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe float aho(valrarix.CNOVString* accessorThis);
+   internal static unsafe float aho(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevLatitude; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double ahp(valrarix.CNOVString* accessorThis);
+   internal static unsafe double ahp(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Azimuth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double ahq(valrarix.CNOVString* accessorThis);
+   internal static unsafe double ahq(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Pitch; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double ahr(valrarix.CNOVString* accessorThis);
+   internal static unsafe double ahr(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Roll; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double ahs(valrarix.CNOVString* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool forceLegacy);
+   internal static unsafe double ahs(valrarix.CNOVString* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool forceLegacy) { return valrarix.CNOVString.GetSpeed(accessorThis, forceLegacy); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double aht(valrarix.CNOVString* accessorThis);
+   internal static unsafe double aht(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloUp; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double ahu(valrarix.CNOVString* accessorThis);
+   internal static unsafe double ahu(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloEast; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe double ahv(valrarix.CNOVString* accessorThis);
+   internal static unsafe double ahv(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloNorth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1167,12 +1167,12 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe valrarix.CCoordWGS84* ahx(valrarix.CNOVString* accessorThis);
+   internal static unsafe valrarix.CCoordWGS84* ahx(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Position; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static extern unsafe bool ahy(valrarix.CNOVString* accessorThis);
+   internal static unsafe bool ahy(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).HasPosition; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1274,15 +1274,15 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe valrarix.RTCMEnums.FixModes aiv(valrarix.CPTLString* accessorThis);
+   internal static unsafe valrarix.RTCMEnums.FixModes aiv(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.Get(accessorThis).FixMode; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe valrarix.CCoord* aiw(valrarix.CPTLString* accessorThis);
+   internal static unsafe valrarix.CCoord* aiw(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.Get(accessorThis).LocalCoord; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static extern unsafe valrarix.CGGAString* aix(valrarix.CPTLString* accessorThis);
+   internal static unsafe valrarix.CGGAString* aix(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.GetGGAStringSource(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]

@@ -413,7 +413,11 @@ namespace CoreNET
             set
             {
                 if (HasValidPtr() && value != null)
-                    valrarix.CNMEAServer.PtrMethPointer_setLocalOffset(GetNativePtr(), value.Northing, value.Easting, value.Height);
+                {
+                    valrarix.CCoord* pOffset = valrarix.CCoord.Create(value.Northing, value.Easting, value.Height);
+                    Module1.acq((valrarix.CNMEAServer*)GetNativePtr(), pOffset);
+                    valrarix.Heap.Delete(pOffset);
+                }
             }
         }
 
@@ -488,14 +492,14 @@ namespace CoreNET
         public unsafe void FormatRawData([MarshalAs(UnmanagedType.U1)] bool formatted)
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_formatRawData(GetNativePtr(), formatted);
+                Module1.adr((valrarix.CNMEAServer*)GetNativePtr(), formatted);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool StartSerialReader(SerialMode mode)
         {
             if (HasValidPtr() && (null != mode))
-                return valrarix.CNMEAServer.PtrMethPointer_startSerialReader(GetNativePtr(), mode.GetNativePtr());
+                return Module1.aed((valrarix.CNMEAServer*)GetNativePtr(), mode.GetNativePtr());
             return false;
         }
 
@@ -503,7 +507,7 @@ namespace CoreNET
         public unsafe bool StartTcpIpReader(TcpIpMode mode)
         {
             if (HasValidPtr() && (null != mode))
-                return valrarix.CNMEAServer.PtrMethPointer_startTcpIpReader(GetNativePtr(), mode.GetNativePtr());
+                return Module1.aea((valrarix.CNMEAServer*)GetNativePtr(), mode.GetNativePtr(), false);
             return false;
         }
 
@@ -576,7 +580,7 @@ namespace CoreNET
         public unsafe bool SendCommand(DeviceCommand cmd)
         {
             if (HasValidPtr() && (null != cmd) && cmd.HasValidPtr())
-                return valrarix.CNMEAServer.PtrMethPointer_sendDeviceCmd(GetNativePtr(), cmd.GetNativePtr());
+                return Module1.adx((valrarix.CNMEAServer*)GetNativePtr(), cmd.GetNativePtr(), 0);
             return false;
         }
 
@@ -668,7 +672,7 @@ namespace CoreNET
         public unsafe bool RouteRTCMtoSerial(SerialMode port)
         {
             if (HasValidPtr())
-                return valrarix.CNMEAServer.PtrMethPointer_startRTCMToSerialRouting(GetNativePtr(), null == port ? null : port.GetNativePtr());
+                return Module1.adj((valrarix.CNMEAServer*)GetNativePtr(), null == port ? null : port.GetNativePtr());
             return false;
         }
 
@@ -697,7 +701,7 @@ namespace CoreNET
         public unsafe void SetForwardToProvider([MarshalAs(UnmanagedType.U1)] bool use, ForwardHeight height)
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_setForwardToProvider(GetNativePtr(), use, (valrarix.CNMEARouter.ForwardHeight)height);
+                Module1.adq((valrarix.CNMEAServer*)GetNativePtr(), use, (valrarix.CNMEARouter.ForwardHeight)height);
         }
 
         public unsafe void SetNtripTimeoutStopOnPositionFix(ushort timeoutSec)

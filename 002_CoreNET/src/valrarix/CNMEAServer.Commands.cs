@@ -24,11 +24,5 @@ namespace valrarix
             NmeaServer server = Heap.Get<NmeaServer>(p);
             return server != null && server.DetectBoardOnConnect(boardsPath == null ? null : new string(boardsPath));
         }
-
-        internal static bool PtrMethPointer_sendDeviceCmd(CIpcNMEAServer* p, CDeviceCommand* cmd)
-        {
-            NmeaServer server = Heap.Get<NmeaServer>(p);
-            return server != null && server.SendCommand(CDeviceCommand.Get(cmd));
-        }
     }
 }

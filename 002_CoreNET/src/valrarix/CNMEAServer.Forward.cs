@@ -13,16 +13,5 @@ namespace valrarix
         {
             Heap.Get<NmeaServer>(p)?.ForwardNmea(null, false);
         }
-
-        internal static bool PtrMethPointer_startRTCMToSerialRouting(CIpcNMEAServer* p, CSerialMode* port)
-        {
-            NmeaServer s = Heap.Get<NmeaServer>(p);
-            return s != null && s.ForwardRtcm(CSerialMode.Data(port));
-        }
-
-        internal static void PtrMethPointer_setForwardToProvider(CIpcNMEAServer* p, bool use, CNMEARouter.ForwardHeight height)
-        {
-            Heap.Get<NmeaServer>(p)?.ForwardToProvider(use, height);
-        }
     }
 }

@@ -23,15 +23,6 @@ namespace valrarix
             return s == null ? null : s.LocalOffset;
         }
 
-        internal static void PtrMethPointer_setLocalOffset(CIpcNMEAServer* p, double northing, double easting, double height)
-        {
-            NmeaServer s = Heap.Get<NmeaServer>(p);
-            if (s != null)
-            {
-                CCoord.Set(s.LocalOffset, northing, easting, height);
-            }
-        }
-
         internal static double PtrMethPointer_getAntennaHeight(CIpcNMEAServer* p)
         {
             return Heap.Get<NmeaServer>(p)?.AntennaHeight ?? 0.0;

@@ -17,23 +17,12 @@ namespace valrarix
         internal static bool PtrMethPointer_getParseNmeaAscii(CIpcNMEAServer* p) { return Server(p).ParseNmeaAscii; }
         internal static void PtrMethPointer_setParseNmeaAscii(CIpcNMEAServer* p, bool value) { Server(p).ParseNmeaAscii = value; }
         internal static byte PtrMethPointer_getParseBinary(CIpcNMEAServer* p) { return Server(p).ParseBinary; }
-        internal static void PtrMethPointer_formatRawData(CIpcNMEAServer* p, bool value) { Server(p).FormatRawData = value; }
         internal static void PtrMethPointer_stopReader(CIpcNMEAServer* p) { Server(p).StopReader(); }
         internal static void PtrMethPointer_pauseReader(CIpcNMEAServer* p, bool pause) { Server(p).PauseReader(pause); }
 
         internal static bool PtrMethPointer_startFileReader(CIpcNMEAServer* p, char* path, bool replay, uint readCount)
         {
             return Server(p).StartFileReader(new string(path), replay, readCount);
-        }
-
-        internal static bool PtrMethPointer_startSerialReader(CIpcNMEAServer* p, CSerialMode* mode)
-        {
-            return Server(p).StartSerialReader(CSerialMode.Data(mode));
-        }
-
-        internal static bool PtrMethPointer_startTcpIpReader(CIpcNMEAServer* p, CTcpIpMode* mode)
-        {
-            return Server(p).StartTcpIpReader(CTcpIpMode.Data(mode));
         }
 
         internal static uint PtrMethPointer_saveNmeaDataLog(CIpcNMEAServer* p, char* path, bool addTimestamp)
