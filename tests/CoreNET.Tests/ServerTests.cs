@@ -283,16 +283,25 @@ namespace CoreNET.Tests
         }
 
         [Fact]
-        public void WriteToInput_ReachesTheTcpReceiver_ButNotAFile()
+        public void SentCommand_ReachesTheTcpReceiver_AndIsEchoed_ButNotToAFile()
         {
-            valrarix.NmeaServer native = Native(m_Server);
-            Assert.False(native.WriteToInput(new byte[] { 1 }));
+            List<byte[]> echoed = new List<byte[]>();
+            IpcNMEAClient client = Client(new List<string>());
+            client.OnDevCmdForwardData += (dev, data) => { lock (echoed) echoed.Add(data); };
+            client.SetNotificiations(EIpcGroups.RAW, IpcGrpRAW.SUB_RAW_SEND_ECHO);
+            Assert.False(Native(m_Server).WriteToInput(new byte[] { 1 }));
             LoopbackReceiver receiver = Own(new LoopbackReceiver());
             ConnectInput(m_Server, receiver);
 
-            Assert.True(native.WriteToInput(Encoding.ASCII.GetBytes("LOG VERSION\r\n")));
+            using (DeviceCommand cmd = new DeviceCommand())
+            {
+                Assert.True(cmd.Create("LOG VERSION"));
+                Assert.True(m_Server.SendCommand(cmd));
+            }
             WaitFor(() => receiver.Received.Length >= 13);
             Assert.Equal("LOG VERSION\r\n", Encoding.ASCII.GetString(receiver.Received));
+            WaitFor(() => { lock (echoed) return echoed.Count == 1; });
+            Assert.Equal("LOG VERSION\r\n", Encoding.ASCII.GetString(echoed[0]));
         }
 
         [Fact]

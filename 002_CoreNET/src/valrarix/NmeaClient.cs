@@ -156,6 +156,10 @@ namespace valrarix
             {
                 client.FireRawLineReceived(device, values[2], values[1] == "1");
             }
+            else if (sub == IpcGrpRAW.SUB_RAW_SEND_ECHO)
+            {
+                client.FireDevCmdForwardData(device, Convert.FromBase64String(values[1]));
+            }
             else
             {
                 client.FireRawDataReceived(device, Convert.FromBase64String(values[1]));
