@@ -40,8 +40,8 @@ namespace Stubs
             string file = args.Length > 2 ? args[2] : Path.Combine("stubs", "data", "epsg.txt");
             using (var service = new EpsgService(port, file))
             {
-                Console.WriteLine($"EPSG service stand-in on http://127.0.0.1:{service.Port} ({service.m_Definitions.Count} codes); Enter ends.");
-                Console.ReadLine();
+                Console.WriteLine($"EPSG service stand-in on http://127.0.0.1:{service.Port} ({service.m_Definitions.Count} codes); Ctrl+C ends.");
+                Thread.Sleep(Timeout.Infinite);
             }
             return 0;
         }
@@ -61,7 +61,7 @@ namespace Stubs
                     new Thread(() => Answer(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
             {
                 // stopped
             }

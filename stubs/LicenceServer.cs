@@ -8,6 +8,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Stubs
@@ -28,7 +29,7 @@ namespace Stubs
                     {
                         client = await listener.AcceptTcpClientAsync();
                     }
-                    catch (Exception ex) when (ex is ObjectDisposedException || ex is SocketException)
+                    catch (Exception ex) when (ex is ObjectDisposedException || ex is SocketException || ex is InvalidOperationException)
                     {
                         return;
                     }
@@ -41,9 +42,8 @@ namespace Stubs
         public static int Run(string[] args)
         {
             TcpListener listener = Start(args.Length > 1 ? int.Parse(args[1]) : 0);
-            Console.WriteLine("licence server stand-in on http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + " (refuses every request)");
-            Console.ReadLine();
-            listener.Stop();
+            Console.WriteLine("licence server stand-in on http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + " (refuses every request); Ctrl+C ends.");
+            Thread.Sleep(Timeout.Infinite);
             return 0;
         }
 

@@ -56,7 +56,7 @@ namespace Stubs
                     new Thread(() => Stream(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is InvalidOperationException)
             {
                 // the listener was stopped
             }

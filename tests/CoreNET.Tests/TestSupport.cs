@@ -240,7 +240,7 @@ namespace CoreNET.Tests
                     Thread.Sleep(100);
                 }
             }
-            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
+            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
             {
             }
         }

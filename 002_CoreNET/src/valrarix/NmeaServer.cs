@@ -81,7 +81,7 @@ namespace valrarix
                 {
                     return;
                 }
-                catch (ObjectDisposedException)
+                catch (Exception e) when (e is ObjectDisposedException || e is InvalidOperationException)
                 {
                     return;
                 }
