@@ -50,6 +50,7 @@ namespace Stubs
             {
                 new Mount { Name = "STUB_RTCM3", RtcmFile = file },
                 new Mount { Name = "STUB_VRS", RtcmFile = file, Nmea = true },
+                new Mount { Name = "STUB_TRANS", RtcmFile = Path.Combine(AppContext.BaseDirectory, "data", "rtcm-trans.bin") },
             };
             using (var caster = new NtripCasterStub(port, args.Length > 2 ? args[2] : "user", args.Length > 3 ? args[3] : "pass", mounts))
             {

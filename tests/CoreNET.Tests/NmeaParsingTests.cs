@@ -299,8 +299,8 @@ namespace CoreNET.Tests
         [Fact]
         public void Ptl_CarriesSourceGgaLocalCoordFixModeAndShift()
         {
-            string ptl = CPTLString.Format(Gga + "\r\n", 5333123.4567, 412345.6789, 498.5, RTCMFixModes.XY, 12.0);
-            Assert.StartsWith("$PTL,5333123.4567,412345.6789,498.5000,0,3,12.0,GPGGA,123519,", ptl);
+            string ptl = CPTLString.Format(Gga + "\r\n", 5333123.4567, 412345.6789, 498.5, RTCMFixModes.XY, 1.5, -2.5, 12.0);
+            Assert.StartsWith("$PTL,5333123.4567,412345.6789,498.5000,0,3,1.5,-2.5,12.0,GPGGA,123519,", ptl);
 
             using (PTLString p = Parse(ptl, x => new PTLString((CPTLString*)x)))
             {
@@ -308,7 +308,7 @@ namespace CoreNET.Tests
                 Assert.Equal(("PTL", "P"), (p.TypeName, p.TalkerId));
                 Assert.Equal((5333123.4567, 412345.6789, 498.5), (p.LocalCoord.Northing, p.LocalCoord.Easting, p.LocalCoord.Height));
                 Assert.Equal(RTCMFixModes.XY, p.RTCMFixMode);
-                Assert.Equal(12.0, p.RTCMFixShift.Height);
+                Assert.Equal((1.5, -2.5, 12.0), (p.RTCMFixShift.Northing, p.RTCMFixShift.Easting, p.RTCMFixShift.Height));
                 using (GGAString gga = p.GGAStringSource)
                 {
                     Assert.True(gga.IsValid);

@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using CoreNET;
+using Stubs;
+using valrarix;
 using Xunit;
 using static CoreNET.Tests.TestSupport;
 
@@ -35,6 +37,7 @@ namespace CoreNET.Tests
     {
         private const double MM = 0.001;
         private RTCMFixModes m_PtlFixMode;
+        private Coord m_PtlFixShift;
 
         public override void Dispose()
         {
@@ -66,7 +69,7 @@ namespace CoreNET.Tests
         {
             Coord local = null;
             ManualResetEventSlim closed = new ManualResetEventSlim();
-            client.OnPTLReceivedEvent += ptl => { local = ptl.LocalCoord; m_PtlFixMode = ptl.RTCMFixMode; };
+            client.OnPTLReceivedEvent += ptl => { local = ptl.LocalCoord; m_PtlFixMode = ptl.RTCMFixMode; m_PtlFixShift = ptl.RTCMFixShift; };
             client.OnNMEAStatusClosed += dev => closed.Set();
             Assert.True(server.StartFileReader(LogFile(gga), false, 0));
             Assert.True(closed.Wait(5000));
@@ -312,6 +315,162 @@ namespace CoreNET.Tests
 
             Assert.Equal(error, mgr.FetchByEPSG(code));
             Assert.Empty(mgr.SystemNames);
+        }
+        #endregion
+
+        #region RTCM system (1021-1027 from the NTRIP stream)
+        /// <summary>An RTCM 3 frame of (bits, value) fields, packed MSB first, with its CRC-24Q.</summary>
+        private static byte[] Frame(params (int Bits, long Value)[] fields)
+        {
+            int length = (fields.Sum(f => f.Bits) + 7) / 8, pos = 24;
+            byte[] frame = new byte[length + 6];
+            frame[0] = 0xD3;
+            frame[1] = (byte)(length >> 8);
+            frame[2] = (byte)length;
+            foreach ((int bits, long value) in fields)
+            {
+                for (int i = bits - 1; i >= 0; i--, pos++)
+                {
+                    frame[pos >> 3] |= (byte)(((value >> i) & 1) << (7 - (pos & 7)));
+                }
+            }
+            uint crc = Rtcm3Parser.Crc24Q(frame, 0, length + 3);
+            frame[length + 3] = (byte)(crc >> 16);
+            frame[length + 4] = (byte)(crc >> 8);
+            frame[length + 5] = (byte)crc;
+            return frame;
+        }
+
+        private static byte[] Hex(string hex) => Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(2 * i, 2), 16)).ToArray();
+
+        /// <summary>The server's NTRIP client reads the file from the stand-in caster; returns the RTCM system the client got.</summary>
+        private RefSystem ReceiveRtcmSystem(IpcNMEAServer server, IpcNMEAClient client, string rtcmFile)
+        {
+            NtripCasterStub caster = Own(new NtripCasterStub(0, "user", "pass", new[] { new NtripCasterStub.Mount { Name = "TRANS", RtcmFile = rtcmFile } }) { Interval = 100 });
+            RefSystem system = null;
+            client.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_RTCM_REFSYS);
+            client.OnRTCMRefSystemChanged += s => system = s;
+            Assert.True(server.LoadNtripData("localhost", (ushort)caster.Port, "TRANS", "user", "pass"));
+            WaitFor(() => system != null);
+            return system;
+        }
+
+        private Coord ReadPtl(IpcNMEAServer server, IpcNMEAClient client, GGATransformModes mode, RTCMFixModes fixMode, string gga)
+        {
+            server.SetLocalTransformationMode(mode, fixMode);
+            return ReadPtl(server, client, gga);
+        }
+
+        [Fact]
+        public void TransformationMessages_FactSheetFrames_DecodeToTheirValues()
+        {
+            List<byte[]> messages = new List<byte[]>();
+            new Rtcm3Parser().Add(Hex("d300493ff08ca902e0e02880500704048050007b3fc02f6ff00beefc81fdbf7017c40404f98000df3fe823e7fb027e00606fc80411faff82bf3fc037fc0a080000814010002ffffe0b7a2200c11692"
+                + "d3001940101040000000006188ed753ab668000ee6b2800000000000c0207b"
+                + "d3003e3fd322aa29299c1c9111211138040038859a60119415188ca3b8f487e65d8f35da000019640000088b9fffb4ce1f355d07c292833841d386f9197307cd008b9aa3"), messages);
+
+            // 1023: origin 173067.5", 57384.5" (south-west), spacing 5" north, 7" east; mean 0.008", 0.009", 0.80 m
+            RtcmGrid grid = (RtcmGrid)RtcmSystem.Decode(messages[0]);
+            Assert.Equal((1023, 8), (grid.Number, grid.SystemId));
+            double[] At(double row, double col) => grid.Shifts.Select(g => g.Undulation((173067.5 + 5 * row) / 3600, (57384.5 + 7 * col) / 3600)).ToArray();
+            Assert.Equal(new[] { 0.008, 0.009 - 0.0006, 0.80 - 0.002 }, At(0, 0), new Tolerance(1e-9));   // point 1 (0, -20, -2)
+            Assert.Equal(new[] { 0.008 + 0.00006, 0.009 - 0.00057, 0.80 - 0.004 }, At(0, 1), new Tolerance(1e-9));   // point 2, east of it
+            Assert.Equal(new[] { 0.008 + 0.00006, 0.009 - 0.00045, 0.80 + 0.002 }, At(1, 0), new Tolerance(1e-9));   // point 5, north of 1
+            // the middle of the north-east cell: the mean of points 11, 12, 15, 16
+            Assert.Equal(new[] { 0.008 + 9.75 * 0.00003, 0.009 - 3.25 * 0.00003, 0.80 - 0.00175 }, At(2.5, 2.5), new Tolerance(1e-9));
+            Assert.True(double.IsNaN(grid.Shifts[0].Undulation((173067.5 - 1) / 3600, 57384.5 / 3600)));
+
+            RtcmProjection tm = (RtcmProjection)RtcmSystem.Decode(messages[1]);
+            Assert.Equal((1025, 1, 1), (tm.Number, tm.SystemId, tm.Type));
+            Assert.Equal(new[] { 0, 8.999999998, 0.9996, 500000, 0 }, tm.Values, new Tolerance(1e-12));
+
+            RtcmDatum helmert = (RtcmDatum)RtcmSystem.Decode(messages[2]);
+            Assert.Equal((1021, "ETRS89", "DHDN", 1, 1), (helmert.Number, helmert.Source, helmert.Target, helmert.SystemId, helmert.Computation));
+            Assert.Equal(new[] { -582, -105, -414, 1.04, 0.35, -3.08, -8.3, 6378137, 6356752.314, 6377397.155, 6356078.963 },
+                new[] { helmert.Dx, helmert.Dy, helmert.Dz, helmert.R1, helmert.R2, helmert.R3, helmert.Ds, helmert.As, helmert.Bs, helmert.At, helmert.Bt }, new Tolerance(1e-9));
+        }
+
+        private sealed class Tolerance : IEqualityComparer<double>
+        {
+            private readonly double m_Tolerance;
+            internal Tolerance(double tolerance) { m_Tolerance = tolerance; }
+            public bool Equals(double x, double y) => Math.Abs(x - y) <= m_Tolerance;
+            public int GetHashCode(double x) => 0;
+        }
+
+        [Fact]
+        public void RtcmSystemOnWgs84_GivesTheUtmPtl_AndThePlaneGridShiftsOnlyTheFixModesComponents()
+        {
+            string rtcm = TempFile(null, ".rtcm");
+            (int, long)[] name = { (5, 4), (8, 'T'), (8, 'M'), (8, '1'), (8, '5') };
+            File.WriteAllBytes(rtcm, Frame(new[] { (12, 1021L), (5, 0L) }.Concat(name).Concat(new (int, long)[] { (8, 3), (10, 0), (5, 0), (4, 1), (2, 0),
+                    (19, 0), (20, 0), (14, 0), (14, 0), (23, 0), (23, 0), (23, 0), (32, 0), (32, 0), (32, 0), (25, 0),
+                    (24, 8137000), (25, 6752314), (24, 8137000), (25, 6752314), (3, 0), (3, 0) }).ToArray())
+                .Concat(Frame((12, 1025), (8, 3), (6, 1), (34, 0), (35, 1363636364), (30, 660000000), (36, 500000000), (35, 0)))
+                // plane grid: south-west point N 5817000, E 391000, 500 m apart; mean 0.10 m, 0.20 m, 0.50 m;
+                // residuals of the point in row r (from the south) and column c (from the west): 10r, 10c, 5(r+c) mm
+                .Concat(Frame(new (int, long)[] { (12, 1024), (8, 3), (1, 1), (1, 1), (25, 581700), (26, 39100), (12, 50), (12, 50), (10, 10), (10, 20), (15, 50) }
+                    .Concat(Enumerable.Range(0, 16).SelectMany(i => new (int, long)[] { (9, 10 * (i / 4)), (9, 10 * (i % 4)), (9, 5 * (i / 4 + i % 4)) }))
+                    .Concat(new (int, long)[] { (2, 0), (2, 0), (3, 0), (3, 0), (16, 0) }).ToArray())).ToArray());
+            IpcNMEAServer server = StartServer(out IpcNMEAClient client);
+            string gga = Gga(52, 30, 13, 24, 52.0, 48.0);
+            Assert.Null(ReadPtl(server, client, GGATransformModes.RtcmSys, RTCMFixModes.System, gga));   // not complete yet
+
+            Assert.Equal("TM15", ReceiveRtcmSystem(server, client, rtcm).Name);
+
+            Assert.True(server.SetLocalReferenceSystem(ShippedRefSys, "WGS 84 / UTM zone 33N"));
+            Coord utm = ReadPtl(server, client, GGATransformModes.UserSys, RTCMFixModes.Off, gga);
+            Coord system = ReadPtl(server, client, GGATransformModes.RtcmSys, RTCMFixModes.System, gga);
+            Assert.InRange(system.Northing, utm.Northing - MM, utm.Northing + MM);
+            Assert.InRange(system.Easting, utm.Easting - MM, utm.Easting + MM);
+            Assert.Equal((0.0, 0.0, 0.0), (m_PtlFixShift.Northing, m_PtlFixShift.Easting, m_PtlFixShift.Height));
+
+            double u = (system.Northing - 5817000) / 500, v = (system.Easting - 391000) / 500;
+            double north = 0.10 + 0.010 * u, east = 0.20 + 0.010 * v, up = 0.50 + 0.005 * (u + v);
+            foreach ((RTCMFixModes mode, bool horizontal, bool vertical) in new[] { (RTCMFixModes.XYZ, true, true), (RTCMFixModes.XY, true, false), (RTCMFixModes.Z, false, true) })
+            {
+                Coord fix = ReadPtl(server, client, GGATransformModes.RtcmFix, mode, gga);
+                Coord shift = new Coord { Northing = horizontal ? north : 0, Easting = horizontal ? east : 0, Height = vertical ? up : 0 };
+                Assert.Equal(system.Northing + shift.Northing, fix.Northing, 3);
+                Assert.Equal(system.Easting + shift.Easting, fix.Easting, 3);
+                Assert.Equal(system.Height + shift.Height, fix.Height, 3);
+                Assert.Equal(shift.Northing * 1000, m_PtlFixShift.Northing, 0);
+                Assert.Equal(shift.Easting * 1000, m_PtlFixShift.Easting, 0);
+                Assert.Equal(shift.Height * 1000, m_PtlFixShift.Height, 0);
+            }
+        }
+
+        [Fact]
+        public void StandInCasterSystem_ReachesTheClientAndTheFile_AndTransformsAsItsBesselLine()
+        {
+            IpcNMEAServer server = StartServer(out IpcNMEAClient client);
+            string saved = TempFile(null, ".xml");
+            Assert.True(server.SetRTCMReferenceSystemPath(saved));
+
+            RefSystem rtcm = ReceiveRtcmSystem(server, client, RepoFile("stubs", "data", "rtcm-trans.bin"));
+
+            Assert.Equal(("DHDN", "DHDN", ProjectionTypes.TransversalMercator), (rtcm.Name, rtcm.Datum, rtcm.Projection));
+            RefSystemsMgr file = Own(new RefSystemsMgr());
+            Assert.Equal(0u, file.LoadSystems(saved));
+            Assert.Equal("RTCM|DHDN|DHDN|TransversalMercator", Describe(file.SystemNames).Single());
+
+            // the 1021's ETRS89 -> DHDN Helmert, negated, as TOWGS84 of Bessel 1841; the 1025's Gauss-Kruger zone 3
+            string bessel = TempFile("Test;Bessel TM9;PROJCS[\"Bessel TM9\",GEOGCS[\"DHDN\",DATUM[\"DHDN\",SPHEROID[\"Bessel 1841\",6377397.155,299.1528128],"
+                + "TOWGS84[582,105,414,-1.04,-0.35,3.08,8.3]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]],PROJECTION[\"Transverse_Mercator\"],"
+                + "PARAMETER[\"latitude_of_origin\",0],PARAMETER[\"central_meridian\",8.999999998],PARAMETER[\"scale_factor\",1],"
+                + "PARAMETER[\"false_easting\",3500000],PARAMETER[\"false_northing\",0],UNIT[\"metre\",1]]\n", ".csl");
+            Assert.True(server.SetLocalReferenceSystem(bessel, "Bessel TM9"));
+            string gga = Gga(47, 22, 8, 32, 408.5, 47.4);
+            Coord expected = ReadPtl(server, client, GGATransformModes.UserSys, RTCMFixModes.Off, gga);
+            Coord system = ReadPtl(server, client, GGATransformModes.RtcmSys, RTCMFixModes.System, gga);
+            Assert.InRange(system.Northing, expected.Northing - MM, expected.Northing + MM);
+            Assert.InRange(system.Easting, expected.Easting - MM, expected.Easting + MM);
+
+            // its 1023: about 0.0081" north and 0.0086" east at this point, in metres on Bessel 1841
+            Coord fix = ReadPtl(server, client, GGATransformModes.RtcmFix, RTCMFixModes.XY, gga);
+            Assert.InRange(fix.Northing - system.Northing, 0.245, 0.26);
+            Assert.InRange(fix.Easting - system.Easting, 0.175, 0.19);
+            Assert.Equal(system.Height, fix.Height, 4);
         }
         #endregion
     }

@@ -93,13 +93,32 @@ namespace valrarix
         internal bool ToLocal(double latitude, double longitude, double height, out double northing, out double easting)
         {
             northing = easting = 0.0;
+            if (!ToGeographic(latitude, longitude, height, out double y, out double x))
+            {
+                return false;
+            }
+            try
+            {
+                (easting, northing, _) = m_Projection.Transform(x, y, 0.0);
+                return !double.IsNaN(easting) && !double.IsNaN(northing) && !double.IsInfinity(easting) && !double.IsInfinity(northing);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>WGS84 latitude/longitude (degrees) and ellipsoidal height → latitude/longitude on this system's datum.</summary>
+        internal bool ToGeographic(double latitude, double longitude, double height, out double localLatitude, out double localLongitude)
+        {
+            localLatitude = latitude;
+            localLongitude = longitude;
             try
             {
                 if (m_Projection == null)
                 {
                     CreateTransforms();
                 }
-                double x = longitude, y = latitude;
                 if (m_LocalToGeocentric != null)
                 {
                     (double gx, double gy, double gz) = m_WgsToGeocentric.Transform(longitude, latitude, height);
@@ -107,10 +126,9 @@ namespace valrarix
                     {
                         (gx, gy, gz) = m_Helmert.Transform(gx, gy, gz);
                     }
-                    (x, y, _) = GeocentricToLocal(gx, gy, gz);
+                    (localLongitude, localLatitude, _) = GeocentricToLocal(gx, gy, gz);
                 }
-                (easting, northing, _) = m_Projection.Transform(x, y, 0.0);
-                return !double.IsNaN(easting) && !double.IsNaN(northing) && !double.IsInfinity(easting) && !double.IsInfinity(northing);
+                return true;
             }
             catch (Exception)
             {

@@ -42,21 +42,27 @@ namespace valrarix
                 {
                     return ErrorTexts.TRS_GEOID_INVALID;
                 }
-                GeoidGrid g = new GeoidGrid { m_South = v[0], m_West = v[1], m_LatStep = v[2], m_LonStep = v[3], m_N = new double[rows, cols] };
+                double[,] n = new double[rows, cols];
                 for (int r = 0; r < rows; r++)
                 {
                     for (int c = 0; c < cols; c++)
                     {
-                        g.m_N[r, c] = v[6 + r * cols + c];
+                        n[r, c] = v[6 + r * cols + c];
                     }
                 }
-                grid = g;
+                grid = Create(v[0], v[1], v[2], v[3], n);
                 return 0;
             }
             catch (Exception e) when (e is FormatException || e is IOException || e is OverflowException || e is UnauthorizedAccessException)
             {
                 return ErrorTexts.TRS_GEOID_INVALID;
             }
+        }
+
+        /// <summary>A grid of values[row, col] from the south-west point on, rows to the north.</summary>
+        internal static GeoidGrid Create(double south, double west, double latStep, double lonStep, double[,] values)
+        {
+            return new GeoidGrid { m_South = south, m_West = west, m_LatStep = latStep, m_LonStep = lonStep, m_N = values };
         }
 
         /// <summary>The undulation at a WGS84 position, NaN outside the grid.</summary>

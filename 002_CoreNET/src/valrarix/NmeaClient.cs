@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -18,6 +19,7 @@ namespace valrarix
         private readonly uint[] m_Masks = new uint[Enum.GetValues(typeof(EIpcGroups)).Length];
         private TcpClient m_Tcp;
         private Thread m_Thread;
+        private readonly List<IntPtr> m_RtcmSystems = new List<IntPtr>();
 
         internal NmeaClient(IpcNMEAClient owner)
         {
@@ -132,7 +134,7 @@ namespace valrarix
             }
         }
 
-        private static unsafe void DispatchStatus(IpcNMEAClient client, uint sub, string payload)
+        private unsafe void DispatchStatus(IpcNMEAClient client, uint sub, string payload)
         {
             string[] values = payload.Split(',');
             switch (sub)
@@ -145,6 +147,12 @@ namespace valrarix
                 case IpcGrpSTATUS.SUB_STATUS_NTRIP_OPENED: client.FireRTCMInputOpened(); break;
                 case IpcGrpSTATUS.SUB_STATUS_NTRIP_CLOSED: client.FireRTCMInputClosed(); break;
                 case IpcGrpSTATUS.SUB_STATUS_NTRIP_FAILED: client.FireRTCMInputFailed(payload); break;
+                case IpcGrpSTATUS.SUB_STATUS_RTCM_REFSYS:
+                    // the client owns the systems it hands out until it is disposed
+                    CRefSystem* system = CRefSystem.Create(RefSys.FromLine(payload));
+                    lock (m_RtcmSystems) m_RtcmSystems.Add((IntPtr)system);
+                    client.FireRTCMRefSystemChanged(new RefSystem(system));
+                    break;
             }
         }
 
@@ -218,9 +226,14 @@ namespace valrarix
             }
         }
 
-        public void Dispose()
+        public unsafe void Dispose()
         {
             Stop();
+            lock (m_RtcmSystems)
+            {
+                m_RtcmSystems.ForEach(p => Heap.Delete((void*)p));
+                m_RtcmSystems.Clear();
+            }
         }
     }
 }

@@ -4,9 +4,9 @@ namespace valrarix
 {
     /// <summary>
     /// The server's own sentence after a GGA while a local reference system is active:
-    /// $PTL,northing,easting,height,geoType,fixMode,fixShift,&lt;the GGA sentence without $ and checksum&gt;*hh
+    /// $PTL,northing,easting,height,geoType,fixMode,shiftN,shiftE,shiftH,&lt;the GGA sentence without $ and checksum&gt;*hh
     /// (metres; geoType a CoreNET.GeoTypes number, 0 = northing first; fixMode a CoreNET.RTCMFixModes
-    /// number; fixShift the RTCM fix shift of the height in millimetres).
+    /// number; shiftN/E/H the RTCM fix shift in millimetres).
     /// </summary>
     internal sealed unsafe class PtlData : NmeaData
     {
@@ -17,8 +17,8 @@ namespace valrarix
         internal RTCMEnums.FixModes FixMode;
         internal string GgaSentence = string.Empty;
 
-        /// <summary>Six fields of its own, then the 15 fields of the GGA (its address included).</summary>
-        internal override int MinFields => 21;
+        /// <summary>Eight fields of its own, then the 15 fields of the GGA (its address included).</summary>
+        internal override int MinFields => 23;
 
         internal override bool Read(NmeaFields f)
         {
@@ -26,12 +26,12 @@ namespace valrarix
             bool eastingFirst = (int)f.Number(4) == (int)CoreNET.GeoTypes.EastingNorthing;
             LocalCoord = CCoord.Create(eastingFirst ? second : first, eastingFirst ? first : second, f.Number(3));
             FixMode = (RTCMEnums.FixModes)(int)f.Number(5);
-            FixShift = CCoord.Create(0.0, 0.0, f.Number(6));
+            FixShift = CCoord.Create(f.Number(6), f.Number(7), f.Number(8));
 
-            string[] gga = new string[f.Count - 6];
+            string[] gga = new string[f.Count - 8];
             for (int i = 0; i < gga.Length; i++)
             {
-                gga[i] = f.Text(7 + i);
+                gga[i] = f.Text(9 + i);
             }
             GgaSentence = CNMEAString.Frame(string.Join(",", gga));
             NmeaData source = CNMEAString.Parse(GgaSentence);
@@ -57,15 +57,15 @@ namespace valrarix
 
         /// <summary>
         /// Builds a PTL sentence from the source GGA sentence, the local coordinate (metres), the
-        /// RTCM fix mode and the fix shift (millimetres).
+        /// RTCM fix mode and the fix shift north, east and height (millimetres).
         /// </summary>
-        internal static string Format(string ggaSentence, double northing, double easting, double height, CoreNET.RTCMFixModes fixMode, double fixShift)
+        internal static string Format(string ggaSentence, double northing, double easting, double height, CoreNET.RTCMFixModes fixMode, double shiftN, double shiftE, double shiftH)
         {
             string gga = ggaSentence.Trim();
             int star = gga.LastIndexOf('*');
             gga = gga.Substring(1, (star < 0 ? gga.Length : star) - 1);
-            return CNMEAString.Frame(string.Format(CultureInfo.InvariantCulture, "PTL,{0:0.0000},{1:0.0000},{2:0.0000},{3},{4},{5:0.0},{6}",
-                northing, easting, height, (int)CoreNET.GeoTypes.NorthingEasting, (int)fixMode, fixShift, gga));
+            return CNMEAString.Frame(string.Format(CultureInfo.InvariantCulture, "PTL,{0:0.0000},{1:0.0000},{2:0.0000},{3},{4},{5:0.0},{6:0.0},{7:0.0},{8}",
+                northing, easting, height, (int)CoreNET.GeoTypes.NorthingEasting, (int)fixMode, shiftN, shiftE, shiftH, gga));
         }
     }
 }

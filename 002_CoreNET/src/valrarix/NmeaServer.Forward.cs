@@ -133,9 +133,7 @@ namespace valrarix
             }
             else if (height == CNMEARouter.ForwardHeight.LocalHeight)
             {
-                RefSys system = m_Transform.System;
-                string ptl = system == null || m_Transform.TransMode == CNMEAManager.TransModes.GgaOrg
-                    ? null : TransformGGA(system, line, latitude, longitude, altitude, separation);
+                string ptl = TransformGGA(line, latitude, longitude, altitude, separation);
                 if (ptl != null)
                 {
                     f[9] = ptl.Split(',')[3];

@@ -214,13 +214,15 @@ namespace valrarix
                 }
             }
             Broadcast(EIpcGroups.RTCM, IpcGrpRTCM.SUB_RTCM_RAW_DATA, Convert.ToBase64String(data));
-            List<ushort> ids = parser.Add(data);
+            List<byte[]> messages = new List<byte[]>();
+            List<ushort> ids = parser.Add(data, messages);
             if (ids.Count > 0)
             {
                 // first the number of transformation messages (1021-1027), then every message number
                 int trans = ids.Count(id => id >= 1021 && id <= 1027);
                 Broadcast(EIpcGroups.RTCM, IpcGrpRTCM.SUB_RTCM_MSG_LIST, trans + "," + string.Join(",", ids));
             }
+            messages.ForEach(RtcmMessage);
         }
 
         /// <summary>Keeps the latest GGA (position and quality) and sends it to a stream that wants NMEA.</summary>
@@ -349,8 +351,8 @@ namespace valrarix
     {
         private readonly List<byte> m_Buffer = new List<byte>();
 
-        /// <summary>Adds data; returns the message numbers of the frames it completes.</summary>
-        internal List<ushort> Add(byte[] data)
+        /// <summary>Adds data; returns the message numbers of the frames it completes (their messages go to messages, if given).</summary>
+        internal List<ushort> Add(byte[] data, List<byte[]> messages = null)
         {
             m_Buffer.AddRange(data);
             List<ushort> ids = new List<ushort>();
@@ -385,6 +387,7 @@ namespace valrarix
                 if (length >= 2)
                 {
                     ids.Add((ushort)((m_Buffer[pos + 3] << 4) | (m_Buffer[pos + 4] >> 4)));
+                    messages?.Add(m_Buffer.GetRange(pos + 3, length).ToArray());
                 }
                 pos = end + 3;
             }

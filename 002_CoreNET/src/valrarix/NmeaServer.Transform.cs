@@ -4,9 +4,11 @@ using CoreNET;
 namespace valrarix
 {
     /// <summary>
-    /// The server's local transformation: while a reference system is set and the transformation
-    /// mode is not GgaOrg (GGATransformModes.None), each GGA line of the input is transformed (WGS84 → datum → projection), the local offset and antenna height are
-    /// applied, and a PTL sentence with the local coordinate goes to the clients.
+    /// The server's local transformation: while the transformation mode is not GgaOrg
+    /// (GGATransformModes.None), each GGA line of the input is transformed (WGS84 → datum → projection)
+    /// into the user's reference system (UserSys, UserFix) or the one the RTCM stream sends (RtcmSys,
+    /// RtcmFix), the RTCM residuals (fix modes), the local offset and antenna height are applied, and a
+    /// PTL sentence with the local coordinate goes to the clients.
     /// </summary>
     internal sealed partial class NmeaServer
     {
@@ -21,6 +23,7 @@ namespace valrarix
             internal CNMEAManager.TransModes TransMode;
             internal RTCMEnums.FixModes FixMode;
             internal string RtcmRefSystemPath;
+            internal readonly RtcmSystem Rtcm = new RtcmSystem();
 
             ~TransformState()
             {
@@ -50,8 +53,16 @@ namespace valrarix
 
         internal void SetLocalTransformationMode(CNMEAManager.TransModes transMode, RTCMEnums.FixModes fixMode)
         {
-            m_Transform.TransMode = transMode;
-            m_Transform.FixMode = fixMode;
+            lock (m_Transform)
+            {
+                m_Transform.TransMode = transMode;
+                m_Transform.FixMode = fixMode;
+                if (!m_TransformHooked)
+                {
+                    LineReceived += TransformLine;
+                    m_TransformHooked = true;
+                }
+            }
         }
 
         /// <summary>Makes the system named systemName in file the active one; false (and none active) if it is not there.</summary>
@@ -69,11 +80,6 @@ namespace valrarix
                 Heap.Delete(m_Transform.pSystem);
                 m_Transform.pSystem = CRefSystem.Create(system);
                 m_Transform.System = system;
-                if (!m_TransformHooked)
-                {
-                    LineReceived += TransformLine;
-                    m_TransformHooked = true;
-                }
             }
             return system != null;
         }
@@ -89,8 +95,7 @@ namespace valrarix
 
         private void TransformLine(string line)
         {
-            RefSys system = m_Transform.System;
-            if (system == null || m_Transform.TransMode == CNMEAManager.TransModes.GgaOrg || line.Length < 7 || line[0] != '$' || SentenceType(line) != "GGA")
+            if (m_Transform.TransMode == CNMEAManager.TransModes.GgaOrg || line.Length < 7 || line[0] != '$' || SentenceType(line) != "GGA")
             {
                 return;
             }
@@ -98,7 +103,7 @@ namespace valrarix
             {
                 return;
             }
-            string ptl = TransformGGA(system, line, latitude, longitude, altitude, separation);
+            string ptl = TransformGGA(line, latitude, longitude, altitude, separation);
             if (ptl != null)
             {
                 Broadcast(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_PTL, ptl);
@@ -133,14 +138,35 @@ namespace valrarix
         /// <summary>
         /// The PTL sentence for one GGA position: the ellipsoidal height is altitude + separation;
         /// the height is the geoid grid's orthometric height (or the GGA altitude without a grid),
-        /// plus the offset height, minus the antenna height. Null if the system cannot project it.
+        /// plus the offset height, minus the antenna height. RtcmFix adds the RTCM residual shift of
+        /// the fix mode's components (XYZ all, XY north and east, Z height), UserFix its north and east.
+        /// Null without a system for the mode, or if the system cannot project it.
         /// </summary>
-        private unsafe string TransformGGA(RefSys system, string gga, double latitude, double longitude, double altitude, double separation)
+        private unsafe string TransformGGA(string gga, double latitude, double longitude, double altitude, double separation)
         {
+            CNMEAManager.TransModes mode = m_Transform.TransMode;
+            RTCMEnums.FixModes fix = m_Transform.FixMode;
+            bool user = mode == CNMEAManager.TransModes.UserSys || mode == CNMEAManager.TransModes.UserFix;
+            RefSys system = user ? m_Transform.System : mode == CNMEAManager.TransModes.GgaOrg ? null : m_Transform.Rtcm.System;
             double ellipsoidal = altitude + separation;
-            if (!system.ToLocal(latitude, longitude, ellipsoidal, out double northing, out double easting))
+            if (system == null || !system.ToLocal(latitude, longitude, ellipsoidal, out double northing, out double easting))
             {
                 return null;
+            }
+            double shiftN = 0.0, shiftE = 0.0, shiftH = 0.0;
+            if (mode == CNMEAManager.TransModes.RtcmFix || mode == CNMEAManager.TransModes.UserFix)
+            {
+                m_Transform.Rtcm.Shift(latitude, longitude, ellipsoidal, out double north, out double east, out double up);
+                bool rtcmFix = mode == CNMEAManager.TransModes.RtcmFix;
+                if (!rtcmFix || fix == RTCMEnums.FixModes.XYZ || fix == RTCMEnums.FixModes.XY)
+                {
+                    shiftN = north;
+                    shiftE = east;
+                }
+                if (rtcmFix && (fix == RTCMEnums.FixModes.XYZ || fix == RTCMEnums.FixModes.Z))
+                {
+                    shiftH = up;
+                }
             }
             double height = altitude;
             GeoidGrid geoid = m_Transform.Geoid;
@@ -153,10 +179,38 @@ namespace valrarix
                 }
             }
             CCoord* offset = m_Transform.pOffset;
-            northing += CCoord.GetX(offset);
-            easting += CCoord.GetY(offset);
-            height += CCoord.GetZ(offset) - m_Transform.AntennaHeight;
-            return CPTLString.Format(gga, northing, easting, height, (RTCMFixModes)m_Transform.FixMode, 0.0);
+            northing += CCoord.GetX(offset) + shiftN;
+            easting += CCoord.GetY(offset) + shiftE;
+            height += CCoord.GetZ(offset) - m_Transform.AntennaHeight + shiftH;
+            return CPTLString.Format(gga, northing, easting, height, (RTCMFixModes)fix, shiftN * 1000, shiftE * 1000, shiftH * 1000);
+        }
+
+        /// <summary>
+        /// One RTCM message of the NTRIP stream: when it completes or changes the RTCM reference
+        /// system, the clients get it as a RefSys.csl line (country "RTCM"), and it is saved in the
+        /// RTCM reference system file (EpsgSys.xml form; one of the same name replaced) if one is set.
+        /// </summary>
+        private void RtcmMessage(byte[] message)
+        {
+            RefSys system = m_Transform.Rtcm.Add(message);
+            if (system == null)
+            {
+                return;
+            }
+            Broadcast(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_RTCM_REFSYS, system.Country + ";" + system.Name + ";" + system.Wkt);
+            string path = m_Transform.RtcmRefSystemPath;
+            if (path != null)
+            {
+                using (RefSysManager manager = new RefSysManager())
+                {
+                    uint error = manager.Load(path, false);
+                    if (error == 0 || error == ErrorTexts.TRS_FILE_NOT_FOUND)
+                    {
+                        manager.Add(system.Copy());
+                        manager.Save(path);
+                    }
+                }
+            }
         }
     }
 }
