@@ -144,7 +144,7 @@ namespace GnssLocCfg
 		private void OnPortsReload(object sender, RoutedEventArgs ev)
 		{
 			ReadPortList();
-			coxPort.ItemsSource = m_PortList;
+			coxPort.Items.Refresh();
 			MessageBox.Show(Properties.Resources.INF_PORTS_RELOADED,
 				Properties.Resources.APP_TITLE, MessageBoxButton.OK, MessageBoxImage.Information);
 		}

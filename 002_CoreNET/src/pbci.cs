@@ -665,7 +665,7 @@ namespace CoreNET
         }
 
         /// <summary>
-        /// Writes the RTCM received by NTRIP to the serial port as well; null stops it. False if
+        /// Makes the serial port the one target of the RTCM received by NTRIP; null: none. False if
         /// the port does not open.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]

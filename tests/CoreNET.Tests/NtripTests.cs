@@ -158,7 +158,7 @@ namespace CoreNET.Tests
 
         #region The server's NTRIP client
         [Fact]
-        public void LoadNtripData_RelaysRtcmToTheInputAndReportsMessageNumbers()
+        public void LoadNtripData_ReportsRtcmAndMessageNumbers_WritesToTheInputOnlyOnceRouted()
         {
             NtripCasterStub caster = StartCaster();
             LoopbackReceiver receiver = Own(new LoopbackReceiver());
@@ -173,14 +173,17 @@ namespace CoreNET.Tests
             Assert.True(server.LoadNtripData("127.0.0.1", (ushort)caster.Port, "TEST", USER, PASSWORD));
 
             Assert.Equal("opened", NextStatus());
-            Assert.True(server.RouteRTCMtoTcpIp());
-            WaitFor(() => receiver.Received.Length >= rtcm.Length);
-            Assert.Equal(rtcm, receiver.Received.Take(rtcm.Length));
             Assert.True(raw.TryTake(out byte[] first, 5000));
             Assert.Equal(rtcm.Take(first.Length), first);
             Assert.True(ids.TryTake(out ushort[] msgs, 5000));
             Assert.Equal(new ushort[] { 1005, 1077, 1087 }, msgs.Take(3));
             Assert.All(msgs, id => Assert.Contains(id, new ushort[] { 1005, 1077, 1087 }));
+            WaitFor(() => raw.Count >= 3);
+            Assert.Empty(receiver.Received);
+
+            Assert.True(server.RouteRTCMtoTcpIp());
+            WaitFor(() => receiver.Received.Length >= 2 * rtcm.Length);
+            Assert.Contains(Convert.ToHexString(rtcm), Convert.ToHexString(receiver.Received));
         }
 
         [Theory]

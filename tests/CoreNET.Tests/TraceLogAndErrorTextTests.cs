@@ -88,7 +88,7 @@ namespace CoreNET.Tests
             }
             finally
             {
-                ErrorMsg.Language = Languages.German;
+                ErrorMsg.Language = Languages.English;
             }
         }
     }

@@ -48,9 +48,10 @@ namespace valrarix
 
         internal static bool PtrMethPointer_startRTCMToTcpIpRouting(CIpcNMEAServer* p)
         {
-            // The received RTCM always goes to the open input; this tells whether that is a
+            // The received RTCM goes to the open input from now on; this tells whether that is a
             // receiver on TCP/IP.
             NmeaServer s = Heap.Get<NmeaServer>(p);
+            s?.ForwardRtcmToInput();
             return s != null && s.InputSource == CoreNET.EDeviceSources.TcpIp;
         }
 

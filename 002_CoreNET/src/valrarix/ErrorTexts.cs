@@ -75,7 +75,7 @@ namespace valrarix
             { LIC_SERVER_REFUSED, new[] { "Der Lizenzserver hat die Anfrage abgelehnt.", "The licence server refused the request." } },
         };
 
-        internal static LangEnums.Languages Language = LangEnums.Languages.Lang_GER;
+        internal static LangEnums.Languages Language = LangEnums.Languages.Lang_GBR;
 
         internal static string Get(uint code, string insert)
         {

@@ -9,8 +9,9 @@ namespace valrarix
 {
     /// <summary>
     /// The server's output forwarding: the received NMEA sentences (or the GGA only) to a serial
-    /// port, the RTCM of the NTRIP client to a serial port, and the position of each GGA with a fix,
-    /// with the chosen height, to the clients of the OUTPUT group (the location provider is one).
+    /// port, the RTCM of the NTRIP client to its one target (the input or a serial port), and the
+    /// position of each GGA with a fix, with the chosen height, to the clients of the OUTPUT group
+    /// (the location provider is one).
     /// </summary>
     internal sealed partial class NmeaServer
     {
@@ -18,6 +19,7 @@ namespace valrarix
         private SerialPort m_NmeaForward;
         private bool m_NmeaForwardGgaOnly;
         private SerialPort m_RtcmForward;
+        private bool m_RtcmToInput;
         private bool m_ProviderForward;
         private CNMEARouter.ForwardHeight m_ProviderHeight;
         private bool m_ForwardHooked;
@@ -34,12 +36,13 @@ namespace valrarix
             }
         }
 
-        /// <summary>Writes the RTCM the NTRIP client receives to the port as well; null stops. False if the port does not open.</summary>
+        /// <summary>Makes the port the one target of the RTCM the NTRIP client receives; null: none. False if the port does not open.</summary>
         internal bool ForwardRtcm(SerialModeData mode)
         {
             lock (m_ForwardLock)
             {
                 m_RtcmForward = ReopenForward(m_RtcmForward, mode);
+                m_RtcmToInput = false;
                 return mode == null || m_RtcmForward != null;
             }
         }
@@ -62,12 +65,28 @@ namespace valrarix
             ForwardRtcm(null);
         }
 
-        /// <summary>Called by the NTRIP client with the RTCM it received.</summary>
-        private void ForwardRtcmData(byte[] data)
+        /// <summary>Makes the open input the one target of the RTCM the NTRIP client receives.</summary>
+        internal void ForwardRtcmToInput()
         {
             lock (m_ForwardLock)
             {
+                ForwardRtcm(null);
+                m_RtcmToInput = true;
+            }
+        }
+
+        /// <summary>Called by the NTRIP client with the RTCM it received: to its target, if one is set.</summary>
+        private void ForwardRtcmData(byte[] data)
+        {
+            bool input;
+            lock (m_ForwardLock)
+            {
+                input = m_RtcmToInput;
                 WriteForward(m_RtcmForward, data);
+            }
+            if (input)
+            {
+                WriteToInput(data);
             }
         }
 

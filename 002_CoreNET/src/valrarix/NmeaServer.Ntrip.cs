@@ -203,7 +203,6 @@ namespace valrarix
 
         private void NtripData(byte[] data, Rtcm3Parser parser)
         {
-            WriteToInput(data);
             ForwardRtcmData(data);
             lock (m_NtripLock)
             {

@@ -129,8 +129,8 @@ namespace EVVOZO.Commander.Terminal
     }
 
     /// <summary>
-    /// Called once the terminal view is loaded: adverts follow the licence, and the stored input is
-    /// connected again.
+    /// Called once the terminal view is loaded: adverts follow the licence, the stored input is
+    /// connected again, and a stored NTRIP auto-connect is applied.
     /// </summary>
     public void OnViewLoaded(TerminalView view)
     {
@@ -140,6 +140,11 @@ namespace EVVOZO.Commander.Terminal
       if (TerminalType != ConnectType.Invalid)
       {
         Connect(false);
+      }
+      AppSettings set = m_AppModel.Settings;
+      if (set.NtripAutoConnect && set.NtripServer.Length > 0 && set.NtripMount.Length > 0)
+      {
+        ApplyNtripSettings();
       }
     }
 
@@ -378,7 +383,14 @@ namespace EVVOZO.Commander.Terminal
       {
         server.RouteRTCMtoTcpIp();
       }
-      server.RouteRTCMtoSerial(set.NtripForwardType == NtripModel.ForwardType.Serial ? set.NtripForwardMode : null);
+      else
+      {
+        SerialMode forward = set.NtripForwardType == NtripModel.ForwardType.Serial ? set.NtripForwardMode : null;
+        if (!server.RouteRTCMtoSerial(forward) && forward != null)
+        {
+          MainApp.ShowWarningMsg(string.Format(Resources.PORT_COM, forward.PortName, forward.BaudRate) + ": " + LOC_INPUT_OFFLINE);
+        }
+      }
 
       if (set.NtripServer.Length == 0 || set.NtripMount.Length == 0)
       {
