@@ -179,57 +179,106 @@ namespace CoreNET.Tests
             }
         }
 
+        private const string GpGsv1 = "$GPGSV,2,1,07,04,77,046,45,05,13,312,38,09,45,134,41,12,09,221,*76";
+        private const string GpGsv2 = "$GPGSV,2,2,07,24,58,262,47,33,22,210,40,02,,,*75";
+        private const string GlGsv1 = "$GLGSV,2,1,05,65,35,110,39,72,60,300,44,73,12,020,31,80,05,190,*6E";
+        private const string GlGsv2 = "$GLGSV,2,2,05,81,41,250,37*5F";
+        private const string GaGsv = "$GAGSV,1,1,03,301,50,080,42,305,22,140,36,312,08,330,*6C";
+        private const string GnGsa = "$GNGSA,A,3,04,05,09,24,,,,,,,,,1.6,0.9,1.3,1*33";
+        private const string GpGga = "$GPGGA,120300.00,4722.61400,N,00832.50200,E,1,08,0.9,408.512,M,47.4,M,,*6E";
+
         [Fact]
-        public void GsvCycle_AcrossTwoTalkers_CombinesEachTalkersSentences()
+        public void GsvCycle_InterleavedTalkersOfOneEpoch_GiveOneCycleWithAllSatellites()
         {
             var collector = new GsvCycleCollector();
-            Assert.Null(collector.Add("$GPGSV,2,1,07,04,77,046,45,05,13,312,38,09,45,134,41,12,09,221,*76"));
-            string[] glonass = collector.Add("$GLGSV,1,1,02,65,35,110,39,72,60,300,44*68");
-            string[] gps = collector.Add("$GPGSV,2,2,07,24,58,262,47,33,22,210,40,02,,,*75");
-            Assert.Single(glonass);
-            Assert.Equal(2, gps.Length);
+            string[] epoch = { GpGsv1, GlGsv1, GaGsv, GpGsv2, GlGsv2 };
+            foreach (string sentence in epoch)
+            {
+                Assert.Null(collector.Add(sentence));
+            }
+            // the run ends at the next sentence that is not a GSV
+            string[] cycle = collector.Add(GnGsa);
+            Assert.Equal(epoch, cycle);
+            Assert.Null(collector.Add(GpGga));
+            Assert.Null(collector.End());
 
-            using (GSVString gsv = new GSVString(CGSVString.CreateCycle(gps, new ushort[] { 4, 5, 9, 12, 24 })))
+            using (GSVString gsv = new GSVString(CGSVString.CreateCycle(cycle, new ushort[] { 4, 5, 9, 24, 65, 72, 301 })))
             {
                 Assert.True(gsv.IsValid);
                 Assert.True(gsv.IsComplete);
-                Assert.Equal(2, gsv.Messages);
-                Assert.Equal(2, gsv.MessageNr);
-                Assert.Equal(7, gsv.SatellitesInView);
-                Assert.Equal(5, gsv.SatellitesInUse);
+                Assert.Equal(5, gsv.Messages);
+                Assert.Equal(5, gsv.MessageNr);
+                Assert.Equal(7 + 5 + 3, gsv.SatellitesInView);
+                Assert.Equal(7, gsv.SatellitesInUse);
 
-                Assert.True(gsv.GetSatelliteInfo(0, out GSVSatData sat));
-                Assert.Equal((4, 77, 46, 45, SATSystems.GPS, true), (sat.prn, sat.elevation, sat.azimuth, sat.strength, sat.system, sat.inUse));
-                Assert.Equal(('G', 'P'), ((char)sat.talker1, (char)sat.talker2));
-                Assert.True(gsv.GetSatelliteInfo(3, out sat));
-                Assert.Equal((12, 0), (sat.prn, (int)sat.strength));
-                Assert.True(gsv.GetSatelliteInfo(5, out sat));
-                Assert.Equal((33, SATSystems.SBAS, false), (sat.prn, sat.system, sat.inUse));
-                Assert.True(gsv.GetSatelliteInfo(6, out sat));
-                Assert.Equal(2, sat.prn);
-                Assert.False(gsv.GetSatelliteInfo(7, out sat));
+                // sentence order, each satellite with its own talker and system
+                ushort[] prns = { 4, 5, 9, 12, 65, 72, 73, 80, 301, 305, 312, 24, 33, 2, 81 };
+                for (ushort i = 0; i < prns.Length; i++)
+                {
+                    Assert.True(gsv.GetSatelliteInfo(i, out GSVSatData sat));
+                    Assert.Equal(prns[i], sat.prn);
+                }
+                Assert.False(gsv.GetSatelliteInfo((ushort)prns.Length, out _));
+
+                Assert.True(gsv.GetSatelliteInfo(0, out GSVSatData first));
+                Assert.Equal((4, 77, 46, 45, SATSystems.GPS, true), (first.prn, first.elevation, first.azimuth, first.strength, first.system, first.inUse));
+                Assert.Equal(('G', 'P'), ((char)first.talker1, (char)first.talker2));
+                Assert.True(gsv.GetSatelliteInfo(3, out GSVSatData sat12));
+                Assert.Equal((12, 0, false), (sat12.prn, (int)sat12.strength, sat12.inUse));
+                Assert.True(gsv.GetSatelliteInfo(5, out GSVSatData glonass));
+                Assert.Equal((72, SATSystems.GLONASS, true), (glonass.prn, glonass.system, glonass.inUse));
+                Assert.Equal(('G', 'L'), ((char)glonass.talker1, (char)glonass.talker2));
+                Assert.True(gsv.GetSatelliteInfo(8, out GSVSatData galileo));
+                Assert.Equal((301, SATSystems.Galileo, true), (galileo.prn, galileo.system, galileo.inUse));
+                Assert.Equal(('G', 'A'), ((char)galileo.talker1, (char)galileo.talker2));
+                Assert.True(gsv.GetSatelliteInfo(12, out GSVSatData sbas));
+                Assert.Equal((33, SATSystems.SBAS, false), (sbas.prn, sbas.system, sbas.inUse));
+                Assert.True(gsv.GetSatelliteInfo(14, out GSVSatData last));
+                Assert.Equal((81, SATSystems.GLONASS, false), (last.prn, last.system, last.inUse));
             }
-            using (GSVString gsv = new GSVString(CGSVString.CreateCycle(glonass, null)))
+
+            // a single talker gives the cycle it gave before: n of n, its own counts
+            Assert.Null(collector.Add(GpGsv1));
+            Assert.Null(collector.Add(GpGsv2));
+            cycle = collector.Add(GpGsv1); // sentence 1 of the talker again starts the next epoch's run
+            Assert.Equal(new[] { GpGsv1, GpGsv2 }, cycle);
+            using (GSVString gsv = new GSVString(CGSVString.CreateCycle(cycle, null)))
             {
-                Assert.True(gsv.GetSatelliteInfo(1, out GSVSatData sat));
-                Assert.Equal((72, SATSystems.GLONASS), (sat.prn, sat.system));
-                Assert.Equal(0, gsv.SatellitesInUse);
+                Assert.True(gsv.IsComplete);
+                Assert.Equal((2, 2, 7, 0), (gsv.Messages, gsv.MessageNr, (int)gsv.SatellitesInView, (int)gsv.SatellitesInUse));
             }
         }
 
         [Fact]
-        public void GsvCycle_GapDropsItAndSentenceOneRestarts()
+        public void GsvCycle_GapInOneTalkersPart_DropsTheEpochsCycle()
         {
             var collector = new GsvCycleCollector();
-            const string First = "$GPGSV,2,1,07,04,77,046,45,05,13,312,38,09,45,134,41,12,09,221,*76";
-            const string Second = "$GPGSV,2,2,07,24,58,262,47,33,22,210,40,02,,,*75";
-            Assert.Null(collector.Add(Second));
-            Assert.Null(collector.Add(First));
-            Assert.Null(collector.Add(First));
-            Assert.Equal(new[] { First, Second }, collector.Add(Second));
+            // GLONASS sentence 1 of 2 is missing: the whole epoch's cycle is dropped
+            Assert.Null(collector.Add(GpGsv1));
+            Assert.Null(collector.Add(GpGsv2));
+            Assert.Null(collector.Add(GlGsv2));
+            Assert.Null(collector.Add(GaGsv));
+            Assert.Null(collector.Add(GnGsa));
 
-            // sentence 2 alone is no complete cycle
-            using (GSVString gsv = new GSVString(CGSVString.CreateCycle(new[] { Second }, null)))
+            // GPS sentence 2 of 2 is missing: its part is broken when the run ends
+            Assert.Null(collector.Add(GpGsv1));
+            Assert.Null(collector.Add(GlGsv1));
+            Assert.Null(collector.Add(GlGsv2));
+            Assert.Null(collector.Add(GpGga));
+
+            // a GSV that starts a talker's sentence 1 again ends the broken run; the next epoch is whole
+            Assert.Null(collector.Add(GpGsv2));
+            Assert.Null(collector.Add(GpGsv1));
+            Assert.Null(collector.Add(GlGsv1));
+            Assert.Null(collector.Add(GpGsv2));
+            Assert.Null(collector.Add(GlGsv2));
+            Assert.Equal(new[] { GpGsv1, GlGsv1, GpGsv2, GlGsv2 }, collector.End());
+
+            using (GSVString gsv = new GSVString(CGSVString.CreateCycle(new[] { GpGsv1, GpGsv2, GlGsv2 }, null)))
+            {
+                Assert.False(gsv.IsComplete);
+            }
+            using (GSVString gsv = new GSVString(CGSVString.CreateCycle(new[] { GpGsv2 }, null)))
             {
                 Assert.False(gsv.IsComplete);
             }

@@ -4,8 +4,8 @@ using CoreNET;
 namespace valrarix
 {
     /// <summary>
-    /// GSV: one sentence, or a whole cycle (sentences 1..n of one talker) combined by CreateCycle,
-    /// with the satellites in use taken from the PRNs of a GSA.
+    /// GSV: one sentence, or a whole cycle (the GSV sentences of one epoch, each talker's 1..n)
+    /// combined by CreateCycle, with the satellites in use taken from the PRNs of the GSA sentences.
     /// </summary>
     internal sealed class GsvData : NmeaData
     {
@@ -66,9 +66,13 @@ namespace valrarix
         }
 
         /// <summary>
-        /// Combines the sentences of one GSV cycle into one object; a satellite is in use when its
-        /// PRN is among usedPrns (null: none). IsComplete when the sentences are 1..n of n of one
-        /// talker. Null for no sentences. The caller owns the object.
+        /// Combines the sentences of one GSV cycle (the GSV run of one epoch, of one or more talkers)
+        /// into one object; a satellite is in use when its PRN is among usedPrns (null: none).
+        /// SatellitesInView is the sum of each talker's satellites in view, the satellites keep the
+        /// sentence order, each with its own talker and system; Messages and MessageNr are the sums
+        /// of each talker's n and last sentence number (n and n for a complete single talker); the
+        /// talker is the first sentence's. IsComplete when each talker's part is 1..n of n.
+        /// Null for no sentences. The caller owns the object.
         /// </summary>
         internal static CGSVString* CreateCycle(string[] sentences, ushort[] usedPrns)
         {
@@ -76,27 +80,39 @@ namespace valrarix
             {
                 return null;
             }
-            GsvData cycle = new GsvData { IsComplete = true };
-            for (int i = 0; i < sentences.Length; i++)
+            List<GsvData> parts = new List<GsvData>(sentences.Length);
+            foreach (string sentence in sentences)
             {
-                NmeaData parsed = CNMEAString.Parse(sentences[i]);
+                NmeaData parsed = CNMEAString.Parse(sentence);
                 parsed.Dispose(); // frees what another type holds; GSV data holds nothing native
-                GsvData gsv = parsed as GsvData ?? new GsvData { Error = ErrorTexts.NMEA_UNKNOWN_TYPE };
-                if (i == 0)
+                parts.Add(parsed as GsvData ?? new GsvData { Error = ErrorTexts.NMEA_UNKNOWN_TYPE });
+            }
+            GsvData cycle = new GsvData
+            {
+                Talker = parts[0].Talker,
+                Type = parts[0].Type,
+                IsComplete = IsCycleComplete(parts),
+            };
+            Dictionary<string, GsvData> last = new Dictionary<string, GsvData>();
+            foreach (GsvData gsv in parts)
+            {
+                if (!last.ContainsKey(gsv.Talker))
                 {
-                    cycle.Talker = gsv.Talker;
-                    cycle.Type = gsv.Type;
-                    cycle.Messages = gsv.Messages;
-                    cycle.InView = gsv.InView;
+                    // the first sentence of a talker gives its number of sentences and satellites in view
+                    cycle.Messages += gsv.Messages;
+                    cycle.InView += gsv.InView;
                 }
-                cycle.MessageNr = gsv.MessageNr;
+                last[gsv.Talker] = gsv;
                 cycle.CheckSum = gsv.CheckSum;
                 if (cycle.Error == 0)
                 {
                     cycle.Error = gsv.Error;
                 }
-                cycle.IsComplete &= gsv.IsValid && gsv.Talker == cycle.Talker && gsv.Messages == sentences.Length && gsv.MessageNr == i + 1;
                 cycle.Sats.AddRange(gsv.Sats);
+            }
+            foreach (GsvData gsv in last.Values)
+            {
+                cycle.MessageNr += gsv.MessageNr;
             }
             for (int i = 0; i < cycle.Sats.Count; i++)
             {
@@ -109,6 +125,37 @@ namespace valrarix
                 }
             }
             return (CGSVString*)CNMEAString.New(cycle);
+        }
+
+        /// <summary>
+        /// True when the sentences are valid GSV sentences and each talker's part (its sentences in
+        /// order, other talkers' sentences may come between) is 1..n of n.
+        /// </summary>
+        internal static bool IsCycleComplete(IList<GsvData> sentences)
+        {
+            Dictionary<string, GsvData> last = new Dictionary<string, GsvData>();
+            foreach (GsvData gsv in sentences)
+            {
+                if (!gsv.IsValid)
+                {
+                    return false;
+                }
+                bool started = last.TryGetValue(gsv.Talker, out GsvData previous);
+                int expected = started ? previous.MessageNr + 1 : 1;
+                if (gsv.MessageNr != expected || (started && gsv.Messages != previous.Messages))
+                {
+                    return false;
+                }
+                last[gsv.Talker] = gsv;
+            }
+            foreach (GsvData gsv in last.Values)
+            {
+                if (gsv.MessageNr != gsv.Messages)
+                {
+                    return false;
+                }
+            }
+            return last.Count > 0;
         }
 
         /// <summary>The system of a satellite: from the talker, or for GP/GN from the NMEA PRN ranges.</summary>
@@ -138,40 +185,51 @@ namespace valrarix
     }
 
     /// <summary>
-    /// Finds complete GSV cycles in a stream of sentences: Add returns the cycle's sentences when
-    /// sentence n of n of a talker arrives after 1..n-1 of the same talker (a new cycle starts at
-    /// sentence 1; a gap drops the cycle), else null. Talkers are collected separately.
+    /// Finds the GSV cycles in a stream of sentences. A cycle is the run of GSV sentences of one
+    /// epoch, whatever their talkers (they may interleave). The run ends at the next valid sentence
+    /// that is not a GSV, at a GSV that is sentence 1 of a talker that already has a part in the
+    /// run, or at End (the end of the input). Add and End then return the run's sentences when each
+    /// talker's part is complete (1..n of n, no gap), else null (a broken part drops the cycle).
+    /// Invalid sentences are ignored.
     /// </summary>
     internal sealed class GsvCycleCollector
     {
-        private readonly Dictionary<string, List<string>> m_Cycles = new Dictionary<string, List<string>>();
+        private readonly List<string> m_Sentences = new List<string>();
+        private readonly List<GsvData> m_Parsed = new List<GsvData>();
+        private readonly HashSet<string> m_Talkers = new HashSet<string>();
 
-        internal string[] Add(string gsvSentence)
+        /// <summary>Adds a sentence of any type; the sentences of the complete cycle it ended, else null.</summary>
+        internal string[] Add(string sentence)
         {
-            NmeaData parsed = CNMEAString.Parse(gsvSentence);
+            NmeaData parsed = CNMEAString.Parse(sentence);
             parsed.Dispose();
-            if (!(parsed is GsvData gsv) || !gsv.IsValid)
+            if (!parsed.IsValid)
             {
                 return null;
             }
-            m_Cycles.TryGetValue(gsv.Talker, out List<string> cycle);
-            if (gsv.MessageNr == 1)
+            if (!(parsed is GsvData gsv))
             {
-                cycle = new List<string>();
-                m_Cycles[gsv.Talker] = cycle;
+                return End();
             }
-            else if (cycle == null || cycle.Count != gsv.MessageNr - 1)
+            string[] ended = null;
+            if (gsv.MessageNr == 1 && m_Talkers.Contains(gsv.Talker))
             {
-                m_Cycles.Remove(gsv.Talker);
-                return null;
+                ended = End();
             }
-            cycle.Add(gsvSentence);
-            if (gsv.MessageNr < gsv.Messages)
-            {
-                return null;
-            }
-            m_Cycles.Remove(gsv.Talker);
-            return cycle.ToArray();
+            m_Sentences.Add(sentence);
+            m_Parsed.Add(gsv);
+            m_Talkers.Add(gsv.Talker);
+            return ended;
+        }
+
+        /// <summary>Ends the run: its sentences when each talker's part is complete, else null (also for no run).</summary>
+        internal string[] End()
+        {
+            string[] cycle = m_Sentences.Count > 0 && CGSVString.IsCycleComplete(m_Parsed) ? m_Sentences.ToArray() : null;
+            m_Sentences.Clear();
+            m_Parsed.Clear();
+            m_Talkers.Clear();
+            return cycle;
         }
     }
 }

@@ -349,6 +349,8 @@ namespace valrarix
                             break;
                         }
                         file.Position = 0;
+                        // the end of the file ends the GSV run of its last epoch
+                        SendGsvCycle(m_GsvCycle.End());
                         continue;
                     }
                     while (m_Paused && !input.Stopping)
@@ -399,6 +401,11 @@ namespace valrarix
         private void Close(Input input)
         {
             input.Owner.Dispose();
+            // the end of the input ends the GSV run of its last epoch (unless another input took over)
+            if (m_Reader == input)
+            {
+                SendGsvCycle(m_GsvCycle.End());
+            }
             lock (m_InputLock)
             {
                 if (m_Input == input)
@@ -489,6 +496,8 @@ namespace valrarix
                 Broadcast(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_NMEA, text);
                 return;
             }
+            // the GSV cycle of the epoch goes out when its run ends, before the sentence that ended it
+            SendGsvCycle(type == "GSV" ? m_GsvCycle.Add(text) : m_GsvCycle.End());
             Broadcast(EIpcGroups.NMEA, SubOfType(type), text);
             if (Enum.TryParse("NT_" + type, out NMEAEnums.Types bit))
             {
@@ -507,13 +516,14 @@ namespace valrarix
                 m_UsedPrns.AddRange(usedPrns);
             }
             m_LastWasGsa = type == "GSA";
-            if (type == "GSV")
+        }
+
+        /// <summary>Sends a complete GSV cycle (null: none) with the PRNs in use of the last GSA sentences.</summary>
+        private void SendGsvCycle(string[] cycle)
+        {
+            if (cycle != null)
             {
-                string[] cycle = m_GsvCycle.Add(text);
-                if (cycle != null)
-                {
-                    Broadcast(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_GSV_CYCLE, string.Join("|", cycle) + "|" + string.Join(",", m_UsedPrns));
-                }
+                Broadcast(EIpcGroups.NMEA, IpcGrpNMEA.SUB_NMEA_GSV_CYCLE, string.Join("|", cycle) + "|" + string.Join(",", m_UsedPrns));
             }
         }
 
