@@ -85,6 +85,7 @@ namespace valrarix
         private readonly Dictionary<int, RtcmDatum> m_Datums = new Dictionary<int, RtcmDatum>();
         private readonly Dictionary<int, RtcmProjection> m_Projections = new Dictionary<int, RtcmProjection>();
         private readonly Dictionary<int, RtcmGrid> m_Grids = new Dictionary<int, RtcmGrid>();
+        private readonly object m_Lock = new object();
         private RtcmDatum m_Datum;
 
         /// <summary>The complete system, null until one has come.</summary>
@@ -94,7 +95,7 @@ namespace valrarix
         internal RefSys Add(byte[] message)
         {
             object decoded = Decode(message);
-            lock (this)
+            lock (m_Lock)
             {
                 int id;
                 switch (decoded)
@@ -130,7 +131,7 @@ namespace valrarix
             RefSys system;
             RtcmDatum datum;
             RtcmGrid grid;
-            lock (this)
+            lock (m_Lock)
             {
                 system = System;
                 datum = m_Datum;
