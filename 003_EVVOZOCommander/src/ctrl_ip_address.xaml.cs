@@ -87,7 +87,8 @@ namespace EVVOZO.Commander {
 			return false;
 		}
 		private void CheckInput( TextBox txbActive, TextBox txtRight, TextCompositionEventArgs e ) {
-			if ( !Char.IsDigit ( Convert.ToChar ( e.Text ) ) ) {
+			// Input methods may send no character or several at once; only a single digit passes.
+			if ( e.Text.Length != 1 || !Char.IsDigit ( e.Text [ 0 ] ) ) {
 				e.Handled = true;
 				SystemSounds.Beep.Play ();
 				return;
@@ -104,9 +105,9 @@ namespace EVVOZO.Commander {
 			}
 		}
 		private void OnTextChange( TextBox txbActive, TextBox txbRight ) {
-			// One or two digits always fit a byte, so only three digits are range-checked. For
-			// example, "255" passes and "256" overflows.
-			if (txbActive.Text.Length == 3) {
+			// Typed text holds only digits, but pasted or assigned text may hold anything, so every
+			// non-empty box is checked. For example, "255" passes and "256" or "ab" fails.
+			if (txbActive.Text.Length > 0) {
 				try {
 					Convert.ToByte ( txbActive.Text );
 				} catch (Exception ex) when ( ex is FormatException || ex is OverflowException ) {
@@ -120,8 +121,9 @@ namespace EVVOZO.Commander {
 					}
 					return;
 				}
-				// Focus moves on unless the caret sits at index 2 or this is the last box.
-				if ( txbActive.CaretIndex != 2 && txbActive != txbBlock4 ) {
+				// With three digits typed into this box, focus moves on unless the caret sits at
+				// index 2 or this is the last box. Text assigned from code moves no focus.
+				if ( txbActive.Text.Length == 3 && txbActive.IsKeyboardFocused && txbActive.CaretIndex != 2 && txbActive != txbBlock4 ) {
 					txbRight.CaretIndex = txbRight.Text.Length;
 					txbRight.SelectAll ();
 					txbRight.Focus ();

@@ -272,7 +272,7 @@ namespace CoreNET.Tests
         }
 
         [Fact]
-        public void StartServer_OnAPortInUse_AndAMissingFile_Fail()
+        public void StartServer_OnAPortInUse_AndAMissingFile_Fail_AndDisposeFreesThePort()
         {
             using (IpcNMEAServer second = new IpcNMEAServer())
             {
@@ -280,6 +280,12 @@ namespace CoreNET.Tests
             }
             Assert.False(m_Server.StartFileReader(Path.Combine(Path.GetTempPath(), "no-such-file-4711.nmea"), false, 0));
             Assert.Equal(EDeviceSources.Offline, m_Server.InputSource);
+
+            m_Server.Dispose();
+            using (IpcNMEAServer next = new IpcNMEAServer())
+            {
+                Assert.True(next.StartServer(m_Port));
+            }
         }
 
         [Fact]

@@ -111,7 +111,7 @@ namespace EVVOZO.Commander.Helper
         {
             if (gga != null)
             {
-                bool fSBAS = ((GPSQualities.GPSFix == gga.GPSQuality) &&
+                bool fSBAS = ((GPSQualities.DGPSFix == gga.GPSQuality) &&
                                 (gga.DGPSStation >= 120 && gga.DGPSStation <= 151));
 
                 switch (gga.GPSQuality)

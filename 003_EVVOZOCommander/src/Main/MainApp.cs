@@ -203,8 +203,15 @@ namespace EVVOZO.Commander.Main
       if ((this.m_SingletonMutex == null) && !ret)
       {
         // Created owned by this thread and held until OnExit releases it, so its name marks a
-        // running instance. ReleaseMutex must be called from this same thread.
-        this.m_SingletonMutex = new Mutex(true, "Global\\de.fenranor.EVVOZO.Commander.V3");
+        // running instance. ReleaseMutex must be called from this same thread. An instance that
+        // started at the same moment created it first: this one then owns nothing and ends.
+        this.m_SingletonMutex = new Mutex(true, "Global\\de.fenranor.EVVOZO.Commander.V3", out bool createdNew);
+        if (!createdNew)
+        {
+          ret = true;
+          this.m_SingletonMutex.Close();
+          this.m_SingletonMutex = null;
+        }
       }
 
       return ret;

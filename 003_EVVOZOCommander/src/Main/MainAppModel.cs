@@ -438,9 +438,9 @@ namespace EVVOZO.Commander.Main
       AppSettings set = Settings;
 
       // Each brush is reset before parsing, so a colour removed from the settings clears the old
-      // brush. Empty text, exactly "Black", or text that BrushConverter rejects with
-      // NotSupportedException leaves the brush null. Lowercase "black" is not caught here and
-      // parses to a real black brush.
+      // brush. Empty text, exactly "Black", or text that BrushConverter rejects (NotSupportedException,
+      // or FormatException for an unknown name) leaves the brush null. Lowercase "black" is not
+      // caught here and parses to a real black brush.
       ColorGGA = null;
       string str = set.GGAColor;
       if (string.Empty != str && "Black" != str)
@@ -449,7 +449,7 @@ namespace EVVOZO.Commander.Main
         {
           ColorGGA = (SolidColorBrush) new BrushConverter ( ).ConvertFromString (str);
         }
-        catch (NotSupportedException)
+        catch (Exception e) when (e is NotSupportedException || e is FormatException)
         {
           // Falsche Farbe wird ignoriert
         }
@@ -463,7 +463,7 @@ namespace EVVOZO.Commander.Main
         {
           ColorGSA = (SolidColorBrush) new BrushConverter ( ).ConvertFromString (str);
         }
-        catch (NotSupportedException)
+        catch (Exception e) when (e is NotSupportedException || e is FormatException)
         {}
       }
 
@@ -475,7 +475,7 @@ namespace EVVOZO.Commander.Main
         {
           ColorGST = (SolidColorBrush) new BrushConverter ( ).ConvertFromString (str);
         }
-        catch (NotSupportedException)
+        catch (Exception e) when (e is NotSupportedException || e is FormatException)
         {}
       }
 
@@ -487,7 +487,7 @@ namespace EVVOZO.Commander.Main
         {
           ColorRMC = (SolidColorBrush) new BrushConverter ( ).ConvertFromString (str);
         }
-        catch (NotSupportedException)
+        catch (Exception e) when (e is NotSupportedException || e is FormatException)
         {}
       }
     }

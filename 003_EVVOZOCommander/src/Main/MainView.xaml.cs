@@ -143,7 +143,8 @@ namespace EVVOZO.Commander.Main
       m_IsTinyMode  = true;
 
       // Position und Breite / Höhe muss am Ende stehen, da der SubViewer auf Groesse reagiert !!!
-      Left          = (SystemParameters.PrimaryScreenWidth - Width) / 2;
+      // centred for the tiny width set below, not the full view's width
+      Left          = (SystemParameters.PrimaryScreenWidth - 1005) / 2;
       Top           = 0;
       Width         = 1005;
       Height        = 34;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Windows;
 
@@ -160,9 +161,10 @@ namespace EVVOZO.Commander.Settings
         {
             double result = defaultValue;
             XmlNode node = m_XmlDoc.SelectSingleNode(nodeName);
-            if (node != null)
+            // An empty or malformed number keeps the default, as in the other getters.
+            if ((node != null) && (!Double.TryParse(node.InnerText, NumberStyles.Any, NumFmtProvider, out result)))
             {
-                result = ParseDouble(node.InnerText);
+                result = defaultValue;
             }
 
             return result;

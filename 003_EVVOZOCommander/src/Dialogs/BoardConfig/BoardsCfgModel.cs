@@ -63,6 +63,9 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
             ipc.OnDevCommandGotAck -= new DevCommandGotAck(OnIpcDevCommandGotAck);
             ipc.OnDevCommandGotNak -= new DevCommandGotNak(OnIpcDevCommandGotNak);
             ipc.OnDevBoardDetected -= new DevBoardDetected(OnIpcDevBoardDetected);
+            // A run still waiting for input or a response ends as cancelled.
+            m_CancelCmds = true;
+            m_CmdSignal.Set();
         }
 
         private void AddProperties()
@@ -285,8 +288,8 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
                 cmdInx++;
             }
             // A NAK outranks this flag in ConfigurationFinished. The flag is true when the loop
-            // index reached the end of the list.
-            MainApp.Current.Post(() => { ConfigurationFinished(cmdInx == cmdCount); });
+            // index reached the end of the list and nothing cancelled the run.
+            MainApp.Current.Post(() => { ConfigurationFinished(cmdInx == cmdCount && !m_CancelCmds); });
         }
 
         /// <summary>

@@ -396,14 +396,14 @@ namespace EVVOZO.Commander.Dialogs.CoordTrans
       settings.GeoidFilePath = GeoidFilePath;
 
       settings.UseTransformOffset = UseLocalOffset;
-      // The text is scaled back to thousandths and truncated toward zero. For example, "1.2345"
-      // gives 1234 and "-0.0007" gives 0. A result beyond the int range converts to an unspecified
-      // value.
-      settings.TransformOffsetNorthing = (int)(1000.0 * NumFormat.ParseDouble(LocalOffsetX));
-      settings.TransformOffsetEasting = (int)(1000.0 * NumFormat.ParseDouble(LocalOffsetY));
-      settings.TransformOffsetHeight = (int)(1000.0 * NumFormat.ParseDouble(LocalOffsetZ));
+      // The text is scaled back to thousandths and rounded to the nearest, so a value with three
+      // decimals reads back unchanged. For example, "1.2346" gives 1235 and "-0.0007" gives -1. A
+      // result beyond the int range converts to an unspecified value.
+      settings.TransformOffsetNorthing = (int)Math.Round(1000.0 * NumFormat.ParseDouble(LocalOffsetX));
+      settings.TransformOffsetEasting = (int)Math.Round(1000.0 * NumFormat.ParseDouble(LocalOffsetY));
+      settings.TransformOffsetHeight = (int)Math.Round(1000.0 * NumFormat.ParseDouble(LocalOffsetZ));
 
-      settings.TransformAntennaHeight = (int)(1000.0 * NumFormat.ParseDouble(AntennaHeight));
+      settings.TransformAntennaHeight = (int)Math.Round(1000.0 * NumFormat.ParseDouble(AntennaHeight));
 
       MainApp.AppModel.SaveSettings();
     }

@@ -67,16 +67,17 @@ namespace EVVOZO.Commander.Sources.Main.View
         {
             int itemCount = ctlTabCtrlPDF.Items.Count;
             // With a single tab, that tab is the target. Otherwise it is found through the header:
-            // Button, then StackPanel, then TabItem.
+            // Button, then StackPanel, then TabItem. A file opened here counts as loaded, so the
+            // next show does not ask again.
             if (1 == itemCount)
             {
-                LoadPdfFile(ctlTabCtrlPDF.Items.GetItemAt(0) as TabItem);
+                m_IsPdfLoaded |= LoadPdfFile(ctlTabCtrlPDF.Items.GetItemAt(0) as TabItem);
             }
             else
             {
                 Button openButton = sender as Button;
                 StackPanel tabHeader = openButton.Parent as StackPanel;
-                LoadPdfFile(tabHeader.Parent as TabItem);
+                m_IsPdfLoaded |= LoadPdfFile(tabHeader.Parent as TabItem);
             }
         }
 
