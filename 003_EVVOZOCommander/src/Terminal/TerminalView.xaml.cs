@@ -261,8 +261,8 @@ namespace EVVOZO.Commander.Terminal
 
       // Runs before OnCmdKeyUp. When the key combination maps to a stored command, the text is
       // replaced and the event marked handled. That also stops the bubbling KeyUp, so the command
-      // is only filled in, not sent.
-      string cmd = MainApp.AppModel.GetUserCmd(crtl, shift, e.Key);
+      // is only filled in, not sent. F10 comes as a system key, as in the settings dialog.
+      string cmd = MainApp.AppModel.GetUserCmd(crtl, shift, e.Key == Key.System ? e.SystemKey : e.Key);
       if (cmd != null)
       {
         ((ComboBox)sender).Text = cmd;

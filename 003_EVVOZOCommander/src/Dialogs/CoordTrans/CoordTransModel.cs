@@ -244,6 +244,11 @@ namespace EVVOZO.Commander.Dialogs.CoordTrans
      */
     private void DoOnOK(object arg)
     {
+      // Enter leaves the focus in a text box, so its typed text is pushed into the model first.
+      // The boxes update on leaving rather than as typed, since their setters reformat the text.
+      if (arg is Window wnd)
+        foreach (var binding in System.Windows.Data.BindingOperations.GetSourceUpdatingBindings(wnd))
+          binding.UpdateSource();
       SaveSettings();
 
       // Settings are saved before this check. They therefore persist even when the dialog stays
