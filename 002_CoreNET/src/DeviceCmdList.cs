@@ -39,7 +39,7 @@ namespace CoreNET
             }
             else
             {
-                return 0xC0000001u;
+                return valrarix.ErrorTexts.FAILED;
             }
         }
 

@@ -11,7 +11,7 @@ namespace CoreNET
         [return: MarshalAs(UnmanagedType.U1)]
         public static bool IsError_TRS_RTCM_WAIT_SYS(uint errCode)
         {
-            return (0xC1031012u == errCode);
+            return (valrarix.ErrorTexts.TRS_RTCM_WAIT_SYS == errCode);
         }
 
         /// <summary>

@@ -2,12 +2,12 @@ namespace CoreNET
 {
   public partial class ModemApnTable
   {
-    private void avb()
+    private void ReleaseManaged()
     {
-      this.ava();
+      this.ReleaseNative();
     }
 
-    private unsafe void ava()
+    private unsafe void ReleaseNative()
     {
       if (null == this.m_pNative)
         return;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using b;
 
 namespace CoreNET
 {
@@ -106,11 +105,11 @@ namespace CoreNET
     {
       if (disposing)
       {
-        this.avb();
+        this.ReleaseManaged();
       }
       else
       {
-        this.ava();
+        this.ReleaseNative();
       }
     }
     
@@ -121,7 +120,7 @@ namespace CoreNET
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 }

@@ -10,17 +10,17 @@ internal partial class Module1
    [System.Runtime.CompilerServices.FixedAddressValueType]
    internal static int ShutdownStarted;
    [System.Runtime.CompilerServices.FixedAddressValueType]
-   internal static b.Progress InitProgress;
+   internal static CrtImplementationDetails.Progress InitProgress;
    [System.Runtime.CompilerServices.FixedAddressValueType]
-   internal static b.Progress LoadProgress;
+   internal static CrtImplementationDetails.Progress LoadProgress;
    [System.Runtime.CompilerServices.FixedAddressValueType]
    internal static int ActiveLoads;
    [System.Runtime.CompilerServices.FixedAddressValueType]
    internal static bool Registered;
    [System.Runtime.CompilerServices.FixedAddressValueType]
-   internal static b.Progress UnloadProgress;
+   internal static CrtImplementationDetails.Progress UnloadProgress;
    [System.Runtime.CompilerServices.FixedAddressValueType]
-   internal static b.Progress DomainProgress;
+   internal static CrtImplementationDetails.Progress DomainProgress;
    [System.Runtime.CompilerServices.FixedAddressValueType]
    internal static unsafe delegate*<void>* __onexitend_app_domain;
    [System.Runtime.CompilerServices.FixedAddressValueType]
@@ -69,7 +69,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double yu(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Latitude(accessorThis); }
+   internal static unsafe double CoordWGS84_GetLatitude(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Latitude(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -77,7 +77,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double yw(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Longitude(accessorThis); }
+   internal static unsafe double CoordWGS84_GetLongitude(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Longitude(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -366,7 +366,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double abf(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Altitude(accessorThis); }
+   internal static unsafe double CoordWGS84_GetAltitude(valrarix.CCoordWGS84* accessorThis) { return valrarix.CCoordWGS84.Altitude(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -554,7 +554,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe void acq(valrarix.CNMEAServer* accessorThis, valrarix.CCoord* coord) { valrarix.NmeaServer s = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); if (s != null) valrarix.CCoord.Set(s.LocalOffset, valrarix.CCoord.GetX(coord), valrarix.CCoord.GetY(coord), valrarix.CCoord.GetZ(coord)); }
+   internal static unsafe void NMEAServer_SetLocalOffset(valrarix.CNMEAServer* accessorThis, valrarix.CCoord* coord) { valrarix.NmeaServer s = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); if (s != null) valrarix.CCoord.Set(s.LocalOffset, valrarix.CCoord.GetX(coord), valrarix.CCoord.GetY(coord), valrarix.CCoord.GetZ(coord)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -633,7 +633,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool adj(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial) { valrarix.NmeaServer s = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); return s != null && s.ForwardRtcm(valrarix.CSerialMode.Data(serial)); }
+   internal static unsafe bool NMEAServer_RouteRTCMtoSerial(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial) { valrarix.NmeaServer s = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); return s != null && s.ForwardRtcm(valrarix.CSerialMode.Data(serial)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -663,11 +663,11 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe void adq(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bUser, valrarix.CNMEARouter.ForwardHeight height) { valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis)?.ForwardToProvider(bUser, height); }
+   internal static unsafe void NMEAServer_SetForwardToProvider(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bUser, valrarix.CNMEARouter.ForwardHeight height) { valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis)?.ForwardToProvider(bUser, height); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe void adr(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value) { valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).FormatRawData = value; }
+   internal static unsafe void NMEAServer_FormatRawData(valrarix.CNMEAServer* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool value) { valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).FormatRawData = value; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -693,7 +693,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool adx(valrarix.CNMEAServer* accessorThis, valrarix.CDeviceCommand* command, byte subVal) { valrarix.NmeaServer server = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); return server != null && server.SendCommand(valrarix.CDeviceCommand.Get(command)); }
+   internal static unsafe bool NMEAServer_SendCommand(valrarix.CNMEAServer* accessorThis, valrarix.CDeviceCommand* command, byte subVal) { valrarix.NmeaServer server = valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis); return server != null && server.SendCommand(valrarix.CDeviceCommand.Get(command)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -707,7 +707,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool aea(valrarix.CNMEAServer* accessorThis, valrarix.CTcpIpMode* tcpip, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool save) { return valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).StartTcpIpReader(valrarix.CTcpIpMode.Data(tcpip)); }
+   internal static unsafe bool NMEAServer_StartTcpIpReader(valrarix.CNMEAServer* accessorThis, valrarix.CTcpIpMode* tcpip, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool save) { return valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).StartTcpIpReader(valrarix.CTcpIpMode.Data(tcpip)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -720,7 +720,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool aed(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial) { return valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).StartSerialReader(valrarix.CSerialMode.Data(serial)); }
+   internal static unsafe bool NMEAServer_StartSerialReader(valrarix.CNMEAServer* accessorThis, valrarix.CSerialMode* serial) { return valrarix.Heap.Get<valrarix.NmeaServer>(accessorThis).StartSerialReader(valrarix.CSerialMode.Data(serial)); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -978,188 +978,188 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agh(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 23); }
+   internal static unsafe bool NOVString_ErrorOscillator(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 23); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agi(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 22); }
+   internal static unsafe bool NOVString_ErrorClockModel(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 22); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agj(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 21); }
+   internal static unsafe bool NOVString_ErrorClockSteering(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 21); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agk(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 20); }
+   internal static unsafe bool NOVString_ErrorPositionFIX(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 20); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agl(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 19); }
+   internal static unsafe bool NOVString_ErrorPosition(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 19); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agm(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 18); }
+   internal static unsafe bool NOVString_ErrorAlmanac(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 18); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agn(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 17); }
+   internal static unsafe bool NOVString_ErrorIMUCommunication(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 17); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool ago(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 16); }
+   internal static unsafe bool NOVString_ErrorResetINS(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 16); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agp(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 15); }
+   internal static unsafe bool NOVString_ErrorJammerDetected(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 15); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agq(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 14); }
+   internal static unsafe bool NOVString_ErrorOutOfRangeAGC(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 14); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agr(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 13); }
+   internal static unsafe bool NOVString_ErrorAuxOverrun(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 13); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool ags(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 12); }
+   internal static unsafe bool NOVString_ErrorInputOverrun(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 12); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agt(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 11); }
+   internal static unsafe bool NOVString_ErrorLinkOverrun(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 11); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agu(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 8); }
+   internal static unsafe bool NOVString_ErrorCOMOverrun(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 8); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agv(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 7); }
+   internal static unsafe bool NOVString_ErrorOverloadCPU(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 7); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agw(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 6); }
+   internal static unsafe bool NOVString_ErrorShortCircuit(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 6); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agx(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 5); }
+   internal static unsafe bool NOVString_ErrorDisconnected(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 5); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agy(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 4); }
+   internal static unsafe bool NOVString_ErrorLNA(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 4); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool agz(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 3); }
+   internal static unsafe bool NOVString_ErrorAntennaPower(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 3); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool aha(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 2); }
+   internal static unsafe bool NOVString_ErrorVoltage(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 2); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool ahb(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 1); }
+   internal static unsafe bool NOVString_ErrorTemperature(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 1); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool ahc(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 0); }
+   internal static unsafe bool NOVString_ErrorStatus(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.StatusBit(accessorThis, 0); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ahd(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).ReceiverStatus; }
+   internal static unsafe uint NOVString_GetReceiverStatus(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).ReceiverStatus; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe ushort ahe(valrarix.CNOVString* accessorThis) { return (ushort)valrarix.CNOVString.Get(accessorThis).PosUpdTime; }
+   internal static unsafe ushort NOVString_GetPosUpdTime(valrarix.CNOVString* accessorThis) { return (ushort)valrarix.CNOVString.Get(accessorThis).PosUpdTime; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ahf(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).ExtStatus; }
+   internal static unsafe uint NOVString_GetExtStatus(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).ExtStatus; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahg(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevAzimuth; }
+   internal static unsafe float NOVString_GetDevAzimuth(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevAzimuth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahh(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevPitch; }
+   internal static unsafe float NOVString_GetDevPitch(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevPitch; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahi(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevRoll; }
+   internal static unsafe float NOVString_GetDevRoll(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevRoll; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahj(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloUp; }
+   internal static unsafe float NOVString_GetDevVeloUp(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloUp; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahk(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloEast; }
+   internal static unsafe float NOVString_GetDevVeloEast(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloEast; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahl(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloNorth; }
+   internal static unsafe float NOVString_GetDevVeloNorth(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevVeloNorth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahm(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevAltitude; }
+   internal static unsafe float NOVString_GetDevAltitude(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevAltitude; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float ahn(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevLongitude; }
+   internal static unsafe float NOVString_GetDevLongitude(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevLongitude; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe float aho(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevLatitude; }
+   internal static unsafe float NOVString_GetDevLatitude(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).DevLatitude; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double ahp(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Azimuth; }
+   internal static unsafe double NOVString_GetAzimuth(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Azimuth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double ahq(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Pitch; }
+   internal static unsafe double NOVString_GetPitch(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Pitch; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double ahr(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Roll; }
+   internal static unsafe double NOVString_GetRoll(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Roll; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double ahs(valrarix.CNOVString* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool forceLegacy) { return valrarix.CNOVString.GetSpeed(accessorThis, forceLegacy); }
+   internal static unsafe double NOVString_GetSpeed(valrarix.CNOVString* accessorThis, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool forceLegacy) { return valrarix.CNOVString.GetSpeed(accessorThis, forceLegacy); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double aht(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloUp; }
+   internal static unsafe double NOVString_GetVeloUp(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloUp; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double ahu(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloEast; }
+   internal static unsafe double NOVString_GetVeloEast(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloEast; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe double ahv(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloNorth; }
+   internal static unsafe double NOVString_GetVeloNorth(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).VeloNorth; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1167,12 +1167,12 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.CCoordWGS84* ahx(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Position; }
+   internal static unsafe valrarix.CCoordWGS84* NOVString_GetPosition(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).Position; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool ahy(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).HasPosition; }
+   internal static unsafe bool NOVString_HasPosition(valrarix.CNOVString* accessorThis) { return valrarix.CNOVString.Get(accessorThis).HasPosition; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1197,11 +1197,11 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.NativeCasterList* aid(valrarix.CNtripTable* accessorThis, char* mountpoint) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis, mountpoint); }
+   internal static unsafe valrarix.NativeCasterList* NtripTable_LoadCasters(valrarix.CNtripTable* accessorThis, char* mountpoint) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis, mountpoint); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.NativeCasterList* aid(valrarix.CNtripTable* accessorThis) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis); }
+   internal static unsafe valrarix.NativeCasterList* NtripTable_LoadCasters(valrarix.CNtripTable* accessorThis) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1274,15 +1274,15 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.RTCMEnums.FixModes aiv(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.Get(accessorThis).FixMode; }
+   internal static unsafe valrarix.RTCMEnums.FixModes PTLString_GetRTCMFixMode(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.Get(accessorThis).FixMode; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.CCoord* aiw(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.Get(accessorThis).LocalCoord; }
+   internal static unsafe valrarix.CCoord* PTLString_GetLocalCoord(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.Get(accessorThis).LocalCoord; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.CGGAString* aix(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.GetGGAStringSource(accessorThis); }
+   internal static unsafe valrarix.CGGAString* PTLString_GetGGAStringSource(valrarix.CPTLString* accessorThis) { return valrarix.CPTLString.GetGGAStringSource(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1323,7 +1323,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool ajf(valrarix.CRefSystemManager* accessorThis, char* path) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Select(new string(path)) ?? false; }
+   internal static unsafe bool RefSystemManager_SetActiveSystem(valrarix.CRefSystemManager* accessorThis, char* path) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Select(new string(path)) ?? false; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1332,7 +1332,7 @@ internal partial class Module1
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static unsafe bool ajh(valrarix.CRefSystemManager* accessorThis) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Active != null; }
+   internal static unsafe bool RefSystemManager_HasActiveSystem(valrarix.CRefSystemManager* accessorThis) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Active != null; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1365,7 +1365,7 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ajp(valrarix.CRefSystemManager* accessorThis, uint number) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.FetchByEPSG(number) ?? valrarix.ErrorTexts.INVALID_ARG; }
+   internal static unsafe uint RefSystemManager_FetchByEPSG(valrarix.CRefSystemManager* accessorThis, uint number) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.FetchByEPSG(number) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1374,19 +1374,19 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe void ajr(valrarix.CRefSystemManager* accessorThis) { valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Clear(); }
+   internal static unsafe void RefSystemManager_ClearSystems(valrarix.CRefSystemManager* accessorThis) { valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Clear(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ajs(valrarix.CRefSystemManager* accessorThis, char* name) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(name), true) ?? valrarix.ErrorTexts.INVALID_ARG; }
+   internal static unsafe uint RefSystemManager_LoadAddOnSystems(valrarix.CRefSystemManager* accessorThis, char* name) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(name), true) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint ajt(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Save(new string(filename)) ?? valrarix.ErrorTexts.INVALID_ARG; }
+   internal static unsafe uint RefSystemManager_SaveSystems(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Save(new string(filename)) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe uint aju(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(filename), false) ?? valrarix.ErrorTexts.INVALID_ARG; }
+   internal static unsafe uint RefSystemManager_LoadSystems(valrarix.CRefSystemManager* accessorThis, char* filename) { return valrarix.Heap.Get<valrarix.RefSysManager>(accessorThis)?.Load(new string(filename), false) ?? valrarix.ErrorTexts.INVALID_ARG; }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -1612,15 +1612,15 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static void alm(valrarix.CLogger.LogLevel maxLogLevel) { valrarix.CLogger.SetLevel(maxLogLevel); }
+   internal static void Logger_SetLevel(valrarix.CLogger.LogLevel maxLogLevel) { valrarix.CLogger.SetLevel(maxLogLevel); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static void aln() { valrarix.CLogger.Stop(); }
+   internal static void Logger_Stop() { valrarix.CLogger.Stop(); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe void alo(char* text, uint length) { valrarix.CLogger.Open(new string(text), 0 != length); }
+   internal static unsafe void Logger_Open(char* text, uint length) { valrarix.CLogger.Open(new string(text), 0 != length); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
@@ -2063,8 +2063,8 @@ internal partial class Module1
    /// </summary>
    internal static void wt(System.Exception innerException, System.Exception nestedException)
    {
-      b.ModuleLoadExceptionHandlerException exception;
-      exception = new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+      CrtImplementationDetails.ModuleLoadExceptionHandlerException exception;
+      exception = new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
       throw exception;
    }
    /// <summary>
@@ -2072,8 +2072,8 @@ internal partial class Module1
    /// </summary>
    internal static void wu(string errorMessage)
    {
-      b.ModuleLoadException exception;
-      exception = new b.ModuleLoadException(errorMessage);
+      CrtImplementationDetails.ModuleLoadException exception;
+      exception = new CrtImplementationDetails.ModuleLoadException(errorMessage);
       throw exception;
    }
    /// <summary>
@@ -2081,8 +2081,8 @@ internal partial class Module1
    /// </summary>
    internal static void wu(string errorMessage, System.Exception innerException)
    {
-      b.ModuleLoadException exception;
-      exception = new b.ModuleLoadException(errorMessage, innerException);
+      CrtImplementationDetails.ModuleLoadException exception;
+      exception = new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
       throw exception;
    }
    /// <summary>
@@ -2090,7 +2090,7 @@ internal partial class Module1
    /// </summary>
    internal static void wv(System.EventHandler handler)
    {
-      b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+      CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
    }
    /// <summary>
    /// Reports managed code as usable only when the stored native DLL-main reason is greater than 1.
@@ -2161,35 +2161,35 @@ internal partial class Module1
    /// </summary>
    internal static void xi()
    {
-      UnloadProgress = ((b.Progress)0);
+      UnloadProgress = ((CrtImplementationDetails.Progress)0);
    }
    /// <summary>
    /// Sets InitProgress back to its zero state.
    /// </summary>
    internal static void xj()
    {
-      InitProgress = ((b.Progress)0);
+      InitProgress = ((CrtImplementationDetails.Progress)0);
    }
    /// <summary>
    /// Sets DomainProgress back to its zero state.
    /// </summary>
    internal static void xk()
    {
-      DomainProgress = ((b.Progress)0);
+      DomainProgress = ((CrtImplementationDetails.Progress)0);
    }
    /// <summary>
    /// Sets LoadProgress back to its zero state.
    /// </summary>
    internal static void xl()
    {
-      LoadProgress = ((b.Progress)0);
+      LoadProgress = ((CrtImplementationDetails.Progress)0);
    }
    /// <summary>
    /// The error message is stored before xe runs, so a failure inside xe reports the
    /// default-appdomain message.
    /// </summary>
    [System.Security.SecuritySafeCritical]
-   internal static unsafe void xn(b.LanguageSupport* languageSupport)
+   internal static unsafe void xn(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
       yc(((StringHandle*)languageSupport), "The C++ module failed to load while attempting to initialize the default appdomain.\n");
       xe();
@@ -2200,7 +2200,7 @@ internal partial class Module1
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
    [System.Security.SecurityCritical]
-   internal static unsafe void xr(b.LanguageSupport* languageSupport)
+   internal static unsafe void xr(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
       yc(((StringHandle*)languageSupport), "The C++ module failed to load during registration for the unload events.\n");
       wv(new System.EventHandler(xw));
@@ -2269,7 +2269,7 @@ internal partial class Module1
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
    [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-   internal static unsafe void xx(b.LanguageSupport* languageSupport, System.Exception innerException)
+   internal static unsafe void xx(CrtImplementationDetails.LanguageSupport* languageSupport, System.Exception innerException)
    {
       try
       {
@@ -2297,7 +2297,7 @@ internal partial class Module1
    /// run before ya, xn or xr store a message.
    /// </summary>
    [System.Security.SecurityCritical]
-   internal static unsafe b.LanguageSupport* xy(b.LanguageSupport* languageSupport)
+   internal static unsafe CrtImplementationDetails.LanguageSupport* xy(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
       yd(((StringHandle*)languageSupport));
       return languageSupport;
@@ -2306,7 +2306,7 @@ internal partial class Module1
    /// Frees the message handle allocated by xy. After this, reading the message handle is invalid.
    /// </summary>
    [System.Security.SecurityCritical]
-   internal static unsafe void xz(b.LanguageSupport* languageSupport)
+   internal static unsafe void xz(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
       th(((StringHandle*)languageSupport));
    }
@@ -2318,7 +2318,7 @@ internal partial class Module1
    [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe void ya(b.LanguageSupport* languageSupport)
+   internal static unsafe void ya(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
       bool incrementedAssemblyInitializing;
       incrementedAssemblyInitializing = false;
@@ -2555,12 +2555,12 @@ internal partial class Module1
       return 1;
    }
    /// <summary>
-   /// Module handle of the assembly holding b.ThisModule. yq uses it to resolve metadata tokens.
+   /// Module handle of the assembly holding CrtImplementationDetails.ThisModule. yq uses it to resolve metadata tokens.
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
    internal static System.ModuleHandle yp()
    {
-      return typeof(b.ThisModule).Module.ModuleHandle;
+      return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
    }
    /// <summary>
    /// Treats the value passed in as a metadata method token, not a real pointer, and returns the

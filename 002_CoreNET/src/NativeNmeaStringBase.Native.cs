@@ -54,9 +54,9 @@ namespace CoreNET
         internal static bool NMEAString_IsTypeSetInMask(NMEAEnums.Types type, uint mask) => CNMEAString.IsTypeSetInMask(type, mask);
 
         internal static unsafe CCoordWGS84* CGGAString_Position(valrarix.CGGAString* p) => valrarix.CGGAString.Get(p).Position;
-        internal static unsafe double CCoordWGS84_Latitude(CCoordWGS84* p) => Module1.yu(p);
-        internal static unsafe double CCoordWGS84_Longitude(CCoordWGS84* p) => Module1.yw(p);
-        internal static unsafe double CCoordWGS84_Altitude(CCoordWGS84* p) => Module1.abf(p);
+        internal static unsafe double CCoordWGS84_Latitude(CCoordWGS84* p) => Module1.CoordWGS84_GetLatitude(p);
+        internal static unsafe double CCoordWGS84_Longitude(CCoordWGS84* p) => Module1.CoordWGS84_GetLongitude(p);
+        internal static unsafe double CCoordWGS84_Altitude(CCoordWGS84* p) => Module1.CoordWGS84_GetAltitude(p);
         internal static unsafe valrarix.CGGAString.Qualities CGGAString_GPSQuality(valrarix.CGGAString* p) => valrarix.CGGAString.Get(p).Quality;
         internal static unsafe ushort CGGAString_UsedSatCount(valrarix.CGGAString* p) => valrarix.CGGAString.Get(p).UsedSats;
         internal static unsafe ushort CGGAString_DGPSStation(valrarix.CGGAString* p) => valrarix.CGGAString.Get(p).Station;

@@ -16,10 +16,10 @@ namespace CoreNET
         }
 
         /// <summary>Finalizer path.</summary>
-        internal void aqi() { Release(); }
+        internal void ReleaseNative() { Release(); }
 
         /// <summary>Dispose path.</summary>
-        internal void aqj() { Release(); }
+        internal void ReleaseManaged() { Release(); }
 
         private unsafe void Release()
         {

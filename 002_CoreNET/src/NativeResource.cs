@@ -30,11 +30,11 @@ namespace CoreNET
 			// Finalizer and explicit dispose take separate teardown paths.
 			if (!disposing)
 			{
-				this.aqi();
+				this.ReleaseNative();
 			}
 			else
 			{
-				this.aqj();
+				this.ReleaseManaged();
 			}
 			return;
 		}

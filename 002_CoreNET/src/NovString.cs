@@ -311,7 +311,7 @@ namespace CoreNET
                 // The native value is narrowed to ushort with an unchecked cast, so any bits above
                 // 16 are dropped. For example, 65537 would read as 1.
                 if (HasValidPtr())
-                    return (ushort)Module1.NOVString_GetPosUpdTime(GetNativeNOV());
+                    return Module1.NOVString_GetPosUpdTime(GetNativeNOV());
 
                 return 0;
             }

@@ -23,13 +23,13 @@ namespace CoreNET
       return this.m_pNative != null;
     }
 
-    private void avy()
+    private void ReleaseManaged()
     {
       this.OnPreDestroyNative();
-      this.avx();
+      this.ReleaseNative();
     }
 
-    private unsafe void avx()
+    private unsafe void ReleaseNative()
     {
       valrarix.CNtripTable* pNative = this.m_pNative;
       this.m_pNative = null;

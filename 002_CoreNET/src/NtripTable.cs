@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using b;
 
 namespace CoreNET
 {
@@ -29,17 +28,10 @@ namespace CoreNET
     public virtual int CompareTo(NtripCaster other)
     {
       // Example: ("DE", "b") sorts after ("DE", "a") but before ("FR", "a").
-      int num1;
-      int num2 = num1 = this.m_Country.CompareTo(other.m_Country);
-      int num3;
-      if (0 == num2)
-      {
-        string hostname = other.m_Hostname;
-        num3 = this.m_Hostname.CompareTo(hostname);
-      }
-      else
-        num3 = num1;
-      return num3;
+      int result = this.m_Country.CompareTo(other.m_Country);
+      if (0 == result)
+        result = this.m_Hostname.CompareTo(other.m_Hostname);
+      return result;
     }
 
     public string Name
@@ -141,18 +133,18 @@ namespace CoreNET
     {
       if (disposing)
       {
-        this.avy();
+        this.ReleaseManaged();
       }
       else
       {
-        this.avx();
+        this.ReleaseNative();
       }
     }
     
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 
@@ -170,12 +162,11 @@ namespace CoreNET
         // The path is copied into unmanaged UTF-16 memory for the native call and freed right
         // after it returns, so the native side must not keep the pointer.
         IntPtr hglobalUni = Marshal.StringToHGlobalUni(xmlFile);
-        char* chPtr1 = (char*) hglobalUni.ToPointer();
-        valrarix.NativeCasterList* casters = Module1.aid(this.GetNativePtr(), chPtr1);
+        valrarix.NativeCasterList* casters = Module1.NtripTable_LoadCasters(this.GetNativePtr(), (char*) hglobalUni.ToPointer());
         Marshal.FreeHGlobal(hglobalUni);
         return this.extractCasters(casters);
       }
-      return (List<NtripCaster>) null;
+      return null;
     }
     
     /// <summary>
@@ -184,7 +175,7 @@ namespace CoreNET
     public unsafe List<NtripCaster> LoadCasters()
     {
       // Same null result as the file overload when the native handle is missing.
-      return this.HasValidPtr() ? this.extractCasters(Module1.aid(this.GetNativePtr())) : (List<NtripCaster>) null;
+      return this.HasValidPtr() ? this.extractCasters(Module1.NtripTable_LoadCasters(this.GetNativePtr())) : null;
     }
   }
 }

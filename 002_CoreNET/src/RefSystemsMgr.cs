@@ -4,7 +4,7 @@ namespace CoreNET
 {
 	/// <summary>
 	/// Each member calls the native engine only while HasValidPtr() holds; otherwise it does
-	/// nothing, returns false, or returns the fixed failure code 3221225474.
+	/// nothing, returns false, or returns the fixed failure code valrarix.ErrorTexts.INVALID_ARG.
 	/// </summary>
 	public class RefSystemsMgr : RefSystemManagerHandle
 	{
@@ -18,7 +18,7 @@ namespace CoreNET
 					// call and freed right after it returns, so the engine must not keep the
 					// pointer.
 					System.IntPtr ptr = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(value);
-					Module1.ajf(this.GetNativePtr(), (char*)ptr.ToPointer());
+					Module1.RefSystemManager_SetActiveSystem(this.GetNativePtr(), (char*)ptr.ToPointer());
 					System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
 				}
 			}
@@ -33,7 +33,7 @@ namespace CoreNET
 				if (this.HasValidPtr())
 				{
 					// Reports false instead of throwing when no native object is held.
-					result = Module1.ajh(this.GetNativePtr());
+					result = Module1.RefSystemManager_HasActiveSystem(this.GetNativePtr());
 				}
 				else
 				{
@@ -52,7 +52,7 @@ namespace CoreNET
 			{
 				System.IntPtr ptr = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(path);
 				char* nativePath = (char*)ptr.ToPointer();
-				result = Module1.aju(this.GetNativePtr(), nativePath);
+				result = Module1.RefSystemManager_LoadSystems(this.GetNativePtr(), nativePath);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
 
 			}
@@ -60,7 +60,7 @@ namespace CoreNET
 			{
 				// This constant is returned on every failure path in this class without reaching
 				// native code.
-				result = 3221225474;
+				result = valrarix.ErrorTexts.INVALID_ARG;
 			}
 			return result;
 		}
@@ -72,13 +72,13 @@ namespace CoreNET
 			{
 				System.IntPtr ptr = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(path);
 				char* nativePath = (char*)ptr.ToPointer();
-				result = Module1.ajs(this.GetNativePtr(), nativePath);
+				result = Module1.RefSystemManager_LoadAddOnSystems(this.GetNativePtr(), nativePath);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
 
 			}
 			else
 			{
-				result = 3221225474;
+				result = valrarix.ErrorTexts.INVALID_ARG;
 			}
 			return result;
 		}
@@ -90,13 +90,13 @@ namespace CoreNET
 			{
 				System.IntPtr ptr = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(path);
 				char* nativePath = (char*)ptr.ToPointer();
-				result = Module1.ajt(this.GetNativePtr(), nativePath);
+				result = Module1.RefSystemManager_SaveSystems(this.GetNativePtr(), nativePath);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
 
 			}
 			else
 			{
-				result = 3221225474;
+				result = valrarix.ErrorTexts.INVALID_ARG;
 			}
 			return result;
 		}
@@ -105,7 +105,7 @@ namespace CoreNET
 		{
 			if (this.HasValidPtr())
 			{
-				Module1.ajr(this.GetNativePtr());
+				Module1.RefSystemManager_ClearSystems(this.GetNativePtr());
 			}
 			return;
 		}
@@ -119,11 +119,11 @@ namespace CoreNET
 			uint result;
 			if (this.HasValidPtr())
 			{
-				result = Module1.ajp(this.GetNativePtr(), code);
+				result = Module1.RefSystemManager_FetchByEPSG(this.GetNativePtr(), code);
 			}
 			else
 			{
-				result = 3221225474;
+				result = valrarix.ErrorTexts.INVALID_ARG;
 			}
 			return result;
 		}

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using b;
 
 namespace CoreNET
 {
@@ -17,15 +16,14 @@ namespace CoreNET
     /// </summary>
     private static valrarix.CLogger.LogLevel asNativeLevel(LogLevel level)
     {
-      LogLevel logLevel1 = level;
-      switch (logLevel1)
+      switch (level)
       {
         case LogLevel.Verbose:
           return valrarix.CLogger.LogLevel.TraLog_Verbose;
         case LogLevel.Info:
           return valrarix.CLogger.LogLevel.TraLog_Info;
         default:
-          if (logLevel1 != LogLevel.Debug)
+          if (level != LogLevel.Debug)
             return valrarix.CLogger.LogLevel.TraLog_Error;
           return valrarix.CLogger.LogLevel.TraLog_Debug;
       }
@@ -40,27 +38,26 @@ namespace CoreNET
       if (null == filePath)
         return;
       IntPtr hglobalUni = Marshal.StringToHGlobalUni(filePath);
-      char* chPtr = (char*) hglobalUni.ToPointer();
       // The flag goes over as 1 or 0, so clearExisting true empties the existing file.
-      Module1.alo(chPtr, (uint) (clearExisting ? 1 : 0));
+      Module1.Logger_Open((char*) hglobalUni.ToPointer(), (uint) (clearExisting ? 1 : 0));
       Marshal.FreeHGlobal(hglobalUni);
       // The level is set after the file is opened, so the level applies to the new log.
-      Module1.alm(TraceLog.asNativeLevel(logLevel));
+      Module1.Logger_SetLevel(TraceLog.asNativeLevel(logLevel));
       // The entry assembly is null when the host is unmanaged; then the version line is skipped.
       Assembly entryAssembly = Assembly.GetEntryAssembly();
       if (null == entryAssembly)
         return;
-      TraceLog.LogMessage(entryAssembly.GetName().Name + " - V" + (object) entryAssembly.GetName().Version, logLevel);
+      TraceLog.LogMessage(entryAssembly.GetName().Name + " - V" + entryAssembly.GetName().Version, logLevel);
     }
 
     public static void StopLogging()
     {
-      Module1.aln();
+      Module1.Logger_Stop();
     }
 
     public static void SetLogLevel(LogLevel lv)
     {
-      Module1.alm(TraceLog.asNativeLevel(lv));
+      Module1.Logger_SetLevel(TraceLog.asNativeLevel(lv));
     }
 
     public static void LogDebug(string msg)

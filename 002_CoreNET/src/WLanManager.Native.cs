@@ -16,12 +16,12 @@ namespace CoreNET
       this.Dispose(false);
     }
 
-    private void axc()
+    private void ReleaseManaged()
     {
-      this.axb();
+      this.ReleaseNative();
     }
 
-    private unsafe void axb()
+    private unsafe void ReleaseNative()
     {
       if (null == this.m_pNative)
         return;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using b;
 
 namespace CoreNET
 {
@@ -92,18 +91,18 @@ namespace CoreNET
     {
       if (disposing)
       {
-        this.axc();
+        this.ReleaseManaged();
       }
       else
       {
-        this.axb();
+        this.ReleaseNative();
       }
     }
     
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 
@@ -116,7 +115,7 @@ namespace CoreNET
     {
       // Clearing first means a failed scan leaves an empty or partial list, never stale results.
       this.m_pNetworks.Clear();
-      return Module1.ws(this.GetNativePtr(), this.m_pNetworks);
+      return Module1.WLanManager_ScanNetworks(this.GetNativePtr(), this.m_pNetworks);
     }
 
     /// <summary>

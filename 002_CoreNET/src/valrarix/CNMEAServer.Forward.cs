@@ -1,6 +1,6 @@
 namespace valrarix
 {
-    /// <summary>The output forwarding natives of the reader server (pbci.cs's forwarding members call them).</summary>
+    /// <summary>The output forwarding natives of the reader server (IpcNMEAServer.cs's forwarding members call them).</summary>
     internal unsafe partial struct CNMEAServer
     {
         internal static bool PtrMethPointer_startNmeaForwarding(CIpcNMEAServer* p, CSerialMode* port, bool ggaOnly)

@@ -1,6 +1,6 @@
 namespace valrarix
 {
-    /// <summary>The NTRIP natives of the reader server (pbci.cs's NTRIP members call them).</summary>
+    /// <summary>The NTRIP natives of the reader server (IpcNMEAServer.cs's NTRIP members call them).</summary>
     internal unsafe partial struct CNMEAServer
     {
         internal static bool PtrMethPointer_loadNtripData(CIpcNMEAServer* p, sbyte* server, ushort port, sbyte* mountpoint, sbyte* user, sbyte* password)

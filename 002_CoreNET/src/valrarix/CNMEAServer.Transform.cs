@@ -1,6 +1,6 @@
 namespace valrarix
 {
-    /// <summary>The transformation natives of the reader server (pbci.cs's transformation members call them).</summary>
+    /// <summary>The transformation natives of the reader server (IpcNMEAServer.cs's transformation members call them).</summary>
     internal unsafe partial struct CNMEAServer
     {
         /// <summary>The active system (owned by the server), null if none.</summary>

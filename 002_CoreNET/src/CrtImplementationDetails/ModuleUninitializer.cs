@@ -6,7 +6,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.Serialization;
 using System.Security;
 
-namespace b
+namespace CrtImplementationDetails
 {
   /// <summary>
   /// Raised when the mixed-mode module cannot finish loading.

@@ -217,7 +217,7 @@ namespace CoreNET
             {
                 // Port names are compared without regard to case. A null argument always gives
                 // false.
-                return (0 == String.Compare(PortName, mode.PortName, true)) ? true : false;
+                return 0 == String.Compare(PortName, mode.PortName, true);
             }
             return false;
         }
@@ -415,7 +415,7 @@ namespace CoreNET
                 if (HasValidPtr() && value != null)
                 {
                     valrarix.CCoord* pOffset = valrarix.CCoord.Create(value.Northing, value.Easting, value.Height);
-                    Module1.acq((valrarix.CNMEAServer*)GetNativePtr(), pOffset);
+                    Module1.NMEAServer_SetLocalOffset((valrarix.CNMEAServer*)GetNativePtr(), pOffset);
                     valrarix.Heap.Delete(pOffset);
                 }
             }
@@ -478,7 +478,7 @@ namespace CoreNET
         {
             // Returns false when there is no native object; otherwise it returns the native start
             // result.
-            if (HasValidPtr()) return (bool) valrarix.CNMEAServer.PtrMethPointer_startServer((valrarix.CIpcNMEAServer*)GetNativePtr(), portNr); return false;
+            if (HasValidPtr()) return valrarix.CNMEAServer.PtrMethPointer_startServer(GetNativePtr(), portNr); return false;
         }
         public unsafe void StopServer()
         {
@@ -492,14 +492,14 @@ namespace CoreNET
         public unsafe void FormatRawData([MarshalAs(UnmanagedType.U1)] bool formatted)
         {
             if (HasValidPtr())
-                Module1.adr((valrarix.CNMEAServer*)GetNativePtr(), formatted);
+                Module1.NMEAServer_FormatRawData((valrarix.CNMEAServer*)GetNativePtr(), formatted);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool StartSerialReader(SerialMode mode)
         {
             if (HasValidPtr() && (null != mode))
-                return Module1.aed((valrarix.CNMEAServer*)GetNativePtr(), mode.GetNativePtr());
+                return Module1.NMEAServer_StartSerialReader((valrarix.CNMEAServer*)GetNativePtr(), mode.GetNativePtr());
             return false;
         }
 
@@ -507,7 +507,7 @@ namespace CoreNET
         public unsafe bool StartTcpIpReader(TcpIpMode mode)
         {
             if (HasValidPtr() && (null != mode))
-                return Module1.aea((valrarix.CNMEAServer*)GetNativePtr(), mode.GetNativePtr(), false);
+                return Module1.NMEAServer_StartTcpIpReader((valrarix.CNMEAServer*)GetNativePtr(), mode.GetNativePtr(), false);
             return false;
         }
 
@@ -536,8 +536,7 @@ namespace CoreNET
                 {
                     bool bres;
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(filePath);
-                    char* sp = (char*)ptrStr.ToPointer();
-                    bres = valrarix.CNMEAServer.PtrMethPointer_startFileReader(GetNativePtr(), sp, (bool)replay, readCount);
+                    bres = valrarix.CNMEAServer.PtrMethPointer_startFileReader(GetNativePtr(), (char*)ptrStr.ToPointer(), replay, readCount);
                     Marshal.FreeHGlobal(ptrStr);
                     return bres;
                 }
@@ -580,7 +579,7 @@ namespace CoreNET
         public unsafe bool SendCommand(DeviceCommand cmd)
         {
             if (HasValidPtr() && (null != cmd) && cmd.HasValidPtr())
-                return Module1.adx((valrarix.CNMEAServer*)GetNativePtr(), cmd.GetNativePtr(), 0);
+                return Module1.NMEAServer_SendCommand((valrarix.CNMEAServer*)GetNativePtr(), cmd.GetNativePtr(), 0);
             return false;
         }
 
@@ -588,7 +587,7 @@ namespace CoreNET
         {
             // This value is returned unchanged when there is no native object; otherwise the
             // native status code replaces it.
-            uint ret = 0xC0000001; // false
+            uint ret = valrarix.ErrorTexts.FAILED;
             if (HasValidPtr())
             {
                 // A null path is forwarded as a null pointer rather than rejected.
@@ -672,7 +671,7 @@ namespace CoreNET
         public unsafe bool RouteRTCMtoSerial(SerialMode port)
         {
             if (HasValidPtr())
-                return Module1.adj((valrarix.CNMEAServer*)GetNativePtr(), null == port ? null : port.GetNativePtr());
+                return Module1.NMEAServer_RouteRTCMtoSerial((valrarix.CNMEAServer*)GetNativePtr(), null == port ? null : port.GetNativePtr());
             return false;
         }
 
@@ -701,7 +700,7 @@ namespace CoreNET
         public unsafe void SetForwardToProvider([MarshalAs(UnmanagedType.U1)] bool use, ForwardHeight height)
         {
             if (HasValidPtr())
-                Module1.adq((valrarix.CNMEAServer*)GetNativePtr(), use, (valrarix.CNMEARouter.ForwardHeight)height);
+                Module1.NMEAServer_SetForwardToProvider((valrarix.CNMEAServer*)GetNativePtr(), use, (valrarix.CNMEARouter.ForwardHeight)height);
         }
 
         public unsafe void SetNtripTimeoutStopOnPositionFix(ushort timeoutSec)
@@ -811,7 +810,7 @@ namespace CoreNET
         public unsafe UInt32 SetGeoidHeightsFile(string path)
         {
             // This value is returned unchanged when there is no native object.
-            uint ret = 0xC0000001; // false
+            uint ret = valrarix.ErrorTexts.FAILED;
             if (HasValidPtr())
             {
                 // Null, empty and whitespace-only paths all send a null pointer, unlike the other
@@ -850,7 +849,7 @@ namespace CoreNET
         {
             resultFile = null;
             if (!HasValidPtr() || path == null)
-                return 0xC0000001;
+                return valrarix.ErrorTexts.FAILED;
             IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
             uint ret = valrarix.CNMEAServer.Ptr_importGeoidHeightsFile(GetNativePtr(), (char*)ptrStr.ToPointer(), (valrarix.CGeoidFile.FileTypes)fileType, out resultFile);
             Marshal.FreeHGlobal(ptrStr);
