@@ -108,14 +108,14 @@ namespace CoreNET
 
   public class WLanManager : WLanManagerBase
   {
-    private List<WLanNetwork> m_pNetworks = new List<WLanNetwork>();
+    private List<WLanNetwork> m_Networks = new List<WLanNetwork>();
 
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool ScanNetworks()
     {
       // Clearing first means a failed scan leaves an empty or partial list, never stale results.
-      this.m_pNetworks.Clear();
-      return Module1.WLanManager_ScanNetworks(this.GetNativePtr(), this.m_pNetworks);
+      this.m_Networks.Clear();
+      return Module1.WLanManager_ScanNetworks(this.GetNativePtr(), this.m_Networks);
     }
 
     /// <summary>
@@ -126,7 +126,7 @@ namespace CoreNET
     {
       get
       {
-        return this.m_pNetworks;
+        return this.m_Networks;
       }
     }
   }
