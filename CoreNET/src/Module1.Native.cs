@@ -15,9 +15,9 @@ internal partial class Module1
    internal static bool NativeStartupDone;
    internal static bool Ready;
    internal static int PendingCount;
-   internal static unsafe delegate*<void>* rw;
-   internal static unsafe delegate*<void>* sa;
-   internal static ulong rx;
+   internal static unsafe delegate*<void>* __onexitbegin_m;
+   internal static unsafe delegate*<void>* __onexitend_m;
+   internal static ulong __exit_list_size;
 
    internal static extern bool xa();
    internal static extern bool xb();
@@ -46,16 +46,16 @@ internal partial class Module1
 
 internal enum __scrt_native_startup_state { uninitialized = 0, initializing = 1, initialized = 2 }
 
-/// <summary>A slot holding a GCHandle to a string (Module1.tg/th).</summary>
+/// <summary>A slot holding a GCHandle to a string (Module1.StringHandle_*).</summary>
 internal struct StringHandle { internal IntPtr Slot; }
 
-/// <summary>A slot holding a GCHandle to a boxed value (Module1.ti/tj/tk).</summary>
+/// <summary>A slot holding a GCHandle to a boxed value (Module1.ValueHandle_*).</summary>
 internal struct ValueHandle { internal IntPtr Slot; }
 
 /// <summary>A slot holding a GCHandle to the Licence that receives native callbacks (Module1.vr-vu).</summary>
 internal struct LicenceGcHandle { internal IntPtr Slot; }
 
-/// <summary>A slot holding a GCHandle to the IpcNMEAClient that receives server events (Module1.uu/uv).</summary>
+/// <summary>A slot holding a GCHandle to the IpcNMEAClient that receives server events (Module1.IpcClientHandle_*).</summary>
 internal struct IpcClientHandle { internal IntPtr Slot; }
 
 internal struct _GUID { internal uint Data1; internal ushort Data2; internal ushort Data3; internal ulong Data4; }

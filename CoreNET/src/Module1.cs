@@ -5,7 +5,7 @@ using System.Reflection;
 internal partial class Module1
 {
    /// <summary>
-   /// Set to 1 only once per shutdown by the Exchange in xw. xg resets it to 0.
+   /// Set to 1 only once per shutdown by the Exchange in DomainUnload. ResetShutdownStarted resets it to 0.
    /// </summary>
    [System.Runtime.CompilerServices.FixedAddressValueType]
    internal static int ShutdownStarted;
@@ -1833,7 +1833,7 @@ internal partial class Module1
    /// The handle must still be allocated. A handle that holds null returns null.
    /// </summary>
    [System.Security.SecuritySafeCritical]
-   internal static unsafe string tg(StringHandle* h)
+   internal static unsafe string StringHandle_Target(StringHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -1848,7 +1848,7 @@ internal partial class Module1
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe void th(StringHandle* h)
+   internal static unsafe void StringHandle_Free(StringHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -1862,7 +1862,7 @@ internal partial class Module1
    /// or the cast throws.
    /// </summary>
    [System.Security.SecuritySafeCritical]
-   internal static unsafe System.ValueType ti(ValueHandle* h)
+   internal static unsafe System.ValueType ValueHandle_Get(ValueHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -1873,11 +1873,11 @@ internal partial class Module1
    /// <summary>
    /// Replaces the target of the existing handle at h without allocating a new one. It returns h so
    /// calls can be chained. The slot must already hold a live handle, as set by an allocator such
-   /// as vu or yd.
+   /// as vu or StringHandle_Alloc.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe ValueHandle* tj(ValueHandle* h, System.ValueType val)
+   internal static unsafe ValueHandle* ValueHandle_Set(ValueHandle* h, System.ValueType val)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -1888,11 +1888,11 @@ internal partial class Module1
    }
    /// <summary>
    /// Releases the value handle at h and clears the slot, following the same one-release rule as
-   /// th.
+   /// StringHandle_Free.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe void tk(ValueHandle* h)
+   internal static unsafe void ValueHandle_Free(ValueHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -1904,7 +1904,7 @@ internal partial class Module1
    /// <summary>
    /// Handler for a ZDA sentence; it intentionally does nothing with the sentence.
    /// </summary>
-   internal static unsafe void to(CoreNET.CNMEADataListener* listener, valrarix.CZDAString* zda)
+   internal static unsafe void NMEADataListener_OnZDA(CoreNET.CNMEADataListener* listener, valrarix.CZDAString* zda)
    {
    }
    /// <summary>
@@ -1912,7 +1912,7 @@ internal partial class Module1
    /// the target is of another type.
    /// </summary>
    [System.Security.SecuritySafeCritical]
-   internal static unsafe CoreNET.IpcNMEAClient uu(IpcClientHandle* h)
+   internal static unsafe CoreNET.IpcNMEAClient IpcClientHandle_Get(IpcClientHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -1926,7 +1926,7 @@ internal partial class Module1
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
    [System.Security.SecurityCritical]
-   internal static unsafe void uv(IpcClientHandle* h)
+   internal static unsafe void IpcClientHandle_Free(IpcClientHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -1937,9 +1937,9 @@ internal partial class Module1
    }
    /// <summary>
    /// Releases the callback slot only when it holds a non-zero value, so an unset or
-   /// already-cleared slot is ignored. The same rule applies to ux, uy, uz and va.
+   /// already-cleared slot is ignored. The same rule applies to the overloads for the other slot types.
    /// </summary>
-   internal static unsafe void uw(valrarix.bk* h)
+   internal static unsafe void ReleaseCallbackSlot(valrarix.bk* h)
    {
       ulong value;
       // The slot is read as a raw 64-bit value. Zero is the only value treated as empty.
@@ -1950,9 +1950,9 @@ internal partial class Module1
       }
    }
    /// <summary>
-   /// Same release rule as uw, for the bl slot type.
+   /// Same release rule as ReleaseCallbackSlot, for the bl slot type.
    /// </summary>
-   internal static unsafe void ux(valrarix.bl* h)
+   internal static unsafe void ReleaseCallbackSlot(valrarix.bl* h)
    {
       ulong value;
       value = (ulong)(*((long*)h));
@@ -1962,9 +1962,9 @@ internal partial class Module1
       }
    }
    /// <summary>
-   /// Same release rule as uw, for the bm slot type.
+   /// Same release rule as ReleaseCallbackSlot, for the bm slot type.
    /// </summary>
-   internal static unsafe void uy(valrarix.bm* h)
+   internal static unsafe void ReleaseCallbackSlot(valrarix.bm* h)
    {
       ulong value;
       value = (ulong)(*((long*)h));
@@ -1974,9 +1974,9 @@ internal partial class Module1
       }
    }
    /// <summary>
-   /// Same release rule as uw, for the bn slot type.
+   /// Same release rule as ReleaseCallbackSlot, for the bn slot type.
    /// </summary>
-   internal static unsafe void uz(valrarix.bn* h)
+   internal static unsafe void ReleaseCallbackSlot(valrarix.bn* h)
    {
       ulong value;
       value = (ulong)(*((long*)h));
@@ -1986,9 +1986,9 @@ internal partial class Module1
       }
    }
    /// <summary>
-   /// Same release rule as uw, for the bo slot type.
+   /// Same release rule as ReleaseCallbackSlot, for the bo slot type.
    /// </summary>
-   internal static unsafe void va(valrarix.bo* h)
+   internal static unsafe void ReleaseCallbackSlot(valrarix.bo* h)
    {
       ulong value;
       value = (ulong)(*((long*)h));
@@ -2061,7 +2061,7 @@ internal partial class Module1
    /// Always throws. It wraps both the primary load failure and the failure raised while cleaning
    /// up after it, so neither is lost. nestedException may be null.
    /// </summary>
-   internal static void wt(System.Exception innerException, System.Exception nestedException)
+   internal static void ThrowNestedModuleLoadException(System.Exception innerException, System.Exception nestedException)
    {
       CrtImplementationDetails.ModuleLoadExceptionHandlerException exception;
       exception = new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
@@ -2070,7 +2070,7 @@ internal partial class Module1
    /// <summary>
    /// Always throws a ModuleLoadException with the given message and no inner exception.
    /// </summary>
-   internal static void wu(string errorMessage)
+   internal static void ThrowModuleLoadException(string errorMessage)
    {
       CrtImplementationDetails.ModuleLoadException exception;
       exception = new CrtImplementationDetails.ModuleLoadException(errorMessage);
@@ -2079,16 +2079,16 @@ internal partial class Module1
    /// <summary>
    /// Always throws a ModuleLoadException that keeps the original failure as its inner exception.
    /// </summary>
-   internal static void wu(string errorMessage, System.Exception innerException)
+   internal static void ThrowModuleLoadException(string errorMessage, System.Exception innerException)
    {
       CrtImplementationDetails.ModuleLoadException exception;
       exception = new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
       throw exception;
    }
    /// <summary>
-   /// Registers handler to run when the module is uninitialized. xr uses it to hook xw.
+   /// Registers handler to run when the module is uninitialized. RegisterUnloadHandler uses it to hook DomainUnload.
    /// </summary>
-   internal static void wv(System.EventHandler handler)
+   internal static void RegisterModuleUninitializer(System.EventHandler handler)
    {
       CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
    }
@@ -2114,7 +2114,7 @@ internal partial class Module1
    /// argument is not used.
    /// </summary>
    [System.Security.SecuritySafeCritical]
-   internal static unsafe int wz(void* cookie)
+   internal static unsafe int DoNothing(void* cookie)
    {
       System.GC.KeepAlive(((object)int.MaxValue));
       return 0;
@@ -2125,12 +2125,12 @@ internal partial class Module1
    /// </summary>
    [System.Security.SecuritySafeCritical]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static bool xc()
+   internal static bool NeedsInitialization()
    {
       return (0 != ((((xa()) && (false == StartupRunning)) || ((xb()) && (false == ManagedStartupDone) && ((__scrt_native_startup_state)0 == __scrt_current_native_startup_state))) ? (1) : (0)));
    }
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static bool xd()
+   internal static bool IsReady()
    {
       return Ready;
    }
@@ -2138,49 +2138,49 @@ internal partial class Module1
    /// Resets the active-load counter to zero. It does not touch any other startup or shutdown
    /// state.
    /// </summary>
-   internal static void xf()
+   internal static void ResetActiveLoads()
    {
       ActiveLoads = 0;
    }
    /// <summary>
-   /// Clears the shutdown-started flag, so xw can run its cleanup again.
+   /// Clears the shutdown-started flag, so DomainUnload can run its cleanup again.
    /// </summary>
-   internal static void xg()
+   internal static void ResetShutdownStarted()
    {
       ShutdownStarted = 0;
    }
    /// <summary>
    /// Resets the registration flag to false.
    /// </summary>
-   internal static void xh()
+   internal static void ResetRegistered()
    {
       Registered = false;
    }
    /// <summary>
    /// Sets UnloadProgress back to its zero state.
    /// </summary>
-   internal static void xi()
+   internal static void ResetUnloadProgress()
    {
       UnloadProgress = ((CrtImplementationDetails.Progress)0);
    }
    /// <summary>
    /// Sets InitProgress back to its zero state.
    /// </summary>
-   internal static void xj()
+   internal static void ResetInitProgress()
    {
       InitProgress = ((CrtImplementationDetails.Progress)0);
    }
    /// <summary>
    /// Sets DomainProgress back to its zero state.
    /// </summary>
-   internal static void xk()
+   internal static void ResetDomainProgress()
    {
       DomainProgress = ((CrtImplementationDetails.Progress)0);
    }
    /// <summary>
    /// Sets LoadProgress back to its zero state.
    /// </summary>
-   internal static void xl()
+   internal static void ResetLoadProgress()
    {
       LoadProgress = ((CrtImplementationDetails.Progress)0);
    }
@@ -2189,27 +2189,27 @@ internal partial class Module1
    /// default-appdomain message.
    /// </summary>
    [System.Security.SecuritySafeCritical]
-   internal static unsafe void xn(CrtImplementationDetails.LanguageSupport* languageSupport)
+   internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
-      yc(((StringHandle*)languageSupport), "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+      StringHandle_Set(((StringHandle*)languageSupport), "The C++ module failed to load while attempting to initialize the default appdomain.\n");
       xe();
    }
    /// <summary>
    /// The message is set before registering, so a failure in registration is reported with this
-   /// text. xw then runs on module uninitialization.
+   /// text. DomainUnload then runs on module uninitialization.
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
    [System.Security.SecurityCritical]
-   internal static unsafe void xr(CrtImplementationDetails.LanguageSupport* languageSupport)
+   internal static unsafe void RegisterUnloadHandler(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
-      yc(((StringHandle*)languageSupport), "The C++ module failed to load during registration for the unload events.\n");
-      wv(new System.EventHandler(xw));
+      StringHandle_Set(((StringHandle*)languageSupport), "The C++ module failed to load during registration for the unload events.\n");
+      RegisterModuleUninitializer(new System.EventHandler(DomainUnload));
    }
    /// <summary>
-   /// Runs the app exit callbacks. xw and xx call it before the final xv.
+   /// Runs the app exit callbacks. DomainUnload and CleanupFailedLoad call it before the final xv.
    /// </summary>
    [System.Security.SecurityCritical]
-   internal static void xt()
+   internal static void RunAppExitCallbacks()
    {
       _app_exit_callback();
    }
@@ -2219,7 +2219,7 @@ internal partial class Module1
    /// 0.
    /// </summary>
    [System.Security.SecurityCritical]
-   internal static unsafe int xu(void* cookie)
+   internal static unsafe int ShutdownNative(void* cookie)
    {
       _exit_callback();
       StartupRunning = false;
@@ -2242,10 +2242,10 @@ internal partial class Module1
    [System.Security.SecurityCritical]
    [System.Runtime.ConstrainedExecution.PrePrepareMethod]
    [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-   internal static void xw(object A_0, System.EventArgs A_1)
+   internal static void DomainUnload(object sender, System.EventArgs e)
    {
       // Interlocked.Exchange returns the old value, so only the first caller sees 0. Later or
-      // concurrent events skip the cleanup until xg resets the flag.
+      // concurrent events skip the cleanup until ResetShutdownStarted resets the flag.
       if ((ActiveLoads != 0) && (System.Threading.Interlocked.Exchange(ref ShutdownStarted, 1) == 0))
       {
          bool iDomainAssembliesInitialized;
@@ -2254,7 +2254,7 @@ internal partial class Module1
          iDomainAssembliesInitialized = (System.Threading.Interlocked.Decrement(ref PendingCount) == 0);
          // Exit callbacks run whether or not this was the last pending count. Only xv depends on
          // reaching zero.
-         xt();
+         RunAppExitCallbacks();
          if (false != iDomainAssembliesInitialized)
          {
             xv();
@@ -2262,22 +2262,22 @@ internal partial class Module1
       }
    }
    /// <summary>
-   /// Undoes ya's PendingCount increment after a failed load. Any exception raised during this
-   /// cleanup is rethrown through wt together with the original failure, so this method never
+   /// Undoes InitializeModule's PendingCount increment after a failed load. Any exception raised during this
+   /// cleanup is rethrown through ThrowNestedModuleLoadException together with the original failure, so this method never
    /// returns normally after a nested failure.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
    [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-   internal static unsafe void xx(CrtImplementationDetails.LanguageSupport* languageSupport, System.Exception innerException)
+   internal static unsafe void CleanupFailedLoad(CrtImplementationDetails.LanguageSupport* languageSupport, System.Exception innerException)
    {
       try
       {
          bool iDomainAssembliesInitialized;
-         // Mirrors the decrement in xw. It must be paired with exactly one earlier increment, or
+         // Mirrors the decrement in DomainUnload. It must be paired with exactly one earlier increment, or
          // PendingCount goes wrong for later loads.
          iDomainAssembliesInitialized = (System.Threading.Interlocked.Decrement(ref PendingCount) == 0);
-         xt();
+         RunAppExitCallbacks();
          if (false != iDomainAssembliesInitialized)
          {
             xv();
@@ -2285,30 +2285,30 @@ internal partial class Module1
       }
       catch (System.Exception nestedException)
       {
-         wt(innerException, nestedException);
+         ThrowNestedModuleLoadException(innerException, nestedException);
       }
       catch
       {
-         wt(innerException, null);
+         ThrowNestedModuleLoadException(innerException, null);
       }
    }
    /// <summary>
    /// Allocates the string handle that the LanguageSupport block uses for error messages. It must
-   /// run before ya, xn or xr store a message.
+   /// run before InitializeModule, InitializeDefaultAppDomain or RegisterUnloadHandler store a message.
    /// </summary>
    [System.Security.SecurityCritical]
-   internal static unsafe CrtImplementationDetails.LanguageSupport* xy(CrtImplementationDetails.LanguageSupport* languageSupport)
+   internal static unsafe CrtImplementationDetails.LanguageSupport* LanguageSupport_Create(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
-      yd(((StringHandle*)languageSupport));
+      StringHandle_Alloc(((StringHandle*)languageSupport));
       return languageSupport;
    }
    /// <summary>
-   /// Frees the message handle allocated by xy. After this, reading the message handle is invalid.
+   /// Frees the message handle allocated by LanguageSupport_Create. After this, reading the message handle is invalid.
    /// </summary>
    [System.Security.SecurityCritical]
-   internal static unsafe void xz(CrtImplementationDetails.LanguageSupport* languageSupport)
+   internal static unsafe void LanguageSupport_Free(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
-      th(((StringHandle*)languageSupport));
+      StringHandle_Free(((StringHandle*)languageSupport));
    }
    /// <summary>
    /// Module load entry. It sets the generic failure message, counts the load as pending, runs xs,
@@ -2318,7 +2318,7 @@ internal partial class Module1
    [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe void ya(CrtImplementationDetails.LanguageSupport* languageSupport)
+   internal static unsafe void InitializeModule(CrtImplementationDetails.LanguageSupport* languageSupport)
    {
       bool incrementedAssemblyInitializing;
       incrementedAssemblyInitializing = false;
@@ -2327,7 +2327,7 @@ internal partial class Module1
       System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
       try
       {
-         yc(((StringHandle*)languageSupport), "The C++ module failed to load.\n");
+         StringHandle_Set(((StringHandle*)languageSupport), "The C++ module failed to load.\n");
          System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
          // The increment sits in a finally of an empty try, so a thread abort cannot land between
          // the increment and setting the flag. The flag then always matches whether the count must
@@ -2341,7 +2341,7 @@ internal partial class Module1
             incrementedAssemblyInitializing = true;
          }
 
-         // xs can replace the message through yc, for example through xn or xr, so the exception
+         // xs can replace the message through StringHandle_Set, for example through InitializeDefaultAppDomain or RegisterUnloadHandler, so the exception
          // below reports the most specific stage reached.
          xs(languageSupport);
       }
@@ -2351,17 +2351,17 @@ internal partial class Module1
          // decrement PendingCount.
          if (false != incrementedAssemblyInitializing)
          {
-            xx(languageSupport, exception);
+            CleanupFailedLoad(languageSupport, exception);
          }
-         wu(yb(((StringHandle*)languageSupport)), exception);
+         ThrowModuleLoadException(StringHandle_Get(((StringHandle*)languageSupport)), exception);
       }
       catch
       {
          if (false != incrementedAssemblyInitializing)
          {
-            xx(languageSupport, null);
+            CleanupFailedLoad(languageSupport, null);
          }
-         wu(yb(((StringHandle*)languageSupport)), (System.Exception)null);
+         ThrowModuleLoadException(StringHandle_Get(((StringHandle*)languageSupport)), (System.Exception)null);
       }
    }
    /// <summary>
@@ -2369,7 +2369,7 @@ internal partial class Module1
    /// been stored.
    /// </summary>
    [System.Security.SecuritySafeCritical]
-   internal static unsafe string yb(StringHandle* h)
+   internal static unsafe string StringHandle_Get(StringHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -2379,11 +2379,11 @@ internal partial class Module1
    }
    /// <summary>
    /// Replaces the string held by the existing handle at h without allocating. The handle must
-   /// already exist, as allocated by yd.
+   /// already exist, as allocated by StringHandle_Alloc.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe StringHandle* yc(StringHandle* h, string val)
+   internal static unsafe StringHandle* StringHandle_Set(StringHandle* h, string val)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -2398,7 +2398,7 @@ internal partial class Module1
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
    [System.Security.SecuritySafeCritical]
-   internal static unsafe StringHandle* yd(StringHandle* h)
+   internal static unsafe StringHandle* StringHandle_Alloc(StringHandle* h)
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
@@ -2413,7 +2413,7 @@ internal partial class Module1
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe System.ValueType yf()
+   internal static unsafe System.ValueType GetValueHandle()
    {
       if (null != ValueHandlePointer)
       {
@@ -2424,38 +2424,38 @@ internal partial class Module1
       return default;
    }
    /// <summary>
-   /// Clears the stored pointer before yh stores the new value, so yf never returns a handle from
+   /// Clears the stored pointer before yh stores the new value, so GetValueHandle never returns a handle from
    /// an earlier value.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static unsafe void yg(object value)
+   internal static unsafe void SetValueHandle(object value)
    {
       ValueHandlePointer = null;
       yh(value);
    }
    /// <summary>
-   /// True when yi returns a non-null value, which yl uses as the sign that setup has already
+   /// True when yi returns a non-null value, which EnterInit uses as the sign that setup has already
    /// happened.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static bool yk()
+   internal static bool IsSetUp()
    {
       return (null != yi());
    }
    /// <summary>
    /// Enters one nesting level. The first entry creates the backing object and restarts the depth
-   /// at 0 before counting, so depth equals the number of unmatched yl calls.
+   /// at 0 before counting, so depth equals the number of unmatched EnterInit calls.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static void yl()
+   internal static void EnterInit()
    {
-      if (false == yk())
+      if (false == IsSetUp())
       {
-         yg(new object());
+         SetValueHandle(new object());
          // The depth resets only when the object is created, so a stale depth from an earlier
          // teardown is not carried over.
          InitDepth = 0;
@@ -2465,11 +2465,11 @@ internal partial class Module1
    }
    /// <summary>
    /// Leaves one nesting level. At depth 0, yj runs the teardown. Each call must match an earlier
-   /// yl, or the depth goes negative and yj is never reached again.
+   /// EnterInit, or the depth goes negative and yj is never reached again.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static void ym()
+   internal static void LeaveInit()
    {
       InitDepth = InitDepth + -1;
       if (InitDepth == 0)
@@ -2479,24 +2479,24 @@ internal partial class Module1
    }
    /// <summary>
    /// Enters a nesting level and reports whether the backing object now exists. Each call must be
-   /// balanced by yo.
+   /// balanced by LeaveInitChecked.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-   internal static bool yn()
+   internal static bool EnterInitChecked()
    {
-      yl();
-      return yk();
+      EnterInit();
+      return IsSetUp();
    }
    /// <summary>
-   /// Leaves the nesting level entered by yn.
+   /// Leaves the nesting level entered by EnterInitChecked.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
-   internal static void yo()
+   internal static void LeaveInitChecked()
    {
-      ym();
+      LeaveInit();
    }
    /// <summary>
    /// Sets up the process exit list once the backing object exists: 256 bytes hold 32
@@ -2506,25 +2506,23 @@ internal partial class Module1
    [System.Diagnostics.DebuggerStepThrough]
    internal static unsafe int _initatexit_m()
    {
-      bool flag0000;
       int retVal;
-      flag0000 = true;
       retVal = 0;
-      if (yn() == flag0000)
+      if (EnterInitChecked())
       {
 
-         System.IntPtr ptr2;
+         System.IntPtr list;
          // The block comes from AllocHGlobal, so it has to be released with the matching HGlobal
          // free, not with delete or LocalFree on a different allocator.
-         ptr2 = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
+         list = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
          // The list start is stored encoded, so code reading it must call DecodePointer before
          // using it.
-         rw = (delegate*<void>*)EncodePointer(ptr2.ToPointer());
+         __onexitbegin_m = (delegate*<void>*)EncodePointer(list.ToPointer());
          // The end pointer equals the start, which marks the list as empty. Entries are added
          // between start and end.
-         sa = rw;
+         __onexitend_m = __onexitbegin_m;
          // The capacity of 32 must match the 256-byte allocation: 32 entries × 8 bytes = 256.
-         rx = 32;
+         __exit_list_size = 32;
          retVal = 1;
       }
 
@@ -2532,21 +2530,19 @@ internal partial class Module1
    }
    /// <summary>
    /// App-domain version of _initatexit_m, with the same 256-byte, 32-entry layout. It always
-   /// returns 1, even when yn reports failure and no list is created.
+   /// returns 1, even when EnterInitChecked reports failure and no list is created.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
    internal static unsafe int _initatexit_app_domain()
    {
-      bool flag0000;
-      flag0000 = true;
-      if (yn() == flag0000)
+      if (EnterInitChecked())
       {
 
-         System.IntPtr ptr2;
+         System.IntPtr list;
          // The size and count here must stay in step: 32 entries × 8 bytes = 256 bytes.
-         ptr2 = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
-         __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(ptr2.ToPointer());
+         list = System.Runtime.InteropServices.Marshal.AllocHGlobal(256);
+         __onexitbegin_app_domain = (delegate*<void>*)EncodePointer(list.ToPointer());
          // Begin equal to end means the app-domain exit list starts empty.
          __onexitend_app_domain = __onexitbegin_app_domain;
          __exit_list_size_app_domain = 32;
@@ -2555,10 +2551,10 @@ internal partial class Module1
       return 1;
    }
    /// <summary>
-   /// Module handle of the assembly holding CrtImplementationDetails.ThisModule. yq uses it to resolve metadata tokens.
+   /// Module handle of the assembly holding CrtImplementationDetails.ThisModule. ResolveMethodToken uses it to resolve metadata tokens.
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
-   internal static System.ModuleHandle yp()
+   internal static System.ModuleHandle ThisModuleHandle()
    {
       return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
    }
@@ -2569,12 +2565,12 @@ internal partial class Module1
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
    [System.Security.SecurityCritical]
-   internal static unsafe delegate*<void*> yq(delegate*<void*> methodToken)
+   internal static unsafe delegate*<void*> ResolveMethodToken(delegate*<void*> methodToken)
    {
       System.IntPtr methodPtr;
       System.RuntimeMethodHandle methodHandle;
       System.ModuleHandle moduleHandle;
-      moduleHandle = yp();
+      moduleHandle = ThisModuleHandle();
       // Only the low 32 bits are kept when casting to int, so a token is read correctly only if it
       // was stored in those bits.
       methodHandle = moduleHandle.ResolveMethodHandle(((int)(long)(void*)(methodToken)));
