@@ -1868,7 +1868,7 @@ internal partial class Module1
       System.Runtime.InteropServices.GCHandle handle;
       pointer = (System.IntPtr)(*((long*)h));
       handle = ((System.Runtime.InteropServices.GCHandle)pointer);
-      return ((System.ValueType)(object)handle.Target);
+      return ((System.ValueType)handle.Target);
    }
    /// <summary>
    /// Replaces the target of the existing handle at h without allocating a new one. It returns h so
@@ -1883,7 +1883,7 @@ internal partial class Module1
       System.Runtime.InteropServices.GCHandle handle;
       pointer = (System.IntPtr)(*((long*)h));
       handle = ((System.Runtime.InteropServices.GCHandle)pointer);
-      handle.Target = ((object)val);
+      handle.Target = val;
       return h;
    }
    /// <summary>
@@ -2098,16 +2098,7 @@ internal partial class Module1
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static bool __scrt_is_safe_for_managed_code()
    {
-      int result;
-      if (__scrt_native_dllmain_reason > 1)
-      {
-         result = 1;
-      }
-      else
-      {
-         result = 0;
-      }
-      return (0 != result);
+      return __scrt_native_dllmain_reason > 1;
    }
    /// <summary>
    /// Cookie-style callback that only keeps an object reachable and reports success (0). The cookie
@@ -2116,7 +2107,7 @@ internal partial class Module1
    [System.Security.SecuritySafeCritical]
    internal static unsafe int DoNothing(void* cookie)
    {
-      System.GC.KeepAlive(((object)int.MaxValue));
+      System.GC.KeepAlive(int.MaxValue);
       return 0;
    }
    /// <summary>
@@ -2127,7 +2118,7 @@ internal partial class Module1
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static bool NeedsInitialization()
    {
-      return (0 != ((((xa()) && (false == StartupRunning)) || ((xb()) && (false == ManagedStartupDone) && ((__scrt_native_startup_state)0 == __scrt_current_native_startup_state))) ? (1) : (0)));
+      return (xa() && !StartupRunning) || (xb() && !ManagedStartupDone && __scrt_native_startup_state.uninitialized == __scrt_current_native_startup_state);
    }
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static bool IsReady()
@@ -2161,28 +2152,28 @@ internal partial class Module1
    /// </summary>
    internal static void ResetUnloadProgress()
    {
-      UnloadProgress = ((CrtImplementationDetails.Progress)0);
+      UnloadProgress = CrtImplementationDetails.Progress.NotStarted;
    }
    /// <summary>
    /// Sets InitProgress back to its zero state.
    /// </summary>
    internal static void ResetInitProgress()
    {
-      InitProgress = ((CrtImplementationDetails.Progress)0);
+      InitProgress = CrtImplementationDetails.Progress.NotStarted;
    }
    /// <summary>
    /// Sets DomainProgress back to its zero state.
    /// </summary>
    internal static void ResetDomainProgress()
    {
-      DomainProgress = ((CrtImplementationDetails.Progress)0);
+      DomainProgress = CrtImplementationDetails.Progress.NotStarted;
    }
    /// <summary>
    /// Sets LoadProgress back to its zero state.
    /// </summary>
    internal static void ResetLoadProgress()
    {
-      LoadProgress = ((CrtImplementationDetails.Progress)0);
+      LoadProgress = CrtImplementationDetails.Progress.NotStarted;
    }
    /// <summary>
    /// The error message is stored before xe runs, so a failure inside xe reports the
@@ -2225,10 +2216,10 @@ internal partial class Module1
       StartupRunning = false;
       // _cexit is skipped when native startup never finished, so a failed start does not tear down
       // a runtime that was never initialized.
-      if (false != NativeStartupDone)
+      if (NativeStartupDone)
       {
          _cexit();
-         __scrt_current_native_startup_state = (__scrt_native_startup_state)0;
+         __scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
          NativeStartupDone = false;
       }
 
@@ -2255,7 +2246,7 @@ internal partial class Module1
          // Exit callbacks run whether or not this was the last pending count. Only xv depends on
          // reaching zero.
          RunAppExitCallbacks();
-         if (false != iDomainAssembliesInitialized)
+         if (iDomainAssembliesInitialized)
          {
             xv();
          }
@@ -2278,7 +2269,7 @@ internal partial class Module1
          // PendingCount goes wrong for later loads.
          iDomainAssembliesInitialized = (System.Threading.Interlocked.Decrement(ref PendingCount) == 0);
          RunAppExitCallbacks();
-         if (false != iDomainAssembliesInitialized)
+         if (iDomainAssembliesInitialized)
          {
             xv();
          }
@@ -2349,7 +2340,7 @@ internal partial class Module1
       {
          // The count is undone only if it was raised, so a failure before the increment does not
          // decrement PendingCount.
-         if (false != incrementedAssemblyInitializing)
+         if (incrementedAssemblyInitializing)
          {
             CleanupFailedLoad(languageSupport, exception);
          }
@@ -2357,11 +2348,11 @@ internal partial class Module1
       }
       catch
       {
-         if (false != incrementedAssemblyInitializing)
+         if (incrementedAssemblyInitializing)
          {
             CleanupFailedLoad(languageSupport, null);
          }
-         ThrowModuleLoadException(StringHandle_Get(((StringHandle*)languageSupport)), (System.Exception)null);
+         ThrowModuleLoadException(StringHandle_Get(((StringHandle*)languageSupport)), null);
       }
    }
    /// <summary>
@@ -2389,7 +2380,7 @@ internal partial class Module1
       System.Runtime.InteropServices.GCHandle handle;
       pointer = (System.IntPtr)(*((long*)h));
       handle = ((System.Runtime.InteropServices.GCHandle)pointer);
-      handle.Target = ((object)val);
+      handle.Target = val;
       return h;
    }
    /// <summary>
@@ -2402,7 +2393,7 @@ internal partial class Module1
    {
       System.IntPtr pointer;
       System.Runtime.InteropServices.GCHandle handle;
-      handle = System.Runtime.InteropServices.GCHandle.Alloc((object)null);
+      handle = System.Runtime.InteropServices.GCHandle.Alloc(null);
       pointer = ((System.IntPtr)(handle));
       *((long*)h) = (long)pointer;
       return h;
@@ -2453,7 +2444,7 @@ internal partial class Module1
    [System.Diagnostics.DebuggerStepThrough]
    internal static void EnterInit()
    {
-      if (false == IsSetUp())
+      if (!IsSetUp())
       {
          SetValueHandle(new object());
          // The depth resets only when the object is created, so a stale depth from an earlier
@@ -2471,7 +2462,7 @@ internal partial class Module1
    [System.Diagnostics.DebuggerStepThrough]
    internal static void LeaveInit()
    {
-      InitDepth = InitDepth + -1;
+      InitDepth = InitDepth - 1;
       if (InitDepth == 0)
       {
          yj();
