@@ -118,9 +118,9 @@ namespace CoreNET
                 // native value outside the three cases reads back as StopBits.None.
                 switch (valrarix.CSerialMode.PtrMethPointer_getStopBitsDeviceMode(GetNativePtr()))
                 {
-                    case valrarix.CDeviceMode.StopBits.None0: return System.IO.Ports.StopBits.One;
-                    case valrarix.CDeviceMode.StopBits.One1: return System.IO.Ports.StopBits.OnePointFive;
-                    case valrarix.CDeviceMode.StopBits.Two2: return System.IO.Ports.StopBits.Two;
+                    case valrarix.CDeviceMode.StopBits.One: return System.IO.Ports.StopBits.One;
+                    case valrarix.CDeviceMode.StopBits.OnePointFive: return System.IO.Ports.StopBits.OnePointFive;
+                    case valrarix.CDeviceMode.StopBits.Two: return System.IO.Ports.StopBits.Two;
                 }
                 return System.IO.Ports.StopBits.None;
             }
@@ -132,9 +132,9 @@ namespace CoreNET
                     // The setter uses the inverse of the getter's table. StopBits.None falls into
                     // default and leaves the native setting unchanged, unlike Parity and
                     // FlowControl, which write their None value.
-                    case System.IO.Ports.StopBits.One: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.None0); break;
-                    case System.IO.Ports.StopBits.Two: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.Two2); break;
-                    case System.IO.Ports.StopBits.OnePointFive: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.One1); break;
+                    case System.IO.Ports.StopBits.One: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.One); break;
+                    case System.IO.Ports.StopBits.Two: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.Two); break;
+                    case System.IO.Ports.StopBits.OnePointFive: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.OnePointFive); break;
                     default: 
                         break; // do nothing
                 }
@@ -150,14 +150,14 @@ namespace CoreNET
         {
             get
             {
-                // Any native parity value not listed here, including None0, reads back as
+                // Any native parity value not listed here, including None, reads back as
                 // Parity.None.
                 switch (valrarix.CSerialMode.PtrMethPointer_getParityDeviceMode(GetNativePtr()))
                 {
-                    case valrarix.CDeviceMode.Parities.Odd1: return System.IO.Ports.Parity.Odd;
-                    case valrarix.CDeviceMode.Parities.Even2: return System.IO.Ports.Parity.Even;
-                    case valrarix.CDeviceMode.Parities.Mark3: return System.IO.Ports.Parity.Mark;
-                    case valrarix.CDeviceMode.Parities.Space4: return System.IO.Ports.Parity.Space;
+                    case valrarix.CDeviceMode.Parities.Odd: return System.IO.Ports.Parity.Odd;
+                    case valrarix.CDeviceMode.Parities.Even: return System.IO.Ports.Parity.Even;
+                    case valrarix.CDeviceMode.Parities.Mark: return System.IO.Ports.Parity.Mark;
+                    case valrarix.CDeviceMode.Parities.Space: return System.IO.Ports.Parity.Space;
                 }
                 return System.IO.Ports.Parity.None;
             }
@@ -166,12 +166,12 @@ namespace CoreNET
                 valrarix.CSerialMode* pCSM = GetNativePtr();
                 switch (value)
                 {
-                    case System.IO.Ports.Parity.Odd: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Odd1); break;
-                    case System.IO.Ports.Parity.Even: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Even2); break;
-                    case System.IO.Ports.Parity.Mark: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Mark3); break;
-                    case System.IO.Ports.Parity.Space: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Space4); break;
-                    // Parity.None and any undefined Parity value both store None0.
-                    default: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.None0); break;
+                    case System.IO.Ports.Parity.Odd: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Odd); break;
+                    case System.IO.Ports.Parity.Even: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Even); break;
+                    case System.IO.Ports.Parity.Mark: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Mark); break;
+                    case System.IO.Ports.Parity.Space: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Space); break;
+                    // Parity.None and any undefined Parity value both store None.
+                    default: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.None); break;
                 }
             }
         }
@@ -182,9 +182,9 @@ namespace CoreNET
             {
                 switch (valrarix.CSerialMode.PtrMethPointer_getFlowControlDeviceMode(GetNativePtr()))
                 {
-                    case valrarix.CDeviceMode.FlowCtrls.Hardware1: return FlowCtrl.Hardware;
-                    case valrarix.CDeviceMode.FlowCtrls.Software2: return FlowCtrl.Software;
-                    case valrarix.CDeviceMode.FlowCtrls.Both3: return FlowCtrl.Both;
+                    case valrarix.CDeviceMode.FlowCtrls.Hardware: return FlowCtrl.Hardware;
+                    case valrarix.CDeviceMode.FlowCtrls.Software: return FlowCtrl.Software;
+                    case valrarix.CDeviceMode.FlowCtrls.Both: return FlowCtrl.Both;
                 }
                 return FlowCtrl.None;
             }
@@ -193,12 +193,12 @@ namespace CoreNET
                 valrarix.CSerialMode* pCSM = GetNativePtr();
                 switch (value)
                 {
-                    case FlowCtrl.Hardware: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Hardware1); break;
-                    case FlowCtrl.Software: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Software2); break;
-                    case FlowCtrl.Both: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Both3); break;
-                    // FlowCtrl.None and any undefined value both store None0, so the getter then
+                    case FlowCtrl.Hardware: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Hardware); break;
+                    case FlowCtrl.Software: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Software); break;
+                    case FlowCtrl.Both: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Both); break;
+                    // FlowCtrl.None and any undefined value both store None, so the getter then
                     // returns FlowCtrl.None.
-                    default: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.None0); break;
+                    default: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.None); break;
                 }
             }
         }

@@ -9,9 +9,9 @@ namespace valrarix
         internal string PortName = "COM1";
         internal uint BaudRate = 9600;
         internal byte DataBits = 8;
-        internal CDeviceMode.StopBits StopBits = CDeviceMode.StopBits.None0;
-        internal CDeviceMode.Parities Parity = CDeviceMode.Parities.None0;
-        internal CDeviceMode.FlowCtrls FlowControl = CDeviceMode.FlowCtrls.None0;
+        internal CDeviceMode.StopBits StopBits = CDeviceMode.StopBits.One;
+        internal CDeviceMode.Parities Parity = CDeviceMode.Parities.None;
+        internal CDeviceMode.FlowCtrls FlowControl = CDeviceMode.FlowCtrls.None;
 
         /// <summary>"port;baud;dataBits;stopBits;parity;flowControl", the enums as their native numbers, e.g. "COM3;115200;8;0;0;0".</summary>
         internal string Serialize()

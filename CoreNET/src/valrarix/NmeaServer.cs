@@ -655,21 +655,21 @@ namespace valrarix
         {
             switch (parity)
             {
-                case CDeviceMode.Parities.Odd1: return Parity.Odd;
-                case CDeviceMode.Parities.Even2: return Parity.Even;
-                case CDeviceMode.Parities.Mark3: return Parity.Mark;
-                case CDeviceMode.Parities.Space4: return Parity.Space;
+                case CDeviceMode.Parities.Odd: return Parity.Odd;
+                case CDeviceMode.Parities.Even: return Parity.Even;
+                case CDeviceMode.Parities.Mark: return Parity.Mark;
+                case CDeviceMode.Parities.Space: return Parity.Space;
                 default: return Parity.None;
             }
         }
 
         private static StopBits ToStopBits(CDeviceMode.StopBits stopBits)
         {
-            // the native values are those of the Win32 DCB: None0 is one stop bit, One1 one and a half
+            // the native values are those of the Win32 DCB: 0 one stop bit, 1 one and a half, 2 two
             switch (stopBits)
             {
-                case CDeviceMode.StopBits.One1: return StopBits.OnePointFive;
-                case CDeviceMode.StopBits.Two2: return StopBits.Two;
+                case CDeviceMode.StopBits.OnePointFive: return StopBits.OnePointFive;
+                case CDeviceMode.StopBits.Two: return StopBits.Two;
                 default: return StopBits.One;
             }
         }
@@ -678,9 +678,9 @@ namespace valrarix
         {
             switch (flow)
             {
-                case CDeviceMode.FlowCtrls.Hardware1: return Handshake.RequestToSend;
-                case CDeviceMode.FlowCtrls.Software2: return Handshake.XOnXOff;
-                case CDeviceMode.FlowCtrls.Both3: return Handshake.RequestToSendXOnXOff;
+                case CDeviceMode.FlowCtrls.Hardware: return Handshake.RequestToSend;
+                case CDeviceMode.FlowCtrls.Software: return Handshake.XOnXOff;
+                case CDeviceMode.FlowCtrls.Both: return Handshake.RequestToSendXOnXOff;
                 default: return Handshake.None;
             }
         }

@@ -59,9 +59,9 @@ namespace valrarix
     internal unsafe partial struct CDeviceMode
     {
         internal IntPtr Slot;
-        internal enum StopBits { None0 = 0, One1 = 1, Two2 = 2 }
-        internal enum Parities { None0 = 0, Odd1 = 1, Even2 = 2, Mark3 = 3, Space4 = 4 }
-        internal enum FlowCtrls { None0 = 0, Hardware1 = 1, Software2 = 2, Both3 = 3 }
+        internal enum StopBits { One = 0, OnePointFive = 1, Two = 2 }
+        internal enum Parities { None = 0, Odd = 1, Even = 2, Mark = 3, Space = 4 }
+        internal enum FlowCtrls { None = 0, Hardware = 1, Software = 2, Both = 3 }
         internal enum DataBits { Seven = 7, Eight = 8 }
     }
     internal static class RTCMEnums { internal enum FixModes { None = 0, System = 1, XYZ = 2, XY = 3, Z = 4 } }
