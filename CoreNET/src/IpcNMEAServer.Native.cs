@@ -34,7 +34,7 @@ namespace CoreNET
         /// <summary>The settings as one string that Deserialize reads back.</summary>
         public unsafe string Serialize()
         {
-            return new string(valrarix.CSerialMode.PtrMethPointer_serialize(GetNativePtr()));
+            return new string(valrarix.CSerialMode.serialize(GetNativePtr()));
         }
 
         /// <summary>Reads a string that Serialize wrote; a string of another form leaves the settings unchanged.</summary>
@@ -43,7 +43,7 @@ namespace CoreNET
             if (null != mode)
             {
                 IntPtr ptrStr = Marshal.StringToHGlobalUni(mode);
-                valrarix.CSerialMode.PtrMethPointer_deserialize(GetNativePtr(), (char*)ptrStr.ToPointer());
+                valrarix.CSerialMode.deserialize(GetNativePtr(), (char*)ptrStr.ToPointer());
                 Marshal.FreeHGlobal(ptrStr);
             }
         }
@@ -80,7 +80,7 @@ namespace CoreNET
         /// <summary>The settings as one string that Deserialize reads back.</summary>
         public unsafe string Serialize()
         {
-            return new string(valrarix.CTcpIpMode.PtrMethPointer_serialize(GetNativePtr()));
+            return new string(valrarix.CTcpIpMode.serialize(GetNativePtr()));
         }
     }
 

@@ -53,7 +53,7 @@ namespace CoreNET
         {
             get
             {
-                return new string(valrarix.CSerialMode.PtrMethPointer_getPortName(GetNativePtr()));
+                return new string(valrarix.CSerialMode.getPortName(GetNativePtr()));
             }
             set
             {
@@ -63,10 +63,10 @@ namespace CoreNET
                     // native call. The native side must copy it and must not keep the pointer. A
                     // null value is passed as a null pointer instead.
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(value);
-                    valrarix.CSerialMode.PtrMethPointer_setPortName(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    valrarix.CSerialMode.setPortName(GetNativePtr(), (char*)ptrStr.ToPointer());
                    Marshal.FreeHGlobal(ptrStr);
                 }
-                else valrarix.CSerialMode.PtrMethPointer_setPortName(GetNativePtr(), (char*)0);
+                else valrarix.CSerialMode.setPortName(GetNativePtr(), (char*)0);
             }
         }
 
@@ -82,8 +82,8 @@ namespace CoreNET
         //     The baud rate in bits per second.
         public unsafe uint BaudRate
         {
-            get { return valrarix.CSerialMode.PtrMethPointer_getBaudRateDeviceMode(GetNativePtr()); }
-            set { valrarix.CSerialMode.PtrMethPointer_setBaudRateDeviceMode(GetNativePtr(), value); }
+            get { return valrarix.CSerialMode.getBaudRateDeviceMode(GetNativePtr()); }
+            set { valrarix.CSerialMode.setBaudRateDeviceMode(GetNativePtr(), value); }
         }
 
         //
@@ -96,11 +96,11 @@ namespace CoreNET
         {
             get
             {
-                return (byte)valrarix.CSerialMode.PtrMethPointer_getDataBitsDeviceMode(GetNativePtr());
+                return (byte)valrarix.CSerialMode.getDataBitsDeviceMode(GetNativePtr());
             }
             set
             {
-                valrarix.CSerialMode.PtrMethPointer_setDataBitsDeviceMode(GetNativePtr(), value);
+                valrarix.CSerialMode.setDataBitsDeviceMode(GetNativePtr(), value);
             }
         }
 
@@ -116,7 +116,7 @@ namespace CoreNET
             {
                 // The native stop-bit enum is translated value by value rather than cast. Any
                 // native value outside the three cases reads back as StopBits.None.
-                switch (valrarix.CSerialMode.PtrMethPointer_getStopBitsDeviceMode(GetNativePtr()))
+                switch (valrarix.CSerialMode.getStopBitsDeviceMode(GetNativePtr()))
                 {
                     case valrarix.CDeviceMode.StopBits.One: return System.IO.Ports.StopBits.One;
                     case valrarix.CDeviceMode.StopBits.OnePointFive: return System.IO.Ports.StopBits.OnePointFive;
@@ -132,9 +132,9 @@ namespace CoreNET
                     // The setter uses the inverse of the getter's table. StopBits.None falls into
                     // default and leaves the native setting unchanged, unlike Parity and
                     // FlowControl, which write their None value.
-                    case System.IO.Ports.StopBits.One: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.One); break;
-                    case System.IO.Ports.StopBits.Two: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.Two); break;
-                    case System.IO.Ports.StopBits.OnePointFive: valrarix.CSerialMode.PtrMethPointer_setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.OnePointFive); break;
+                    case System.IO.Ports.StopBits.One: valrarix.CSerialMode.setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.One); break;
+                    case System.IO.Ports.StopBits.Two: valrarix.CSerialMode.setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.Two); break;
+                    case System.IO.Ports.StopBits.OnePointFive: valrarix.CSerialMode.setStopBitsDeviceMode(pCSM, valrarix.CDeviceMode.StopBits.OnePointFive); break;
                     default: 
                         break; // do nothing
                 }
@@ -152,7 +152,7 @@ namespace CoreNET
             {
                 // Any native parity value not listed here, including None, reads back as
                 // Parity.None.
-                switch (valrarix.CSerialMode.PtrMethPointer_getParityDeviceMode(GetNativePtr()))
+                switch (valrarix.CSerialMode.getParityDeviceMode(GetNativePtr()))
                 {
                     case valrarix.CDeviceMode.Parities.Odd: return System.IO.Ports.Parity.Odd;
                     case valrarix.CDeviceMode.Parities.Even: return System.IO.Ports.Parity.Even;
@@ -166,12 +166,12 @@ namespace CoreNET
                 valrarix.CSerialMode* pCSM = GetNativePtr();
                 switch (value)
                 {
-                    case System.IO.Ports.Parity.Odd: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Odd); break;
-                    case System.IO.Ports.Parity.Even: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Even); break;
-                    case System.IO.Ports.Parity.Mark: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Mark); break;
-                    case System.IO.Ports.Parity.Space: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Space); break;
+                    case System.IO.Ports.Parity.Odd: valrarix.CSerialMode.setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Odd); break;
+                    case System.IO.Ports.Parity.Even: valrarix.CSerialMode.setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Even); break;
+                    case System.IO.Ports.Parity.Mark: valrarix.CSerialMode.setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Mark); break;
+                    case System.IO.Ports.Parity.Space: valrarix.CSerialMode.setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.Space); break;
                     // Parity.None and any undefined Parity value both store None.
-                    default: valrarix.CSerialMode.PtrMethPointer_setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.None); break;
+                    default: valrarix.CSerialMode.setParityDeviceMode(pCSM, valrarix.CDeviceMode.Parities.None); break;
                 }
             }
         }
@@ -180,7 +180,7 @@ namespace CoreNET
         {
             get
             {
-                switch (valrarix.CSerialMode.PtrMethPointer_getFlowControlDeviceMode(GetNativePtr()))
+                switch (valrarix.CSerialMode.getFlowControlDeviceMode(GetNativePtr()))
                 {
                     case valrarix.CDeviceMode.FlowCtrls.Hardware: return FlowCtrl.Hardware;
                     case valrarix.CDeviceMode.FlowCtrls.Software: return FlowCtrl.Software;
@@ -193,12 +193,12 @@ namespace CoreNET
                 valrarix.CSerialMode* pCSM = GetNativePtr();
                 switch (value)
                 {
-                    case FlowCtrl.Hardware: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Hardware); break;
-                    case FlowCtrl.Software: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Software); break;
-                    case FlowCtrl.Both: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Both); break;
+                    case FlowCtrl.Hardware: valrarix.CSerialMode.setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Hardware); break;
+                    case FlowCtrl.Software: valrarix.CSerialMode.setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Software); break;
+                    case FlowCtrl.Both: valrarix.CSerialMode.setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.Both); break;
                     // FlowCtrl.None and any undefined value both store None, so the getter then
                     // returns FlowCtrl.None.
-                    default: valrarix.CSerialMode.PtrMethPointer_setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.None); break;
+                    default: valrarix.CSerialMode.setFlowControlDeviceMode(pCSM, valrarix.CDeviceMode.FlowCtrls.None); break;
                 }
             }
         }
@@ -207,7 +207,7 @@ namespace CoreNET
         {
             // The native bool is marshalled as a single byte to match the native return type.
             [return: MarshalAs(UnmanagedType.U1)]
-            get { return valrarix.CSerialMode.PtrMethPointer_isValidCSerialMode(GetNativePtr()); }
+            get { return valrarix.CSerialMode.isValidCSerialMode(GetNativePtr()); }
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -223,7 +223,7 @@ namespace CoreNET
         }
 
         public unsafe void SetBaudRate(BaudRates br)
-        { valrarix.CSerialMode.PtrMethPointer_setBaudRateDeviceMode(GetNativePtr(), (uint)br); }
+        { valrarix.CSerialMode.setBaudRateDeviceMode(GetNativePtr(), (uint)br); }
     }
 
 
@@ -273,8 +273,8 @@ namespace CoreNET
             {
                 // An empty string is returned when the native side reports no valid host name, so
                 // callers never get null here.
-                if (valrarix.CTcpIpMode.PtrMethPointer_isHostNameValid(GetNativePtr()))
-                    return new string(valrarix.CTcpIpMode.PtrMethPointer_getHostName(GetNativePtr()));
+                if (valrarix.CTcpIpMode.isHostNameValid(GetNativePtr()))
+                    return new string(valrarix.CTcpIpMode.getHostName(GetNativePtr()));
                 return string.Empty;
             }
             set
@@ -284,10 +284,10 @@ namespace CoreNET
                     // Same pattern: a temporary unmanaged UTF-16 copy is freed once the native
                     // setter returns. A null value becomes a null pointer.
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(value);
-                    valrarix.CTcpIpMode.PtrMethPointer_setHostName(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    valrarix.CTcpIpMode.setHostName(GetNativePtr(), (char*)ptrStr.ToPointer());
                     Marshal.FreeHGlobal(ptrStr);
                 }
-                else valrarix.CTcpIpMode.PtrMethPointer_setHostName(GetNativePtr(), (char*)0);
+                else valrarix.CTcpIpMode.setHostName(GetNativePtr(), (char*)0);
 
             }
         }
@@ -298,8 +298,8 @@ namespace CoreNET
             {
                 // The same host-name validity check gates the address read. Without a valid host
                 // name this returns an empty string.
-                if (valrarix.CTcpIpMode.PtrMethPointer_isHostNameValid(GetNativePtr()))
-                    return new string(valrarix.CTcpIpMode.PtrMethPointer_getIpAddress(GetNativePtr()));
+                if (valrarix.CTcpIpMode.isHostNameValid(GetNativePtr()))
+                    return new string(valrarix.CTcpIpMode.getIpAddress(GetNativePtr()));
                 return string.Empty;
             }
             set
@@ -307,24 +307,24 @@ namespace CoreNET
                 if (null != value)
                 {
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(value);
-                    valrarix.CTcpIpMode.PtrMethPointer_setIpAddress(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    valrarix.CTcpIpMode.setIpAddress(GetNativePtr(), (char*)ptrStr.ToPointer());
                     Marshal.FreeHGlobal(ptrStr);
                 }
-                else valrarix.CTcpIpMode.PtrMethPointer_setIpAddress(GetNativePtr(), (char*)0);
+                else valrarix.CTcpIpMode.setIpAddress(GetNativePtr(), (char*)0);
 
             }
         }
 
         public unsafe ushort PortNr
         {
-            get { return valrarix.CTcpIpMode.PtrMethPointer_getPortNr(GetNativePtr()); }
-            set { valrarix.CTcpIpMode.PtrMethPointer_setPortNr(GetNativePtr(), value); }
+            get { return valrarix.CTcpIpMode.getPortNr(GetNativePtr()); }
+            set { valrarix.CTcpIpMode.setPortNr(GetNativePtr(), value); }
         }
 
         public unsafe uint ConnectTimeout
         {
-            get { return valrarix.CTcpIpMode.PtrMethPointer_getConnectTimeout(GetNativePtr()); }
-            set { valrarix.CTcpIpMode.PtrMethPointer_setConnectTimeout(GetNativePtr(), value); }
+            get { return valrarix.CTcpIpMode.getConnectTimeout(GetNativePtr()); }
+            set { valrarix.CTcpIpMode.setConnectTimeout(GetNativePtr(), value); }
         }
 
         /// <summary>
@@ -336,10 +336,10 @@ namespace CoreNET
             if (null != mode)
             {
                 IntPtr ptrStr = Marshal.StringToHGlobalUni(mode);
-                valrarix.CTcpIpMode.PtrMethPointer_deserialize(GetNativePtr(), (char*)ptrStr.ToPointer());
+                valrarix.CTcpIpMode.deserialize(GetNativePtr(), (char*)ptrStr.ToPointer());
                 Marshal.FreeHGlobal(ptrStr);
             }
-            else valrarix.CTcpIpMode.PtrMethPointer_deserializeDefault(GetNativePtr());
+            else valrarix.CTcpIpMode.deserializeDefault(GetNativePtr());
         }
     }
     #endregion
@@ -387,7 +387,7 @@ namespace CoreNET
                 // a neutral value (Offline, null, 0.0 or false) and setters and commands do
                 // nothing.
                 if (HasValidPtr())
-                    return (EDeviceSources)valrarix.CNMEAServer.PtrMethPointer_getInputSource(GetNativePtr());
+                    return (EDeviceSources)valrarix.CNMEAServer.getInputSource(GetNativePtr());
                 return EDeviceSources.Offline;
             }
         }
@@ -397,7 +397,7 @@ namespace CoreNET
             get
             {
                 if (HasValidPtr())
-                    return (new RefSystem(valrarix.CNMEAServer.PtrMethPointer_getLocalReferenceSystem(GetNativePtr())));
+                    return (new RefSystem(valrarix.CNMEAServer.getLocalReferenceSystem(GetNativePtr())));
                 return null;
             }
         }
@@ -407,7 +407,7 @@ namespace CoreNET
             get
             {
                 if (HasValidPtr())
-                    return (new Coord(valrarix.CNMEAServer.PtrMethPointer_getLocalOffset(GetNativePtr())));
+                    return (new Coord(valrarix.CNMEAServer.getLocalOffset(GetNativePtr())));
                 return null;
             }
             set
@@ -423,15 +423,15 @@ namespace CoreNET
 
         public unsafe double AntennaHeight
         {
-            get { if (HasValidPtr()) return valrarix.CNMEAServer.PtrMethPointer_getAntennaHeight(GetNativePtr()); return 0.0; }
-            set { if (HasValidPtr()) valrarix.CNMEAServer.PtrMethPointer_setAntennaHeight(GetNativePtr(), value); }
+            get { if (HasValidPtr()) return valrarix.CNMEAServer.getAntennaHeight(GetNativePtr()); return 0.0; }
+            set { if (HasValidPtr()) valrarix.CNMEAServer.setAntennaHeight(GetNativePtr(), value); }
         }
 
         public unsafe DeviceCommand DetectedBoard
         {
             get
             {
-                valrarix.CDeviceCommand* pCmd = HasValidPtr() ? valrarix.CNMEAServer.PtrMethPointer_getCurDeviceCmd(GetNativePtr()) : null;
+                valrarix.CDeviceCommand* pCmd = HasValidPtr() ? valrarix.CNMEAServer.getCurDeviceCmd(GetNativePtr()) : null;
                 if (pCmd != null)
                     return (new DeviceCommand(pCmd));
                 return null;
@@ -444,33 +444,33 @@ namespace CoreNET
         public unsafe bool ParseNmeaAscii
         {
             [return: MarshalAs(UnmanagedType.U1)]
-            get { return (HasValidPtr() ? valrarix.CNMEAServer.PtrMethPointer_getParseNmeaAscii(GetNativePtr()) : false); }
+            get { return (HasValidPtr() ? valrarix.CNMEAServer.getParseNmeaAscii(GetNativePtr()) : false); }
             [param: MarshalAs(UnmanagedType.U1)]
-            set { if (HasValidPtr()) valrarix.CNMEAServer.PtrMethPointer_setParseNmeaAscii(GetNativePtr(), value); }
+            set { if (HasValidPtr()) valrarix.CNMEAServer.setParseNmeaAscii(GetNativePtr(), value); }
         }
 
         public unsafe bool ParseAshtechBinary
         {
             [return: MarshalAs(UnmanagedType.U1)]
-            get { return (HasValidPtr() ? (0 != (valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) & 1)) : false); }
+            get { return (HasValidPtr() ? (0 != (valrarix.CNMEAServer.getParseBinary(GetNativePtr()) & 1)) : false); }
         }
 
         public unsafe bool ParseNovAtelBinary
         {
             [return: MarshalAs(UnmanagedType.U1)]
-            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) >> 1) & 1)) : false); }
+            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.getParseBinary(GetNativePtr()) >> 1) & 1)) : false); }
         }
 
         public unsafe bool ParseMAVLinkBinary
         {
             [return: MarshalAs(UnmanagedType.U1)]
-            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) >> 2) & 1)) : false); }
+            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.getParseBinary(GetNativePtr()) >> 2) & 1)) : false); }
         }
 
         public unsafe bool ParseUBloxBinary
         {
             [return: MarshalAs(UnmanagedType.U1)]
-            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.PtrMethPointer_getParseBinary(GetNativePtr()) >> 3) & 1)) : false); }
+            get { return (HasValidPtr() ? (0 != ((valrarix.CNMEAServer.getParseBinary(GetNativePtr()) >> 3) & 1)) : false); }
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -478,12 +478,12 @@ namespace CoreNET
         {
             // Returns false when there is no native object; otherwise it returns the native start
             // result.
-            if (HasValidPtr()) return valrarix.CNMEAServer.PtrMethPointer_startServer(GetNativePtr(), portNr); return false;
+            if (HasValidPtr()) return valrarix.CNMEAServer.startServer(GetNativePtr(), portNr); return false;
         }
         public unsafe void StopServer()
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_stopServer(GetNativePtr());
+                valrarix.CNMEAServer.stopServer(GetNativePtr());
         }
 
         /// <summary>
@@ -514,17 +514,17 @@ namespace CoreNET
         public unsafe void StopReader()
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_stopReader(GetNativePtr());
+                valrarix.CNMEAServer.stopReader(GetNativePtr());
         }
         public unsafe void PauseReader()
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_pauseReader(GetNativePtr(), true);
+                valrarix.CNMEAServer.pauseReader(GetNativePtr(), true);
         }
         public unsafe void ResumeReader()
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_pauseReader(GetNativePtr(), false);
+                valrarix.CNMEAServer.pauseReader(GetNativePtr(), false);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -536,7 +536,7 @@ namespace CoreNET
                 {
                     bool bres;
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(filePath);
-                    bres = valrarix.CNMEAServer.PtrMethPointer_startFileReader(GetNativePtr(), (char*)ptrStr.ToPointer(), replay, readCount);
+                    bres = valrarix.CNMEAServer.startFileReader(GetNativePtr(), (char*)ptrStr.ToPointer(), replay, readCount);
                     Marshal.FreeHGlobal(ptrStr);
                     return bres;
                 }
@@ -553,12 +553,12 @@ namespace CoreNET
                 // A null definitions path is passed on as a null pointer, leaving the choice of
                 // board definitions to the native side.
                 if (null == boardsDefPath)
-                    btmp= valrarix.CNMEAServer.PtrMethPointer_autoDetectDeviceConnected(GetNativePtr(), (char*)0);
+                    btmp= valrarix.CNMEAServer.autoDetectDeviceConnected(GetNativePtr(), (char*)0);
                 else
                 {
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(boardsDefPath);
                     char* sp = (char*)ptrStr.ToPointer();
-                    btmp = valrarix.CNMEAServer.PtrMethPointer_autoDetectDeviceConnected(GetNativePtr(), sp);
+                    btmp = valrarix.CNMEAServer.autoDetectDeviceConnected(GetNativePtr(), sp);
                     Marshal.FreeHGlobal(ptrStr);
                 }
             }
@@ -568,7 +568,7 @@ namespace CoreNET
         public unsafe void KillCommand()
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_killDeviceCmd(GetNativePtr());
+                valrarix.CNMEAServer.killDeviceCmd(GetNativePtr());
         }
 
         /// <summary>
@@ -592,11 +592,11 @@ namespace CoreNET
             {
                 // A null path is forwarded as a null pointer rather than rejected.
                 if (null == path)
-                    ret = (uint)valrarix.CNMEAServer.PtrMethPointer_saveNmeaDataLog(GetNativePtr(), (char*)0, addTimestamp);
+                    ret = (uint)valrarix.CNMEAServer.saveNmeaDataLog(GetNativePtr(), (char*)0, addTimestamp);
                 else
                 {
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
-                    ret = (uint)valrarix.CNMEAServer.PtrMethPointer_saveNmeaDataLog(GetNativePtr(), (char*)ptrStr.ToPointer(), addTimestamp);
+                    ret = (uint)valrarix.CNMEAServer.saveNmeaDataLog(GetNativePtr(), (char*)ptrStr.ToPointer(), addTimestamp);
                     Marshal.FreeHGlobal(ptrStr);
                 }
             }
@@ -627,7 +627,7 @@ namespace CoreNET
                     sbyte* up = (sbyte*)userStr.ToPointer();
                     sbyte* pp = (sbyte*)pwStr.ToPointer();
                     
-                    bres = valrarix.CNMEAServer.PtrMethPointer_loadNtripData(GetNativePtr(), hp, port , mp, up, pp);
+                    bres = valrarix.CNMEAServer.loadNtripData(GetNativePtr(), hp, port , mp, up, pp);
                     // The four buffers, including the password copy, are freed only after the
                     // native call returns. The native side must copy anything it keeps.
                     Marshal.FreeHGlobal(hostIpStr);
@@ -645,11 +645,11 @@ namespace CoreNET
             if (HasValidPtr())
             {
                 if (null == path)
-                    valrarix.CNMEAServer.PtrMethPointer_saveNtripRawData(GetNativePtr(), (char*)0);
+                    valrarix.CNMEAServer.saveNtripRawData(GetNativePtr(), (char*)0);
                 else
                 {
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
-                    valrarix.CNMEAServer.PtrMethPointer_saveNtripRawData(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    valrarix.CNMEAServer.saveNtripRawData(GetNativePtr(), (char*)ptrStr.ToPointer());
                     Marshal.FreeHGlobal(ptrStr);
                 }
             }
@@ -659,7 +659,7 @@ namespace CoreNET
         public unsafe bool RouteRTCMtoTcpIp()
         {
             if (HasValidPtr())
-                return valrarix.CNMEAServer.PtrMethPointer_startRTCMToTcpIpRouting(GetNativePtr());
+                return valrarix.CNMEAServer.startRTCMToTcpIpRouting(GetNativePtr());
             return false;
         }
 
@@ -683,14 +683,14 @@ namespace CoreNET
         public unsafe bool StartNmeaForwarding(SerialMode port, [MarshalAs(UnmanagedType.U1)] bool ggaOnly)
         {
             if (HasValidPtr() && (null != port) && port.HasValidPtr())
-                return valrarix.CNMEAServer.PtrMethPointer_startNmeaForwarding(GetNativePtr(), port.GetNativePtr(), ggaOnly);
+                return valrarix.CNMEAServer.startNmeaForwarding(GetNativePtr(), port.GetNativePtr(), ggaOnly);
             return false;
         }
 
         public unsafe void StopNmeaForwarding()
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_stopNmeaForwarding(GetNativePtr());
+                valrarix.CNMEAServer.stopNmeaForwarding(GetNativePtr());
         }
 
         /// <summary>
@@ -706,13 +706,13 @@ namespace CoreNET
         public unsafe void SetNtripTimeoutStopOnPositionFix(ushort timeoutSec)
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_setRtcmTimeoutStopOnPositionFix(GetNativePtr(), timeoutSec);
+                valrarix.CNMEAServer.setRtcmTimeoutStopOnPositionFix(GetNativePtr(), timeoutSec);
         }
 
         public unsafe void SetNtripTimeoutReconnectOnTime(ushort timeoutSec)
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_setRtcmTimeoutReconnectOnTimePos(GetNativePtr(), timeoutSec);
+                valrarix.CNMEAServer.setRtcmTimeoutReconnectOnTimePos(GetNativePtr(), timeoutSec);
         }
 
         /// <summary>
@@ -722,7 +722,7 @@ namespace CoreNET
         public unsafe void SetNtripTimeoutReconnectOnDist(ushort distance)
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_setRtcmTimeoutReconnectOnDistPos(GetNativePtr(), distance);
+                valrarix.CNMEAServer.setRtcmTimeoutReconnectOnDistPos(GetNativePtr(), distance);
         }
 
         public unsafe void SetNtripAutoConnect(String hostIP, ushort port, String mountPoint, string user, string password)
@@ -743,7 +743,7 @@ namespace CoreNET
 
                     // Buffers are freed straight after the start call, so any background
                     // auto-connect must work from its own copies.
-                    valrarix.CNMEAServer.PtrMethPointer_startNtripAutoConnect(GetNativePtr(), hp, port, mp, up, pp);
+                    valrarix.CNMEAServer.startNtripAutoConnect(GetNativePtr(), hp, port, mp, up, pp);
                     Marshal.FreeHGlobal(hostIpStr);
                     Marshal.FreeHGlobal(mountStr);
                     Marshal.FreeHGlobal(userStr);
@@ -755,7 +755,7 @@ namespace CoreNET
         public unsafe void StopNtripAutoConnect()
         {
             if (HasValidPtr())
-                valrarix.CNMEAServer.PtrMethPointer_stopNtripAutoConnect(GetNativePtr());
+                valrarix.CNMEAServer.stopNtripAutoConnect(GetNativePtr());
         }
 
         public unsafe void SetLocalTransformationMode(GGATransformModes transMode, RTCMFixModes fixMode)
@@ -785,7 +785,7 @@ namespace CoreNET
                     default: tmpFix = valrarix.RTCMEnums.FixModes.None; break;
 
                 }
-                valrarix.CNMEAServer.PtrMethPointer_setLocalTransformationMode(GetNativePtr(), tmpTrans, tmpFix);
+                valrarix.CNMEAServer.setLocalTransformationMode(GetNativePtr(), tmpTrans, tmpFix);
             }
         }
 
@@ -799,7 +799,7 @@ namespace CoreNET
                 if (null != path)
                 {
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
-                    valrarix.CNMEAServer.PtrMethPointer_setRTCMReferenceSystemPath(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    valrarix.CNMEAServer.setRTCMReferenceSystemPath(GetNativePtr(), (char*)ptrStr.ToPointer());
                     Marshal.FreeHGlobal(ptrStr);
                     return true;
                 }
@@ -816,11 +816,11 @@ namespace CoreNET
                 // Null, empty and whitespace-only paths all send a null pointer, unlike the other
                 // path setters, which send a whitespace path as is.
                 if (string.IsNullOrWhiteSpace(path))
-                    ret = valrarix.CNMEAServer.Ptr_setGeoidHeightsFile(GetNativePtr(), (char*)0);
+                    ret = valrarix.CNMEAServer.setGeoidHeightsFile(GetNativePtr(), (char*)0);
                 else
                 {
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
-                    ret = valrarix.CNMEAServer.Ptr_setGeoidHeightsFile(GetNativePtr(), (char*)ptrStr.ToPointer());
+                    ret = valrarix.CNMEAServer.setGeoidHeightsFile(GetNativePtr(), (char*)ptrStr.ToPointer());
                     Marshal.FreeHGlobal(ptrStr);
                 }
             }
@@ -838,7 +838,7 @@ namespace CoreNET
                 return false;
             IntPtr ptrFile = Marshal.StringToHGlobalUni(file);
             IntPtr ptrName = Marshal.StringToHGlobalUni(systemName);
-            bool ok = valrarix.CNMEAServer.PtrMethPointer_setLocalReferenceSystem(GetNativePtr(), (char*)ptrFile.ToPointer(), (char*)ptrName.ToPointer());
+            bool ok = valrarix.CNMEAServer.setLocalReferenceSystem(GetNativePtr(), (char*)ptrFile.ToPointer(), (char*)ptrName.ToPointer());
             Marshal.FreeHGlobal(ptrName);
             Marshal.FreeHGlobal(ptrFile);
             return ok;
@@ -851,7 +851,7 @@ namespace CoreNET
             if (!HasValidPtr() || path == null)
                 return valrarix.ErrorTexts.FAILED;
             IntPtr ptrStr = Marshal.StringToHGlobalUni(path);
-            uint ret = valrarix.CNMEAServer.Ptr_importGeoidHeightsFile(GetNativePtr(), (char*)ptrStr.ToPointer(), (valrarix.CGeoidFile.FileTypes)fileType, out resultFile);
+            uint ret = valrarix.CNMEAServer.importGeoidHeightsFile(GetNativePtr(), (char*)ptrStr.ToPointer(), (valrarix.CGeoidFile.FileTypes)fileType, out resultFile);
             Marshal.FreeHGlobal(ptrStr);
             return ret;
         }
@@ -868,9 +868,9 @@ namespace CoreNET
         /// </summary>
         internal unsafe HttpErrorInfo(valrarix.CHttpErrorInfo* errInfo)
         {
-            mrStatusCode = valrarix.CHttpErrorInfo.PtrMethPointer_stGetStatusCode(errInfo);
-            mrErrorCode = valrarix.CHttpErrorInfo.PtrMethPointer_stGetErrorCode(errInfo);
-            maErrorText = new string(valrarix.CHttpErrorInfo.PtrMethPointer_stGetErrorText(errInfo));
+            mrStatusCode = valrarix.CHttpErrorInfo.stGetStatusCode(errInfo);
+            mrErrorCode = valrarix.CHttpErrorInfo.stGetErrorCode(errInfo);
+            maErrorText = new string(valrarix.CHttpErrorInfo.stGetErrorText(errInfo));
         }
 
         public UInt32 StatusCode

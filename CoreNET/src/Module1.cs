@@ -1197,11 +1197,11 @@ internal partial class Module1
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.NativeCasterList* NtripTable_LoadCasters(valrarix.CNtripTable* accessorThis, char* mountpoint) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis, mountpoint); }
+   internal static unsafe valrarix.NativeCasterList* NtripTable_LoadCasters(valrarix.CNtripTable* accessorThis, char* mountpoint) { return valrarix.CNtripTable.loadCasters(accessorThis, mountpoint); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]
-   internal static unsafe valrarix.NativeCasterList* NtripTable_LoadCasters(valrarix.CNtripTable* accessorThis) { return valrarix.CNtripTable.PtrMethPointer_loadCasters(accessorThis); }
+   internal static unsafe valrarix.NativeCasterList* NtripTable_LoadCasters(valrarix.CNtripTable* accessorThis) { return valrarix.CNtripTable.loadCasters(accessorThis); }
 
    [System.Runtime.CompilerServices.MethodImpl(((System.Runtime.CompilerServices.MethodImplOptions)(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)))]
    [System.Security.SuppressUnmanagedCodeSecurity]

@@ -57,17 +57,17 @@ namespace CoreNET
         return (List<NtripSource>) null;
       }
       IntPtr hostStr = Marshal.StringToHGlobalAnsi(host);
-      valrarix.NativeCasterList* streams = valrarix.CNtripTable.PtrMethPointer_loadStreams(this.GetNativePtr(), (sbyte*) hostStr.ToPointer(), port);
+      valrarix.NativeCasterList* streams = valrarix.CNtripTable.loadStreams(this.GetNativePtr(), (sbyte*) hostStr.ToPointer(), port);
       Marshal.FreeHGlobal(hostStr);
       if (streams == null)
       {
         return (List<NtripSource>) null;
       }
       List<NtripSource> list = new List<NtripSource>();
-      int count = valrarix.NativeCasterList.PtrMethPointer_getCount(streams);
+      int count = valrarix.NativeCasterList.getCount(streams);
       for (int i = 0; i < count; ++i)
       {
-        valrarix.CNtripSource* p = valrarix.NativeCasterList.PtrMethPointer_getAt(streams, i);
+        valrarix.CNtripSource* p = valrarix.NativeCasterList.getAt(streams, i);
         list.Add(new NtripSource
         {
           MountPoint = Text(p, valrarix.CNtripSource.Fields.Mountpoint),
@@ -80,7 +80,7 @@ namespace CoreNET
           Generator = Text(p, valrarix.CNtripSource.Fields.Generator),
           Compression = Text(p, valrarix.CNtripSource.Fields.Compression),
           Authentication = Text(p, valrarix.CNtripSource.Fields.Authentication),
-          SendNmea = valrarix.CNtripSource.PtrMethPointer_getSendNmea(p)
+          SendNmea = valrarix.CNtripSource.getSendNmea(p)
         });
       }
       valrarix.NativeCasterList.Delete(streams);
@@ -97,18 +97,18 @@ namespace CoreNET
         return (List<NtripCaster>) null;
       }
       List<NtripCaster> list = new List<NtripCaster>();
-      int count = valrarix.NativeCasterList.PtrMethPointer_getCount(casters);
+      int count = valrarix.NativeCasterList.getCount(casters);
       for (int i = 0; i < count; ++i)
       {
-        valrarix.CNtripSource* p = valrarix.NativeCasterList.PtrMethPointer_getAt(casters, i);
+        valrarix.CNtripSource* p = valrarix.NativeCasterList.getAt(casters, i);
         list.Add(new NtripCaster
         {
           Name = Text(p, valrarix.CNtripSource.Fields.Name),
           IpAddress = Text(p, valrarix.CNtripSource.Fields.Host),
-          IpPort = (short) valrarix.CNtripSource.PtrMethPointer_getPort(p),
+          IpPort = (short) valrarix.CNtripSource.getPort(p),
           Country = Text(p, valrarix.CNtripSource.Fields.Country),
           Info = Text(p, valrarix.CNtripSource.Fields.Info),
-          SendNmea = valrarix.CNtripSource.PtrMethPointer_getSendNmea(p)
+          SendNmea = valrarix.CNtripSource.getSendNmea(p)
         });
       }
       valrarix.NativeCasterList.Delete(casters);
@@ -117,7 +117,7 @@ namespace CoreNET
 
     private static unsafe string Text(valrarix.CNtripSource* p, valrarix.CNtripSource.Fields field)
     {
-      return new string(valrarix.CNtripSource.PtrMethPointer_getText(p, field));
+      return new string(valrarix.CNtripSource.getText(p, field));
     }
   }
 }

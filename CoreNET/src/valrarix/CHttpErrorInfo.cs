@@ -8,17 +8,17 @@ namespace valrarix
             return Heap.New<CHttpErrorInfo>(new HttpErrorData { StatusCode = statusCode, ErrorCode = errorCode, ErrorText = errorText });
         }
 
-        internal static uint PtrMethPointer_stGetStatusCode(CHttpErrorInfo* p)
+        internal static uint stGetStatusCode(CHttpErrorInfo* p)
         {
             return Heap.Get<HttpErrorData>(p).StatusCode;
         }
 
-        internal static uint PtrMethPointer_stGetErrorCode(CHttpErrorInfo* p)
+        internal static uint stGetErrorCode(CHttpErrorInfo* p)
         {
             return Heap.Get<HttpErrorData>(p).ErrorCode;
         }
 
-        internal static sbyte* PtrMethPointer_stGetErrorText(CHttpErrorInfo* p)
+        internal static sbyte* stGetErrorText(CHttpErrorInfo* p)
         {
             HttpErrorData data = Heap.Get<HttpErrorData>(p);
             return data.Ansi("text", data.ErrorText);

@@ -8,18 +8,18 @@ namespace valrarix
         /// <summary>
         /// A new copy of the detected board's command, owned by the caller; null if none.
         /// </summary>
-        internal static CDeviceCommand* PtrMethPointer_getCurDeviceCmd(CIpcNMEAServer* p)
+        internal static CDeviceCommand* getCurDeviceCmd(CIpcNMEAServer* p)
         {
             DeviceCmd board = Heap.Get<NmeaServer>(p)?.DetectedBoard;
             return board == null ? null : CDeviceCommand.New(board);
         }
 
-        internal static void PtrMethPointer_killDeviceCmd(CIpcNMEAServer* p)
+        internal static void killDeviceCmd(CIpcNMEAServer* p)
         {
             Heap.Get<NmeaServer>(p)?.KillCommand();
         }
 
-        internal static bool PtrMethPointer_autoDetectDeviceConnected(CIpcNMEAServer* p, char* boardsPath)
+        internal static bool autoDetectDeviceConnected(CIpcNMEAServer* p, char* boardsPath)
         {
             NmeaServer server = Heap.Get<NmeaServer>(p);
             return server != null && server.DetectBoardOnConnect(boardsPath == null ? null : new string(boardsPath));

@@ -3,23 +3,23 @@ namespace valrarix
     /// <summary>The NTRIP natives of the reader server (IpcNMEAServer.cs's NTRIP members call them).</summary>
     internal unsafe partial struct CNMEAServer
     {
-        internal static bool PtrMethPointer_loadNtripData(CIpcNMEAServer* p, sbyte* server, ushort port, sbyte* mountpoint, sbyte* user, sbyte* password)
+        internal static bool loadNtripData(CIpcNMEAServer* p, sbyte* server, ushort port, sbyte* mountpoint, sbyte* user, sbyte* password)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             return s != null && s.NtripConnect(new string(server), port, new string(mountpoint), new string(user), new string(password));
         }
 
-        internal static void PtrMethPointer_startNtripAutoConnect(CIpcNMEAServer* p, sbyte* server, ushort port, sbyte* mountpoint, sbyte* user, sbyte* password)
+        internal static void startNtripAutoConnect(CIpcNMEAServer* p, sbyte* server, ushort port, sbyte* mountpoint, sbyte* user, sbyte* password)
         {
             Heap.Get<NmeaServer>(p)?.NtripStartAuto(new string(server), port, new string(mountpoint), new string(user), new string(password));
         }
 
-        internal static void PtrMethPointer_stopNtripAutoConnect(CIpcNMEAServer* p)
+        internal static void stopNtripAutoConnect(CIpcNMEAServer* p)
         {
             Heap.Get<NmeaServer>(p)?.NtripStop();
         }
 
-        internal static void PtrMethPointer_setRtcmTimeoutStopOnPositionFix(CIpcNMEAServer* p, ushort value)
+        internal static void setRtcmTimeoutStopOnPositionFix(CIpcNMEAServer* p, ushort value)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             if (s != null)
@@ -28,7 +28,7 @@ namespace valrarix
             }
         }
 
-        internal static void PtrMethPointer_setRtcmTimeoutReconnectOnTimePos(CIpcNMEAServer* p, ushort value)
+        internal static void setRtcmTimeoutReconnectOnTimePos(CIpcNMEAServer* p, ushort value)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             if (s != null)
@@ -37,7 +37,7 @@ namespace valrarix
             }
         }
 
-        internal static void PtrMethPointer_setRtcmTimeoutReconnectOnDistPos(CIpcNMEAServer* p, ushort value)
+        internal static void setRtcmTimeoutReconnectOnDistPos(CIpcNMEAServer* p, ushort value)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             if (s != null)
@@ -46,7 +46,7 @@ namespace valrarix
             }
         }
 
-        internal static bool PtrMethPointer_startRTCMToTcpIpRouting(CIpcNMEAServer* p)
+        internal static bool startRTCMToTcpIpRouting(CIpcNMEAServer* p)
         {
             // The received RTCM goes to the open input from now on; this tells whether that is a
             // receiver on TCP/IP.
@@ -55,7 +55,7 @@ namespace valrarix
             return s != null && s.InputSource == CoreNET.EDeviceSources.TcpIp;
         }
 
-        internal static void PtrMethPointer_saveNtripRawData(CIpcNMEAServer* p, char* path)
+        internal static void saveNtripRawData(CIpcNMEAServer* p, char* path)
         {
             Heap.Get<NmeaServer>(p)?.NtripSaveRaw(path == null ? null : new string(path));
         }

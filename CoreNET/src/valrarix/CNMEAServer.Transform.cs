@@ -4,31 +4,31 @@ namespace valrarix
     internal unsafe partial struct CNMEAServer
     {
         /// <summary>The active system (owned by the server), null if none.</summary>
-        internal static CRefSystem* PtrMethPointer_getLocalReferenceSystem(CIpcNMEAServer* p)
+        internal static CRefSystem* getLocalReferenceSystem(CIpcNMEAServer* p)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             return s == null ? null : s.LocalReferenceSystem;
         }
 
-        internal static bool PtrMethPointer_setLocalReferenceSystem(CIpcNMEAServer* p, char* file, char* systemName)
+        internal static bool setLocalReferenceSystem(CIpcNMEAServer* p, char* file, char* systemName)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             return s != null && file != null && systemName != null && s.SetLocalReferenceSystem(new string(file), new string(systemName));
         }
 
         /// <summary>The local offset (X northing, Y easting, Z height; owned by the server).</summary>
-        internal static CCoord* PtrMethPointer_getLocalOffset(CIpcNMEAServer* p)
+        internal static CCoord* getLocalOffset(CIpcNMEAServer* p)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             return s == null ? null : s.LocalOffset;
         }
 
-        internal static double PtrMethPointer_getAntennaHeight(CIpcNMEAServer* p)
+        internal static double getAntennaHeight(CIpcNMEAServer* p)
         {
             return Heap.Get<NmeaServer>(p)?.AntennaHeight ?? 0.0;
         }
 
-        internal static void PtrMethPointer_setAntennaHeight(CIpcNMEAServer* p, double value)
+        internal static void setAntennaHeight(CIpcNMEAServer* p, double value)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             if (s != null)
@@ -37,12 +37,12 @@ namespace valrarix
             }
         }
 
-        internal static void PtrMethPointer_setLocalTransformationMode(CIpcNMEAServer* p, CNMEAManager.TransModes transMode, RTCMEnums.FixModes fixMode)
+        internal static void setLocalTransformationMode(CIpcNMEAServer* p, CNMEAManager.TransModes transMode, RTCMEnums.FixModes fixMode)
         {
             Heap.Get<NmeaServer>(p)?.SetLocalTransformationMode(transMode, fixMode);
         }
 
-        internal static void PtrMethPointer_setRTCMReferenceSystemPath(CIpcNMEAServer* p, char* path)
+        internal static void setRTCMReferenceSystemPath(CIpcNMEAServer* p, char* path)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             if (s != null)
@@ -52,14 +52,14 @@ namespace valrarix
         }
 
         /// <summary>Loads the geoid grid file; a null path switches the geoid off.</summary>
-        internal static uint Ptr_setGeoidHeightsFile(CIpcNMEAServer* p, char* path)
+        internal static uint setGeoidHeightsFile(CIpcNMEAServer* p, char* path)
         {
             NmeaServer s = Heap.Get<NmeaServer>(p);
             return s == null ? ErrorTexts.FAILED : s.SetGeoidHeightsFile(path == null ? null : new string(path));
         }
 
         /// <summary>Converts a geoid file of the given type into a grid file; its path goes to resultFile.</summary>
-        internal static uint Ptr_importGeoidHeightsFile(CIpcNMEAServer* p, char* path, CGeoidFile.FileTypes type, out string resultFile)
+        internal static uint importGeoidHeightsFile(CIpcNMEAServer* p, char* path, CGeoidFile.FileTypes type, out string resultFile)
         {
             resultFile = null;
             if (Heap.Get<NmeaServer>(p) == null || path == null)

@@ -26,19 +26,19 @@ namespace valrarix
             Count
         }
 
-        internal static char* PtrMethPointer_getText(CNtripSource* p, Fields field)
+        internal static char* getText(CNtripSource* p, Fields field)
         {
             NtripEntry entry = Heap.Get<NtripEntry>(p);
             return entry == null ? null : entry.Wide(field.ToString(), entry[field]);
         }
 
-        internal static ushort PtrMethPointer_getPort(CNtripSource* p)
+        internal static ushort getPort(CNtripSource* p)
         {
             NtripEntry entry = Heap.Get<NtripEntry>(p);
             return entry == null ? (ushort)0 : entry.Port;
         }
 
-        internal static bool PtrMethPointer_getSendNmea(CNtripSource* p)
+        internal static bool getSendNmea(CNtripSource* p)
         {
             NtripEntry entry = Heap.Get<NtripEntry>(p);
             return entry != null && entry.SendNmea;

@@ -42,7 +42,7 @@ namespace valrarix
             Heap.Delete(p);
         }
 
-        internal static NativeCasterList* PtrMethPointer_loadCasters(CNtripTable* p)
+        internal static NativeCasterList* loadCasters(CNtripTable* p)
         {
             List<NtripEntry> casters = new List<NtripEntry>();
             foreach (string line in s_Casters)
@@ -57,7 +57,7 @@ namespace valrarix
         /// Reads a caster list: &lt;casters&gt; with one &lt;caster country name host port [info]
         /// [nmea]/&gt; per caster. A file that is missing or not of this form gives null.
         /// </summary>
-        internal static NativeCasterList* PtrMethPointer_loadCasters(CNtripTable* p, char* xmlFile)
+        internal static NativeCasterList* loadCasters(CNtripTable* p, char* xmlFile)
         {
             List<NtripEntry> casters = new List<NtripEntry>();
             try
@@ -89,7 +89,7 @@ namespace valrarix
         }
 
         /// <summary>The streams of a caster's source table; null if it cannot be had.</summary>
-        internal static NativeCasterList* PtrMethPointer_loadStreams(CNtripTable* p, sbyte* host, ushort port)
+        internal static NativeCasterList* loadStreams(CNtripTable* p, sbyte* host, ushort port)
         {
             List<NtripEntry> streams = FetchSourceTable(new string(host), port, out uint error);
             return streams == null ? null : NativeCasterList.Create(streams);

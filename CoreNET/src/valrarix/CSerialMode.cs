@@ -48,23 +48,23 @@ namespace valrarix
         internal static void Delete(CSerialMode* p) { Heap.Delete(p); }
         internal static SerialModeData Data(CSerialMode* p) { return Heap.Get<SerialModeData>(p); }
 
-        internal static char* PtrMethPointer_serialize(CSerialMode* p) { SerialModeData d = Data(p); return d.Wide("serialized", d.Serialize()); }
-        internal static bool PtrMethPointer_deserialize(CSerialMode* p, char* text) { return Data(p).Deserialize(new string(text)); }
-        internal static char* PtrMethPointer_getPortName(CSerialMode* p) { SerialModeData d = Data(p); return d.Wide("port", d.PortName); }
-        internal static void PtrMethPointer_setPortName(CSerialMode* p, char* port) { Data(p).PortName = port == null ? string.Empty : new string(port); }
-        internal static uint PtrMethPointer_getBaudRateDeviceMode(CSerialMode* p) { return Data(p).BaudRate; }
-        internal static void PtrMethPointer_setBaudRateDeviceMode(CSerialMode* p, uint value) { Data(p).BaudRate = value; }
-        internal static CDeviceMode.DataBits PtrMethPointer_getDataBitsDeviceMode(CSerialMode* p) { return (CDeviceMode.DataBits)Data(p).DataBits; }
-        internal static void PtrMethPointer_setDataBitsDeviceMode(CSerialMode* p, byte value) { Data(p).DataBits = value; }
-        internal static CDeviceMode.StopBits PtrMethPointer_getStopBitsDeviceMode(CSerialMode* p) { return Data(p).StopBits; }
-        internal static void PtrMethPointer_setStopBitsDeviceMode(CSerialMode* p, CDeviceMode.StopBits value) { Data(p).StopBits = value; }
-        internal static CDeviceMode.Parities PtrMethPointer_getParityDeviceMode(CSerialMode* p) { return Data(p).Parity; }
-        internal static void PtrMethPointer_setParityDeviceMode(CSerialMode* p, CDeviceMode.Parities value) { Data(p).Parity = value; }
-        internal static CDeviceMode.FlowCtrls PtrMethPointer_getFlowControlDeviceMode(CSerialMode* p) { return Data(p).FlowControl; }
-        internal static void PtrMethPointer_setFlowControlDeviceMode(CSerialMode* p, CDeviceMode.FlowCtrls value) { Data(p).FlowControl = value; }
+        internal static char* serialize(CSerialMode* p) { SerialModeData d = Data(p); return d.Wide("serialized", d.Serialize()); }
+        internal static bool deserialize(CSerialMode* p, char* text) { return Data(p).Deserialize(new string(text)); }
+        internal static char* getPortName(CSerialMode* p) { SerialModeData d = Data(p); return d.Wide("port", d.PortName); }
+        internal static void setPortName(CSerialMode* p, char* port) { Data(p).PortName = port == null ? string.Empty : new string(port); }
+        internal static uint getBaudRateDeviceMode(CSerialMode* p) { return Data(p).BaudRate; }
+        internal static void setBaudRateDeviceMode(CSerialMode* p, uint value) { Data(p).BaudRate = value; }
+        internal static CDeviceMode.DataBits getDataBitsDeviceMode(CSerialMode* p) { return (CDeviceMode.DataBits)Data(p).DataBits; }
+        internal static void setDataBitsDeviceMode(CSerialMode* p, byte value) { Data(p).DataBits = value; }
+        internal static CDeviceMode.StopBits getStopBitsDeviceMode(CSerialMode* p) { return Data(p).StopBits; }
+        internal static void setStopBitsDeviceMode(CSerialMode* p, CDeviceMode.StopBits value) { Data(p).StopBits = value; }
+        internal static CDeviceMode.Parities getParityDeviceMode(CSerialMode* p) { return Data(p).Parity; }
+        internal static void setParityDeviceMode(CSerialMode* p, CDeviceMode.Parities value) { Data(p).Parity = value; }
+        internal static CDeviceMode.FlowCtrls getFlowControlDeviceMode(CSerialMode* p) { return Data(p).FlowControl; }
+        internal static void setFlowControlDeviceMode(CSerialMode* p, CDeviceMode.FlowCtrls value) { Data(p).FlowControl = value; }
 
         /// <summary>A port name, a baud rate and 5 to 8 data bits.</summary>
-        internal static bool PtrMethPointer_isValidCSerialMode(CSerialMode* p)
+        internal static bool isValidCSerialMode(CSerialMode* p)
         {
             SerialModeData d = Data(p);
             return d.PortName.Length > 0 && d.BaudRate > 0 && d.DataBits >= 5 && d.DataBits <= 8;

@@ -41,22 +41,22 @@ namespace valrarix
         internal static TcpIpModeData Data(CTcpIpMode* p) { return Heap.Get<TcpIpModeData>(p); }
 
         /// <summary>The receiver's host is set, by name or by address.</summary>
-        internal static bool PtrMethPointer_isHostNameValid(CTcpIpMode* p)
+        internal static bool isHostNameValid(CTcpIpMode* p)
         {
             TcpIpModeData d = Data(p);
             return d.HostName.Length > 0 || d.IpAddress.Length > 0;
         }
-        internal static char* PtrMethPointer_getHostName(CTcpIpMode* p) { TcpIpModeData d = Data(p); return d.Wide("host", d.HostName); }
-        internal static void PtrMethPointer_setHostName(CTcpIpMode* p, char* value) { Data(p).HostName = value == null ? string.Empty : new string(value); }
-        internal static char* PtrMethPointer_getIpAddress(CTcpIpMode* p) { TcpIpModeData d = Data(p); return d.Wide("ip", d.IpAddress); }
-        internal static void PtrMethPointer_setIpAddress(CTcpIpMode* p, char* value) { Data(p).IpAddress = value == null ? string.Empty : new string(value); }
-        internal static ushort PtrMethPointer_getPortNr(CTcpIpMode* p) { return Data(p).PortNr; }
-        internal static void PtrMethPointer_setPortNr(CTcpIpMode* p, ushort value) { Data(p).PortNr = value; }
-        internal static uint PtrMethPointer_getConnectTimeout(CTcpIpMode* p) { return Data(p).ConnectTimeout; }
-        internal static void PtrMethPointer_setConnectTimeout(CTcpIpMode* p, uint value) { Data(p).ConnectTimeout = value; }
-        internal static char* PtrMethPointer_serialize(CTcpIpMode* p) { TcpIpModeData d = Data(p); return d.Wide("serialized", d.Serialize()); }
-        internal static bool PtrMethPointer_deserialize(CTcpIpMode* p, char* text) { return Data(p).Deserialize(new string(text)); }
-        internal static void PtrMethPointer_deserializeDefault(CTcpIpMode* p)
+        internal static char* getHostName(CTcpIpMode* p) { TcpIpModeData d = Data(p); return d.Wide("host", d.HostName); }
+        internal static void setHostName(CTcpIpMode* p, char* value) { Data(p).HostName = value == null ? string.Empty : new string(value); }
+        internal static char* getIpAddress(CTcpIpMode* p) { TcpIpModeData d = Data(p); return d.Wide("ip", d.IpAddress); }
+        internal static void setIpAddress(CTcpIpMode* p, char* value) { Data(p).IpAddress = value == null ? string.Empty : new string(value); }
+        internal static ushort getPortNr(CTcpIpMode* p) { return Data(p).PortNr; }
+        internal static void setPortNr(CTcpIpMode* p, ushort value) { Data(p).PortNr = value; }
+        internal static uint getConnectTimeout(CTcpIpMode* p) { return Data(p).ConnectTimeout; }
+        internal static void setConnectTimeout(CTcpIpMode* p, uint value) { Data(p).ConnectTimeout = value; }
+        internal static char* serialize(CTcpIpMode* p) { TcpIpModeData d = Data(p); return d.Wide("serialized", d.Serialize()); }
+        internal static bool deserialize(CTcpIpMode* p, char* text) { return Data(p).Deserialize(new string(text)); }
+        internal static void deserializeDefault(CTcpIpMode* p)
         {
             TcpIpModeData d = Data(p);
             d.HostName = string.Empty;

@@ -33,13 +33,13 @@ namespace valrarix
             return Heap.New<NativeCasterList>(list);
         }
 
-        internal static int PtrMethPointer_getCount(NativeCasterList* p)
+        internal static int getCount(NativeCasterList* p)
         {
             CasterList list = Heap.Get<CasterList>(p);
             return list == null ? 0 : list.Items.Count;
         }
 
-        internal static CNtripSource* PtrMethPointer_getAt(NativeCasterList* p, int index)
+        internal static CNtripSource* getAt(NativeCasterList* p, int index)
         {
             return (CNtripSource*)Heap.Get<CasterList>(p).Items[index];
         }
