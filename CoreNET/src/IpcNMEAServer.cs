@@ -547,22 +547,22 @@ namespace CoreNET
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool DetectBoardOnConnect(string boardsDefPath)
         {
-            bool btmp = false;
+            bool detected = false;
             if (HasValidPtr())
             {
                 // A null definitions path is passed on as a null pointer, leaving the choice of
                 // board definitions to the native side.
                 if (null == boardsDefPath)
-                    btmp= valrarix.CNMEAServer.autoDetectDeviceConnected(GetNativePtr(), (char*)0);
+                    detected = valrarix.CNMEAServer.autoDetectDeviceConnected(GetNativePtr(), (char*)0);
                 else
                 {
                     IntPtr ptrStr = Marshal.StringToHGlobalUni(boardsDefPath);
                     char* sp = (char*)ptrStr.ToPointer();
-                    btmp = valrarix.CNMEAServer.autoDetectDeviceConnected(GetNativePtr(), sp);
+                    detected = valrarix.CNMEAServer.autoDetectDeviceConnected(GetNativePtr(), sp);
                     Marshal.FreeHGlobal(ptrStr);
                 }
             }
-            return btmp;
+            return detected;
         }
 
         public unsafe void KillCommand()
