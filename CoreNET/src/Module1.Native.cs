@@ -2,8 +2,8 @@ using System;
 
 /// <summary>
 /// The names that Module1's callers use and Module1 itself does not declare: native functions
-/// that do their work through valrarix or CoreNET, and the symbols of the C++ module start-up block, declared so that it compiles. Nothing calls
-/// that block.
+/// that do their work through valrarix or CoreNET, and the symbols of the C++ module start-up
+/// block, declared so that it compiles. Nothing calls that block.
 /// </summary>
 internal partial class Module1
 {

@@ -5,7 +5,8 @@ using System.Reflection;
 internal partial class Module1
 {
    /// <summary>
-   /// Set to 1 only once per shutdown by the Exchange in DomainUnload. ResetShutdownStarted resets it to 0.
+   /// Set to 1 only once per shutdown by the Exchange in DomainUnload. ResetShutdownStarted resets
+   /// it to 0.
    /// </summary>
    [System.Runtime.CompilerServices.FixedAddressValueType]
    internal static int ShutdownStarted;
@@ -2086,7 +2087,8 @@ internal partial class Module1
       throw exception;
    }
    /// <summary>
-   /// Registers handler to run when the module is uninitialized. RegisterUnloadHandler uses it to hook DomainUnload.
+   /// Registers handler to run when the module is uninitialized. RegisterUnloadHandler uses it to
+   /// hook DomainUnload.
    /// </summary>
    internal static void RegisterModuleUninitializer(System.EventHandler handler)
    {
@@ -2253,9 +2255,9 @@ internal partial class Module1
       }
    }
    /// <summary>
-   /// Undoes InitializeModule's PendingCount increment after a failed load. Any exception raised during this
-   /// cleanup is rethrown through ThrowNestedModuleLoadException together with the original failure, so this method never
-   /// returns normally after a nested failure.
+   /// Undoes InitializeModule's PendingCount increment after a failed load. Any exception raised
+   /// during this cleanup is rethrown through ThrowNestedModuleLoadException together with the
+   /// original failure, so this method never returns normally after a nested failure.
    /// </summary>
    [System.Security.SecurityCritical]
    [System.Diagnostics.DebuggerStepThrough]
@@ -2294,7 +2296,8 @@ internal partial class Module1
       return languageSupport;
    }
    /// <summary>
-   /// Frees the message handle allocated by LanguageSupport_Create. After this, reading the message handle is invalid.
+   /// Frees the message handle allocated by LanguageSupport_Create. After this, reading the message
+   /// handle is invalid.
    /// </summary>
    [System.Security.SecurityCritical]
    internal static unsafe void LanguageSupport_Free(CrtImplementationDetails.LanguageSupport* languageSupport)
@@ -2332,8 +2335,9 @@ internal partial class Module1
             incrementedAssemblyInitializing = true;
          }
 
-         // xs can replace the message through StringHandle_Set, for example through InitializeDefaultAppDomain or RegisterUnloadHandler, so the exception
-         // below reports the most specific stage reached.
+         // xs can replace the message through StringHandle_Set, for example through
+         // InitializeDefaultAppDomain or RegisterUnloadHandler, so the exception below reports the
+         // most specific stage reached.
          xs(languageSupport);
       }
       catch (System.Exception exception)
@@ -2542,7 +2546,8 @@ internal partial class Module1
       return 1;
    }
    /// <summary>
-   /// Module handle of the assembly holding CrtImplementationDetails.ThisModule. ResolveMethodToken uses it to resolve metadata tokens.
+   /// Module handle of the assembly holding CrtImplementationDetails.ThisModule. ResolveMethodToken
+   /// uses it to resolve metadata tokens.
    /// </summary>
    [System.Diagnostics.DebuggerStepThrough]
    internal static System.ModuleHandle ThisModuleHandle()
