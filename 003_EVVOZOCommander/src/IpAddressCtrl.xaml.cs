@@ -86,7 +86,7 @@ namespace EVVOZO.Commander {
 			}
 			return false;
 		}
-		private void CheckInput( TextBox txbActive, TextBox txtRight, TextCompositionEventArgs e ) {
+		private void CheckInput( TextBox txbActive, TextBox txbRight, TextCompositionEventArgs e ) {
 			// Input methods may send no character or several at once; only a single digit passes.
 			if ( e.Text.Length != 1 || !Char.IsDigit ( e.Text [ 0 ] ) ) {
 				e.Handled = true;
@@ -99,8 +99,8 @@ namespace EVVOZO.Commander {
 				e.Handled = true;
 				SystemSounds.Beep.Play ();
 				if ( txbActive != txbBlock4 ) {
-					txtRight.Focus ();
-					txtRight.SelectAll ();
+					txbRight.Focus ();
+					txbRight.SelectAll ();
 				}
 			}
 		}

@@ -103,8 +103,8 @@ namespace EVVOZO.Commander
                 if (fileName.Length > 0)
                 {
                     string ext = Path.GetExtension(file);
-                    DateTime d = DateTime.Now;
-                    name = $"[{fileName}-{d.Year}-{d.Month:d2}-{d.Day:d2}-{d.Hour:d2}-{d.Minute:d2}-{d.Second:d2}{ext}]";
+                    DateTime now = DateTime.Now;
+                    name = $"[{fileName}-{now.Year}-{now.Month:d2}-{now.Day:d2}-{now.Hour:d2}-{now.Minute:d2}-{now.Second:d2}{ext}]";
                 }
             }
             NameWithTimestamp = name;

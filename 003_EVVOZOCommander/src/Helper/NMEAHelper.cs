@@ -111,7 +111,7 @@ namespace EVVOZO.Commander.Helper
         {
             if (gga != null)
             {
-                bool fSBAS = ((GPSQualities.DGPSFix == gga.GPSQuality) &&
+                bool isSbas = ((GPSQualities.DGPSFix == gga.GPSQuality) &&
                                 (gga.DGPSStation >= 120 && gga.DGPSStation <= 151));
 
                 switch (gga.GPSQuality)
@@ -123,7 +123,7 @@ namespace EVVOZO.Commander.Helper
                         return Properties.Resources.QA_GPS_FIX;
 
                     case GPSQualities.DGPSFix:
-                        return fSBAS ? Properties.Resources.QA_SBAS : Properties.Resources.QA_DGPS_FIX;
+                        return isSbas ? Properties.Resources.QA_SBAS : Properties.Resources.QA_DGPS_FIX;
 
                     case GPSQualities.RTKFixed:
                         return Properties.Resources.QA_RTK_FIXED;
@@ -155,15 +155,15 @@ namespace EVVOZO.Commander.Helper
             return INV_STRING;
         }
 
-        public static string GetLatitude(CoordWGS84 lat)
+        public static string GetLatitude(CoordWGS84 pos)
         {
-            if (lat != null)
+            if (pos != null)
             {
                 ushort deg, min;
                 double sec;
                 double val;
 
-                val = lat.GetLatitude(out deg, out min, out sec);
+                val = pos.GetLatitude(out deg, out min, out sec);
 
                 if (val != 0.0)
                 {
@@ -175,15 +175,15 @@ namespace EVVOZO.Commander.Helper
             return IS_OFFLINE;
         }
 
-        public static string GetLongitude(CoordWGS84 lng)
+        public static string GetLongitude(CoordWGS84 pos)
         {
-            if (lng != null)
+            if (pos != null)
             {
                 ushort deg, min;
                 double sec;
                 double val;
 
-                val = lng.GetLongitude(out deg, out min, out sec);
+                val = pos.GetLongitude(out deg, out min, out sec);
 
                 if (val != 0.0)
                 {
@@ -207,13 +207,13 @@ namespace EVVOZO.Commander.Helper
             return string.Empty;
         }
 
-        public static string GetAltitude(CoordWGS84 alt)
+        public static string GetAltitude(CoordWGS84 pos)
         {
-            if (alt != null)
+            if (pos != null)
             {
-                if (alt.Latitude != 0.0)
+                if (pos.Latitude != 0.0)
                 {
-                    return string.Format(NUM_PROV, "{0:0.000} m", alt.Height);
+                    return string.Format(NUM_PROV, "{0:0.000} m", pos.Height);
                 }
                 return INV_STRING;
             }
@@ -221,15 +221,15 @@ namespace EVVOZO.Commander.Helper
             return IS_OFFLINE;
         }
 
-        public static string GetAltEllipsoid(CoordWGS84 alt, float? geoidHeight)
+        public static string GetAltEllipsoid(CoordWGS84 pos, float? geoidHeight)
         {
-            if ((alt != null) && (geoidHeight.HasValue))
+            if ((pos != null) && (geoidHeight.HasValue))
             {
-                if (alt.Latitude != 0.0)
+                if (pos.Latitude != 0.0)
                 {
                     // Ellipsoidal height is height plus geoid height. For example, 350.000 + 47.5
                     // gives "397.500 m". A null geoid height shows the offline text.
-                    return string.Format(NUM_PROV, "{0:0.000} m", alt.Height + (double?)geoidHeight);
+                    return string.Format(NUM_PROV, "{0:0.000} m", pos.Height + (double?)geoidHeight);
                 }
                 return INV_STRING;
             }

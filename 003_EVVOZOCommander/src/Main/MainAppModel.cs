@@ -401,9 +401,9 @@ namespace EVVOZO.Commander.Main
         // Looks up device captions such as "USB Serial Port (COM3)" and stores them without the
         // "(COM3)" part, giving "USB Serial Port". Any exception from the query or its results
         // leaves the remaining descriptions empty.
-        using (ManagementObjectSearcher test = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity WHERE Caption like '%(COM%'"))
+        using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity WHERE Caption like '%(COM%'"))
         {
-          foreach (ManagementObject result in test.Get())
+          foreach (ManagementObject result in searcher.Get())
           {
             string desc = result["Caption"].ToString().Trim();
             foreach (PortInfo pi in PortList)

@@ -256,13 +256,13 @@ namespace EVVOZO.Commander.Terminal
     /// </summary>
     private void OnCmdPreviewKeyUp(object sender, KeyEventArgs e)
     {
-      bool crtl = ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control);
+      bool ctrl = ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control);
       bool shift = ((Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift);
 
       // Runs before OnCmdKeyUp. When the key combination maps to a stored command, the text is
       // replaced and the event marked handled. That also stops the bubbling KeyUp, so the command
       // is only filled in, not sent. F10 comes as a system key, as in the settings dialog.
-      string cmd = MainApp.AppModel.GetUserCmd(crtl, shift, e.Key == Key.System ? e.SystemKey : e.Key);
+      string cmd = MainApp.AppModel.GetUserCmd(ctrl, shift, e.Key == Key.System ? e.SystemKey : e.Key);
       if (cmd != null)
       {
         ((ComboBox)sender).Text = cmd;

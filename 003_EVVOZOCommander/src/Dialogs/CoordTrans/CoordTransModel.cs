@@ -279,11 +279,11 @@ namespace EVVOZO.Commander.Dialogs.CoordTrans
       {
         // An empty or malformed path throws here, and the dialog then opens at its default folder.
         // A root path returns null and is skipped.
-        var tmp = System.IO.Path.GetDirectoryName(GeoidFilePath);
+        var geoidFolder = System.IO.Path.GetDirectoryName(GeoidFilePath);
 
-        if (tmp != null)
+        if (geoidFolder != null)
         {
-          fileDlg.InitialDirectory = tmp;
+          fileDlg.InitialDirectory = geoidFolder;
         }
       }
       catch (Exception)

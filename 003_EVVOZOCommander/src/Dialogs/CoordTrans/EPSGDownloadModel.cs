@@ -58,15 +58,15 @@ namespace EVVOZO.Commander.Dialogs.CoordTrans
 
         private bool DownloadEpsg()
         {
-            uint num;
+            uint epsgCode;
             // Accepts only a positive whole number. Empty, non-numeric, negative or zero input
             // shows the invalid-EPSG message and keeps the dialog open.
-            if (uint.TryParse(EpsgIdent, out num) && num > 0)
+            if (uint.TryParse(EpsgIdent, out epsgCode) && epsgCode > 0)
             {
                 System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
                 // Any nonzero result is an error code, which is shown as text; nothing is saved
                 // and the dialog stays open.
-                var err = m_RefSysMgr.FetchByEPSG(num);
+                var err = m_RefSysMgr.FetchByEPSG(epsgCode);
                 System.Windows.Input.Mouse.OverrideCursor = null;
 
                 if (err != 0)

@@ -17,33 +17,33 @@ namespace EVVOZO.Commander.Dialogs.MsgBoxes
             InitializeComponent();
             if (DesignerProperties.GetIsInDesignMode(this))
                 return;
-            var m = Main.MainApp.AppModel;
+            var appModel = Main.MainApp.AppModel;
             m_MsgButtons = msgButtons;
 
             // BtnYes doubles as the OK button in the OK and OKCancel layouts. OnBtnYes maps it
             // back to OK or Yes.
             if (msgButtons == MessageBoxButton.OK)
             {
-                BtnYes.Content = m.LOC_BUTTON_OK;
+                BtnYes.Content = appModel.LOC_BUTTON_OK;
                 BtnNo.Visibility = Visibility.Collapsed;
                 BtnCancel.Visibility = Visibility.Collapsed;
             }
             else if (MessageBoxButton.OKCancel == msgButtons)
             {
-                BtnYes.Content = m.LOC_BUTTON_OK;
+                BtnYes.Content = appModel.LOC_BUTTON_OK;
                 BtnNo.Visibility = Visibility.Collapsed;
-                BtnCancel.Content = m.LOC_BUTTON_CANCEL;
+                BtnCancel.Content = appModel.LOC_BUTTON_CANCEL;
             }
             else if (MessageBoxButton.YesNoCancel == msgButtons)
             {
-                BtnYes.Content = m.LOC_BUTTON_YES;
-                BtnNo.Content = m.LOC_BUTTON_NO;
-                BtnCancel.Content = m.LOC_BUTTON_CANCEL;
+                BtnYes.Content = appModel.LOC_BUTTON_YES;
+                BtnNo.Content = appModel.LOC_BUTTON_NO;
+                BtnCancel.Content = appModel.LOC_BUTTON_CANCEL;
             }
             else if (MessageBoxButton.YesNo == msgButtons)
             {
-                BtnYes.Content = m.LOC_BUTTON_YES;
-                BtnNo.Content = m.LOC_BUTTON_NO;
+                BtnYes.Content = appModel.LOC_BUTTON_YES;
+                BtnNo.Content = appModel.LOC_BUTTON_NO;
                 BtnCancel.Visibility = Visibility.Collapsed;
             }
         }

@@ -370,10 +370,10 @@ namespace EVVOZO.Commander.Dialogs.Ntrip
             if (IsCfgSelected)
             {
                 // Deletion needs a Yes in the confirmation box, which names the profile.
-                var errTxt = LOC_SVC_DELETE_USERCFG + "\n" + m_SelectedCfg.Name;
+                var question = LOC_SVC_DELETE_USERCFG + "\n" + m_SelectedCfg.Name;
                 var dlgMsg = new MsgBoxes.MsgBox(System.Windows.MessageBoxButton.YesNo);
 
-                if (dlgMsg.ShowModal(Properties.Resources.APP_TITLE, errTxt, arg as System.Windows.Window) == System.Windows.MessageBoxResult.Yes)
+                if (dlgMsg.ShowModal(Properties.Resources.APP_TITLE, question, arg as System.Windows.Window) == System.Windows.MessageBoxResult.Yes)
                 {
                     // The lookup is by name, so the first entry with that name is removed.
                     var ndx = FindConfigItem(m_SelectedCfg.Name);

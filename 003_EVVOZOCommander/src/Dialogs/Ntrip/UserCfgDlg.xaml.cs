@@ -30,10 +30,10 @@ namespace EVVOZO.Commander.Dialogs.Ntrip
         public MessageBoxResult ShowModal(string cfgName, Window owner = null)
         {
             // Relies on the NtripModel assigned in the constructor as DataContext.
-            NtripModel m = DataContext as NtripModel;
+            NtripModel model = DataContext as NtripModel;
             Owner = owner;
-            Title = m.LOC_CFG_PROFILE;
-            LblName.Content = m.LOC_CFG_NAME;
+            Title = model.LOC_CFG_PROFILE;
+            LblName.Content = model.LOC_CFG_NAME;
             // clear
             TxbName.Text = string.IsNullOrWhiteSpace(cfgName) ? string.Empty : cfgName;
             ShowDialog();

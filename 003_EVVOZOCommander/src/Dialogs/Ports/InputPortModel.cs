@@ -57,16 +57,16 @@ namespace EVVOZO.Commander.Dialogs.Ports
             // follows the same value.
             SetConnectText(!m_TermModel.IsConnected);
 
-            SerialMode sererMode = m_TermModel.SerialMode;
+            SerialMode serialMode = m_TermModel.SerialMode;
             // Serial values are kept as strings to match the combo lists; Save parses them back
             // through PortHelper.
-            AddValueProperty("Baud", sererMode.BaudRate.ToString());
-            AddValueProperty("Parity", sererMode.Parity.ToString());
-            AddValueProperty("DataBits", sererMode.DataBits.ToString());
-            AddValueProperty("StopBits", sererMode.StopBits.ToString());
-            SerialMode = sererMode;
+            AddValueProperty("Baud", serialMode.BaudRate.ToString());
+            AddValueProperty("Parity", serialMode.Parity.ToString());
+            AddValueProperty("DataBits", serialMode.DataBits.ToString());
+            AddValueProperty("StopBits", serialMode.StopBits.ToString());
+            SerialMode = serialMode;
             // This PortInfo carries only the name, so it has no description.
-            SerialPort = new PortInfo() { Name = sererMode.PortName };
+            SerialPort = new PortInfo() { Name = serialMode.PortName };
 
             TcpIpMode tcpIpMode = m_TermModel.TcpIpMode;
             AddValueProperty("TcpHost", tcpIpMode.HostName);

@@ -56,11 +56,11 @@ namespace EVVOZO.Commander.Sources.Main.View
         /// </summary>
         private void OnHeadingMouseDown(object sender, MouseButtonEventArgs e)
         {
-            MainView mv = MainApp.MainView;
+            MainView mainView = MainApp.MainView;
             if (e.ClickCount >= 2)
-                mv.SwitchWindowSize();
+                mainView.SwitchWindowSize();
             else if (e.ChangedButton == MouseButton.Left)
-                mv.DragMove();
+                mainView.DragMove();
         }
 
         private void OpenPdfFile(object sender, RoutedEventArgs e)
