@@ -53,13 +53,13 @@ namespace EVVOZO.Commander.Core
         public object Convert(object value, Type targetType, object parameter,
             CultureInfo culture)
         {
-            return (value is bool && (bool)value) ? false : true;
+            return !(value is bool && (bool)value);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,
             CultureInfo culture)
         {
-            return (value is bool && (bool)value) ? false : true;
+            return !(value is bool && (bool)value);
         }
     }
 }

@@ -83,7 +83,7 @@ namespace EVVOZO.Commander.Helper
             }
 
             // The GST time is used in preference to the GGA time when both are present.
-            DateTime time = (DateTime)((gst != null) ? gst.UTCTime : gga.UTCTime);
+            DateTime time = (gst != null) ? gst.UTCTime : gga.UTCTime;
             return string.Format("{0:00}:{1:00}:{2:00}", time.Hour, time.Minute, time.Second);
         }
 
@@ -95,7 +95,7 @@ namespace EVVOZO.Commander.Helper
                 return string.Empty;
             }
 
-            DateTime time = (DateTime)((gst != null) ? gst.UTCTime : gga.UTCTime);
+            DateTime time = (gst != null) ? gst.UTCTime : gga.UTCTime;
             // Gives the tenths digit, 0 to 9. For example, 370 ms gives "3" and 50 ms gives "",
             // because a zero tenth is shown as nothing.
             int ten = time.Millisecond / 100;
