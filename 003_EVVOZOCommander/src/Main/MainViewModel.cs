@@ -75,13 +75,13 @@ namespace EVVOZO.Commander.Main
       IpcNMEAServer.FormatRawData(true);
 
       // UInt32.MaxValue sets every bit of the mask for these groups, while STATUS below
-      // gets the single-bit mask 128 (RTCM reference system) once more.
+      // gets the single-bit mask SUB_STATUS_RTCM_REFSYS (RTCM reference system) once more.
       IpcNMEAClient.SetNotificiations(EIpcGroups.NMEA, UInt32.MaxValue);
       IpcNMEAClient.SetNotificiations(EIpcGroups.STATUS, UInt32.MaxValue);
       IpcNMEAClient.SetNotificiations(EIpcGroups.COMMAND, UInt32.MaxValue);
       
       IpcNMEAClient.SetNotificiations(EIpcGroups.RTCM, UInt32.MaxValue);
-      IpcNMEAClient.SetNotificiations(EIpcGroups.STATUS, 128u);
+      IpcNMEAClient.SetNotificiations(EIpcGroups.STATUS, IpcGrpSTATUS.SUB_STATUS_RTCM_REFSYS);
 
     }
 
