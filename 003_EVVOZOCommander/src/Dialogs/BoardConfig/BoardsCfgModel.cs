@@ -339,9 +339,8 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
         {
             // Shows a 1-based, two-digit number. For example, index 0 gives "01: " and index 11
             // gives "12: ".
-            string cmdInfo = $"{(cmdIndex + 1):D2}: " +
+            CurrentCmdInfo = $"{(cmdIndex + 1):D2}: " +
                 (cancel ? LOC_BTN_CANCEL : m_NextCfgCmd.CmdTitle);
-            CurrentCmdInfo = cmdInfo;
 
             if (cancel)
                 m_NextCfgCmd.UpdateAttributes(Brushes.DarkRed, FontStyles.Normal, FontWeights.ExtraBold);
