@@ -289,7 +289,7 @@ namespace EVVOZO.Commander.Main
       try
       {
         // Is there already an instance running? Only start the first instance!
-        if (this.IsRunning() == true)
+        if (this.IsRunning())
         {
           // OnExit still runs here, with no mutex and no model, hence its null checks.
           this.Shutdown();

@@ -373,7 +373,7 @@ namespace EVVOZO.Commander.Dialogs.BoardConfig
             };
             // Modal, so the UI thread blocks here. A false or null result both count as cancel.
             bool? result = userInputDlg.ShowDialog();
-            if (result.HasValue && result.Value == true)
+            if (result.HasValue && result.Value)
             {
                 foreach (var input in CmdInputList)
                 {

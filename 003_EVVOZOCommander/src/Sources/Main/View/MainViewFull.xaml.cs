@@ -191,7 +191,7 @@ namespace EVVOZO.Commander.Sources.Main.View
 
             // Only a confirmed dialog counts; the title drops folder and extension,
             // "C:\docs\manual.pdf" becomes "manual".
-            if (result.HasValue && true == result.Value)
+            if (result.HasValue && result.Value)
             {
                 (((tabItem.Header as StackPanel).Children[0]) as TextBlock).Text = System.IO.Path.GetFileNameWithoutExtension(openDlg.FileName);
                 (tabItem.Content as WebBrowser).Navigate(openDlg.FileName);
