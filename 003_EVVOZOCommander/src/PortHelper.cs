@@ -100,12 +100,12 @@ namespace EVVOZO.Commander
     {
       // Parity has five names: None, Odd, Even, Mark, Space. The guard keeps the array at 5
       // entries, and any slot not filled stays null.
-      int lindex = 0;
+      int index = 0;
       var results = new string[5];
       foreach (string item in Enum.GetNames(typeof(Parity)))
       {
-        if (lindex < 5)
-          results[lindex++] = item;
+        if (index < 5)
+          results[index++] = item;
       }
       return results;
     }

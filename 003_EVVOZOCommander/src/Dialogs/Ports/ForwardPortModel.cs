@@ -47,8 +47,8 @@ namespace EVVOZO.Commander.Dialogs.Ports
 
             // This placeholder must be registered before DoOnReloadPorts runs, because the
             // VirtualPort setter calls EnablePortSettings, which reads this property.
-            PortInfo offlinePort = new PortInfo();
-            AddValueProperty("VirtualPort", offlinePort);
+            PortInfo savedPort = new PortInfo();
+            AddValueProperty("VirtualPort", savedPort);
             AddValueProperty("VPortEnabled", false);
 
             // The reload always selects the offline entry, so the saved port name has to be
@@ -57,8 +57,8 @@ namespace EVVOZO.Commander.Dialogs.Ports
 
             if (settings.NmeaOutputVPortUse)
             {
-                offlinePort.Name = settings.NmeaOutputVPortName;
-                VirtualPort = offlinePort;
+                savedPort.Name = settings.NmeaOutputVPortName;
+                VirtualPort = savedPort;
             }
         }
 
