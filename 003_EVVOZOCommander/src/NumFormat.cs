@@ -72,9 +72,8 @@ namespace EVVOZO.Commander
       // Builds the text as it would look after this keystroke, with any selection replaced, so the
       // check sees the whole result; a comma counts as a dot.
       text = text.Insert(txtBox.SelectionStart, ev.Text).Replace(',', '.');
-      double dtmp;
       //allow current text or start edit with a minus
-      if ((text == "-") || Double.TryParse(text, NumberStyles.Number, NumFmtProvider, out dtmp))
+      if ((text == "-") || Double.TryParse(text, NumberStyles.Number, NumFmtProvider, out _))
         return true;
       // Marking the event handled stops the typed text from reaching the box.
       ev.Handled = true;
