@@ -12,7 +12,7 @@ namespace CoreNET.Tests
     {
         private const string BOARD_TITLE = "Stand-in receiver SIM-RX1";
 
-        private static string ShippedBoards() => RepoFile("003_EVVOZOCommander", "data", "boards.xml");
+        private static string ShippedBoards() => RepoFile("EVVOZO.Commander", "data", "boards.xml");
 
         #region boards.xml
         [Fact]

@@ -60,7 +60,7 @@ namespace CoreNET.Tests
         [Fact]
         public void LocalHeight_WithActiveTransformation_IsThePtlHeight()
         {
-            Assert.True(m_Server.SetLocalReferenceSystem(RepoFile("003_EVVOZOCommander", "data", "RefSys.csl"), "WGS 84 / UTM zone 32N"));
+            Assert.True(m_Server.SetLocalReferenceSystem(RepoFile("EVVOZO.Commander", "data", "RefSys.csl"), "WGS 84 / UTM zone 32N"));
             m_Server.SetLocalTransformationMode(GGATransformModes.UserSys, RTCMFixModes.Off);
             m_Server.LocalOffset = new Coord { Northing = 0.0, Easting = 0.0, Height = 0.1 };
             m_Server.AntennaHeight = 1.8;

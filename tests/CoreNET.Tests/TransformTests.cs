@@ -45,7 +45,7 @@ namespace CoreNET.Tests
             Environment.SetEnvironmentVariable("CORENET_EPSG_URL", null);
         }
 
-        private static string ShippedRefSys => RepoFile("003_EVVOZOCommander", "data", "RefSys.csl");
+        private static string ShippedRefSys => RepoFile("EVVOZO.Commander", "data", "RefSys.csl");
 
         /// <summary>A GGA sentence (RTK fixed) at whole minutes, with its checksum.</summary>
         private static string Gga(int latDeg, int latMin, int lonDeg, int lonMin, double altitude, double separation)
