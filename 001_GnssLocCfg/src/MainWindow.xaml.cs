@@ -107,10 +107,10 @@ namespace GnssLocCfg
 
 			if (SerialArgs.Length >= 5)
 			{
-				int dat;
+				int stop;
 				// Stop bits are stored as a position in GetStopBitsList (0 = One), not as a
 				// StopBits value, because that list leaves out StopBits.None.
-				coxStop.SelectedIndex = int.TryParse(SerialArgs[4], out dat) ? dat : 0;
+				coxStop.SelectedIndex = int.TryParse(SerialArgs[4], out stop) ? stop : 0;
 			}
 			if (coxStop.SelectedIndex < 0)
 				coxStop.SelectedIndex = 0;
