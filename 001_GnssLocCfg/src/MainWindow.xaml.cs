@@ -25,8 +25,8 @@ namespace GnssLocCfg
 
 		public override bool Equals(object rhs)
 		{
-			PortInfo rps = rhs as PortInfo;
-			return (rps != null && Name != null && rps.Name == Name);
+			PortInfo other = rhs as PortInfo;
+			return (other != null && Name != null && other.Name == Name);
 		}
 		public override int GetHashCode()
 		{
