@@ -83,23 +83,23 @@ namespace GnssLocCfg.Sources
 		protected XmlNode GetNewXmlNode(string xPath)
 		{
 			XmlNode node = null;
-			foreach (string stxt in xPath.Split('/'))
+			foreach (string segment in xPath.Split('/'))
 			{
-				if (stxt.Length > 0)
+				if (segment.Length > 0)
 				{
 					if (node == null)
 					{
 						node = m_XmlDoc.DocumentElement;
 						if (node == null)
-							node = m_XmlDoc.AppendChild(m_XmlDoc.CreateElement(stxt));
-						else if (node.Name != stxt)
+							node = m_XmlDoc.AppendChild(m_XmlDoc.CreateElement(segment));
+						else if (node.Name != segment)
 							return null;
 					}
 					else
 					{
-						XmlNode childNode = node.SelectSingleNode(stxt);
+						XmlNode childNode = node.SelectSingleNode(segment);
 						if (childNode == null)
-							childNode = node.AppendChild(m_XmlDoc.CreateElement(stxt));
+							childNode = node.AppendChild(m_XmlDoc.CreateElement(segment));
 						node = childNode;
 					}
 				}
