@@ -282,9 +282,7 @@ namespace GnssLocCfg
 					foreach (System.Management.ManagementBaseObject item in
 						searcher.Get())
 					{
-						System.Management.ManagementObject obj =
-							(System.Management.ManagementObject)item;
-						string desc = obj["Caption"].ToString().Trim();
+						string desc = item["Caption"].ToString().Trim();
 						foreach (PortInfo info in m_PortList)
 						{
 							if (info.Description.Length == 0 && desc.Contains(info.Name + ")"))
